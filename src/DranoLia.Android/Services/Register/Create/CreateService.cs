@@ -1,0 +1,10 @@
+namespace DranoLia.Services.Register.Create
+{
+    class CreateService
+    {
+        public CreateService()
+        {
+
+        }
+    }
+}

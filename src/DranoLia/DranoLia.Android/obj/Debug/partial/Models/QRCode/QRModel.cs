@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace DranoLia.Models.QRCode
+{
+    public partial class QRCodeModel
+    {
+    }
+}

@@ -1,0 +1,11 @@
+namespace DranoLia.ViewModels.Main
+{
+    class MainViewModel : BaseViewModel
+    {
+        public MainViewModel()
+        {
+
+        }
+    
+    }
+}

@@ -58,7 +58,7 @@ namespace DranoLia.Utils
             string strFileExt = System.IO.Path.GetExtension(fileUrl).Replace(".", string.Empty);
              string FileServiceURL = "";
 
-                FileServiceURL = "https://app.example/api/mobile/fileservice/Upload/MembersProfile/";
+                FileServiceURL = Services.HttpClientProvider.HttpClientProvider.BaseAddress + "mobile/fileservice/Upload/MembersProfile/";
 
 
             byte[] imageArray = null;

@@ -5,7 +5,6 @@ using Xamarin.Forms.Xaml;
 using DranoLia.Services.Settings;
 using DranoLia.ViewModels.Register;
 using DranoLia.Models.Register;
-using static DranoLia.Constant.AppContant.RegisterConstant;
 using DranoLia.ViewModels.CardRegister;
 
 namespace DranoLia.Views.MemberCardRegister
@@ -563,8 +562,13 @@ namespace DranoLia.Views.MemberCardRegister
         NRCModel type = new NRCModel();
         NRCModel town = new NRCModel();
         CardRegisterViewModel cardRegisterViewModel;
+        ObservableCollection<NRCModel> Division, TownOne, TownTwo, TownThree, TownFour, TownFive, TownSix, TownSeven, TownEight, TownNine, TownTen, TownEleven, TownTwelve, Town13, Town14, Type;
+        int Age;
+        Plugin.Media.Abstractions.MediaFile file;
+        bool DisableMultiClickRegion, DisableMultiClickTownship;
         protected override void OnAppearing()
         {
+            base.OnAppearing();
             Device.BeginInvokeOnMainThread(() =>
             {
                 DivisionPick.ItemsSource = Division;

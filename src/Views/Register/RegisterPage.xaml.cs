@@ -511,15 +511,32 @@ namespace DranoLia.Views.Register
         public State RegionItem { get; set; } = new State();
         public Township TownshipItem { get; set; } = new Township();
 
-        public DranoLia.ViewModels.Register.RegisterViewModel registerViewModel;
+        DranoLia.ViewModels.Register.RegisterViewModel registerViewModel;
 
-        public DranoLia.ViewModels.Login.LoginViewModel loginViewModel;
+        DranoLia.ViewModels.Login.LoginViewModel loginViewModel;
 
         private string File_Path { get; set; } = string.Empty;
         public Datum customerItem { get; set; } = new Datum();
         public NRCModel div { get; set; } = new NRCModel();
         public NRCModel type { get; set; } = new NRCModel();
         public NRCModel town { get; set; } = new NRCModel();
+        public bool IsPassword_New
+        {
+            get { return (bool)GetValue(IsPasswordProperty_New); }
+            set { SetValue(IsPasswordProperty_New, value); }
+        }
+        public bool IsPassword_Confirm
+        {
+            get { return (bool)GetValue(IsPasswordProperty_Confirm); }
+            set { SetValue(IsPasswordProperty_Confirm, value); }
+        }
+        private const string imageEyePassaword = "showpassword_outline.png";
+        private const string imageEyeOffPassaword = "hidepassword_outline.png";
+        int otptype;
+        OTPModel otpitem;
+        int Age;
+        Plugin.Media.Abstractions.MediaFile file;
+        bool DisableMultiClick, DisableMultiClickRegion, DisableMultiClickTownship;
         public RegisterPage(OTPModel item)
         {
             FFImageLoading.Forms.Platform.CachedImageRenderer.Init(true);

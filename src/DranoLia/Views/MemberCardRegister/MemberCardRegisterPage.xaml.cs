@@ -15,11 +15,6 @@ namespace DranoLia.Views.MemberCardRegister
 {
     public partial class MemberCardRegisterPage : ContentPage
     {
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
-        }
-
         void Region_SelectedIndexChanged(object sender, EventArgs e)
         {
             int stateID;

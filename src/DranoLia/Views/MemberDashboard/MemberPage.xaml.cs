@@ -4,7 +4,6 @@ using DranoLia.Views.MemberDashboard.QR_or_Voucher;
 using DranoLia.Views.MemberDashboard.QRScanner;
 using DranoLia.Views.Nearby;
 using DranoLia.Views.Notification;
-using DranoLia.Views.VoucherSelect;
 using Plugin.Permissions;
 using Plugin.Permissions.Abstractions;
 using System;

@@ -1,4 +1,3 @@
-using DranoLia.Helpers;
 using DranoLia.Models.Stations;
 using System;
 using Xamarin.Essentials;
@@ -6,7 +5,6 @@ using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
-using DranoLia.Models.Localization;
 
 namespace DranoLia.Views.MapPinPopUp
 {

@@ -1,4 +1,3 @@
-using DranoLia.Helpers;
 using DranoLia.Models.MemberDashboard;
 using DranoLia.Services.MemberDashboard;
 using DranoLia.Services.Settings;

@@ -4,14 +4,11 @@ using DranoLia.Models.Register;
 using DranoLia.Services;
 using DranoLia.Views.Main.MessagePopup;
 using DranoLia.Views.Login;
-using DranoLia.Views.MainUser.MainUserTab;
-using DranoLia.Views.Register.RegisterSuccPage;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using FFImageLoading.Forms;
 using DranoLia.ViewModels.Register;
-using DranoLia.Views.Register.NRCNumber;
 
 namespace DranoLia.Views.Register
 {

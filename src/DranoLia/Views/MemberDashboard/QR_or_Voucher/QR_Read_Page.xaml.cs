@@ -1,5 +1,4 @@
 using DranoLia.ViewModels.MemberDashboard.CollectStar;
-using DranoLia.Views.MemberDashboard.MallWiseStar;
 using DranoLia.Views.MemberDashboard.QRScanner;
 using DranoLia.Views.MemberDashboard.StarCollectedMessage;
 using System;

@@ -1,6 +1,4 @@
 using System;
-using DranoLia.DataServices;
-using DranoLia.Models.Customers;
 using DranoLia.ViewModels.Login;
 using DranoLia.Views.Login.Forgot;
 using DranoLia.Views.Login.LoginPhoneOrEmail;
@@ -8,7 +6,6 @@ using DranoLia.Views.MemberDashboard;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 using System.Net.Http;
-using DranoLia.Helpers;
 using Xamarin.Essentials;
 using System.Net.Sockets;
 using DranoLia.Views.Register;
@@ -16,7 +13,6 @@ using Newtonsoft.Json;
 using ZXing.Net.Mobile.Forms;
 using Acr.UserDialogs;
 using DranoLia.Controls;
-using DranoLia.Models.Localization;
 using DranoLia.Services.Settings;
 
 namespace DranoLia.Views.Login

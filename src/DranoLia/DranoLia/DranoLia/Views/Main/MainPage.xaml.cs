@@ -7,7 +7,6 @@ using System;
 using System.Windows.Input;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
-using DranoLia.Models.Localization;
 using DranoLia.Services.Settings;
 using System.Linq;
 using DranoLia.ViewModels.Notification;

@@ -1,9 +1,5 @@
-using DranoLia.Models.Localization;
 using DranoLia.Controls;
-using DranoLia.Helpers;
-using DranoLia.Models.MemberCardRegisterationModel;
 using DranoLia.Models.Register;
-using DranoLia.ViewModels.RegisterView;
 using DranoLia.Views.Main;
 using System;
 using Xamarin.Forms;

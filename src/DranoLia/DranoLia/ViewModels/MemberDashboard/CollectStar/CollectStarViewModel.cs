@@ -1,4 +1,3 @@
-using DranoLia.Helpers;
 using DranoLia.Models.MemberDashboard;
 using DranoLia.Services.MemberDashboard.CollectStar;
 using DranoLia.Services.Settings;

@@ -1,4 +1,3 @@
-using DranoLia.Helpers;
 using DranoLia.Models.MemberDashboard;
 using DranoLia.Models.MemberDashboard.Profile;
 using DranoLia.Services.MemberDashboard;

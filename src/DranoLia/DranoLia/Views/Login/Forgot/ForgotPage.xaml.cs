@@ -10,6 +10,10 @@ namespace DranoLia.Views.Login.Forgot
     [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class ForgotPage : ContentPage
     {
+        RegisterModel registerModel;
+        LoginViewModel loginViewModel;
+        ObservableCollection<NRCModel> Division, TownOne, TownTwo, TownThree, TownFour, TownFive, TownSix, TownSeven, TownEight, TownNine, TownTen, TownEleven, TownTwelve, Town13, Town14, Type;
+
         public ForgotPage()
         {
             registerModel = new RegisterModel();

@@ -1,6 +1,5 @@
 using DranoLia.Models.OTP;
 using DranoLia.Models.Register;
-using DranoLia.Utility;
 using DranoLia.ViewModels.Login;
 using DranoLia.Views.Login.LoginOTP;
 using DranoLia.Views.Login.LoginPhoneOrEmail;

@@ -15,7 +15,6 @@ using Xamarin.Forms.Xaml;
 
 namespace DranoLia.Views.Register
 {
-    [XamlCompilation(XamlCompilationOptions.Compile)]
     public partial class RegisterPage : ContentPage
     {
         async void Button_Clicked(object sender, System.EventArgs e)

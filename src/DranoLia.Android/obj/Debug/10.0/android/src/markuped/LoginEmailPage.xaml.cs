@@ -2,17 +2,13 @@ using System;
 using System.Net.Http.Headers;
 using Xamarin.Forms;
 using DranoLia.ViewModels.Login;
-using DranoLia.Models.RequestModels.Login;
 using DranoLia.Services;
-using DranoLia.Models.ResponseModels;
 using DranoLia.Models;
 using DranoLia.Views.Login.ResetPassword;
-using DranoLia.Models.RequestModels;
 
 using Plugin.CrossPlatformTintedImage.Abstractions;
 using Acr.UserDialogs;
 using static Xamarin.Essentials.Platform;
-using DranoLia.Extensions;
 using System.Net.Mail;
 using Plugin.CrossPlatformTintedImage;
 
@@ -20,20 +16,10 @@ using XF.Material;
 using XF.Material.Forms.UI.Dialogs.Configurations;
 using XF.Material.Forms.UI.Dialogs;
 
-using DranoLia.Constants;
-using DranoLia.Views.ContactUs.UserQuery;
 using DranoLia.ViewModels;
-using DranoLia.ViewModels.Passport;
-using DranoLia.Resources;
 using Plugin.CurrentActivity;
-using DranoLia.Dependency;
 using Xamarin.Essentials;
-using DranoLia.Helpers;
 using Lottie.Forms;
-using DranoLia.Views.Login.Anim;
-using DranoLia.Views.HomeTabbedPages.TabbedMenu;
-using DranoLia.Views.Login.Verify;
-using DranoLia.Models.ResponseModels.Login;
 using DranoLia.Views.Login.LoginPhoneOrEmail;
 using DranoLia.Views.Login.Forgot;
 

@@ -1,0 +1,8 @@
+using Xamarin.Forms;
+
+namespace DranoLia.Controls
+{
+    public class CustomEntry : Entry
+    {
+    }
+}

@@ -1,0 +1,10 @@
+namespace DranoLia
+{
+    public static class Enumerations
+    {
+        public enum Status
+        {
+            Success = 1
+        }
+    }
+}

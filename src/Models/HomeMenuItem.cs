@@ -1,0 +1,8 @@
+namespace DranoLia.Models
+{
+    public class HomeMenuItem
+    {
+        public int Id { get; set; }
+        public string Title { get; set; }
+    }
+}

@@ -1,0 +1,8 @@
+using DranoLia.Models.RedeemHistory;
+
+namespace DranoLia.Services.RedeemHistory
+{
+    public interface IRedeemHistoryService : IBaseService<RedeemHistoryItem>
+    {
+    }
+}

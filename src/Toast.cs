@@ -1,0 +1,7 @@
+namespace DranoLia
+{
+    public interface Toast
+    {
+        void Show(string message);
+    }
+}

@@ -18,7 +18,6 @@ using DranoLia.Models.Nearby;
 
 namespace DranoLia.Views.Stations
 {
-    [QueryProperty("Station1", "station")]
     [XamlCompilation(XamlCompilationOptions.Compile)]
     
     public partial class StationsPage : ContentPage
@@ -29,6 +28,8 @@ namespace DranoLia.Views.Stations
         public int route;
 
         public Command LoadItemsCommand { get; set; }
+
+        public StationsPage() : this(null) { }
 
         public StationsPage(Result station = null)
         {

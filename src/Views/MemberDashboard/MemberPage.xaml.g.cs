@@ -1,0 +1,9 @@
+namespace DranoLia.Views.MemberDashboard {
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    public partial class MemberPage : global::Xamarin.Forms.ContentPage {
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private void InitializeComponent() => __InitComponentRuntime();
+    }
+}

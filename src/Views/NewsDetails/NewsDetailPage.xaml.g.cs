@@ -1,0 +1,9 @@
+namespace DranoLia.Views.NewsDetails {
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    public partial class NewsDetailPage : global::Xamarin.Forms.ContentPage {
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private void InitializeComponent() => __InitComponentRuntime();
+    }
+}

@@ -1,0 +1,11 @@
+namespace DranoLia.Views.TransactionHistory {
+    using Xamarin.Forms;
+    using Xamarin.Forms.Xaml;
+
+    public partial class TransactionPage : global::Xamarin.Forms.ContentPage {
+        [global::System.CodeDom.Compiler.GeneratedCodeAttribute("Xamarin.Forms.Build.Tasks.XamlG", "2.0.0.0")]
+        private void InitializeComponent() {
+            global::Xamarin.Forms.Xaml.Extensions.LoadFromXaml(this, typeof(TransactionPage));
+        }
+    }
+}

@@ -30,10 +30,18 @@ public sealed class AppHost : IAsyncDisposable
         Environment.SetEnvironmentVariable("DRANOLIA_API_URL", url + "/api/");
         Environment.SetEnvironmentVariable("DRANOLIA_PLACES_URL", url + "/maps/api/place/");
         Application.PropertiesPath = host.propertiesPath;
+        MessagingCenter.ClearSubscribers();
         Page.Dialogs.Clear();
         Page.DialogAnswers.Clear();
         await ClosePopupsAsync();
         Xamarin.Essentials.SecureStorage.RemoveAll();
+        Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
+        Xamarin.Essentials.Geolocation.DeviceLocation = new Xamarin.Essentials.Location(16.8409, 96.1735);
+        Xamarin.Essentials.PhoneDialer.DialedNumbers.Clear();
+        Xamarin.Essentials.Map.OpenedLocations.Clear();
+        Plugin.LatestVersion.CrossLatestVersion.StoreVersion = null;
+        Plugin.LatestVersion.CrossLatestVersion.StoreOpenedCount = 0;
+        Plugin.Media.CrossMedia.QueuedPhotoPaths.Clear();
         beforeStart?.Invoke();
         host.Restart();
         return host;

@@ -55,6 +55,13 @@ namespace Xamarin.Forms
             Remove(subscriber, message, typeof(TSender), typeof(TArgs));
         }
 
+        // The real one has this for its own tests: a test's new App starts with no subscriber left over.
+        public static void ClearSubscribers()
+        {
+            lock (subscriptions)
+                subscriptions.Clear();
+        }
+
         static void Add(object subscriber, string message, Type senderType, Type argsType, object source, Action<object, object> callback)
         {
             if (subscriber == null) throw new ArgumentNullException(nameof(subscriber));

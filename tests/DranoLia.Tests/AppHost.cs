@@ -19,12 +19,20 @@ public sealed class AppHost : IAsyncDisposable
     public App App;
     public readonly List<string> Toasts = new List<string>();
     readonly ServerLog log = new ServerLog();
+    int requestsInFlight;
+    DateTime lastRequest = DateTime.UtcNow;
     readonly string propertiesPath = Path.Combine(Path.GetTempPath(), "dranolia-" + Guid.NewGuid() + ".json");
 
     public static async Task<AppHost> StartAsync(Action beforeStart = null)
     {
         var host = new AppHost();
         host.Server = ApiServer.Create("http://127.0.0.1:0", host.log);
+        host.Server.Use(async (context, next) =>
+        {
+            Interlocked.Increment(ref host.requestsInFlight);
+            try { await next(); }
+            finally { host.lastRequest = DateTime.UtcNow; Interlocked.Decrement(ref host.requestsInFlight); }
+        });
         await host.Server.StartAsync();
         var url = host.Server.Urls.First();
         Environment.SetEnvironmentVariable("DRANOLIA_API_URL", url + "/api/");
@@ -62,14 +70,14 @@ public sealed class AppHost : IAsyncDisposable
             var popups = PopupNavigation.Instance.PopupStack;
             if (popups.Count > 0)
                 return popups[popups.Count - 1];
-            return Top(App.MainPage);
+            var modals = App.MainPage.Navigation.ModalStack;
+            return Top(modals.Count > 0 ? modals[modals.Count - 1] : App.MainPage);
         }
     }
 
+    // the modal stack is one for the whole app (as in XF): Shown starts from its top
     static Page Top(Page page)
     {
-        if (page.Navigation.ModalStack.Count > 0)
-            return Top(page.Navigation.ModalStack[page.Navigation.ModalStack.Count - 1]);
         if (page is NavigationPage navigationPage)
             return Top(navigationPage.CurrentPage);
         if (page is Shell shell)
@@ -135,8 +143,13 @@ public sealed class AppHost : IAsyncDisposable
             await PopupNavigation.Instance.PopAllAsync();
     }
 
+    // Application.Current is shared by the tests: let the app's last loads finish against this
+    // server, so that none fails after it and moves the next test's app (e.g. back to Welcome).
     public async ValueTask DisposeAsync()
     {
+        var end = DateTime.UtcNow.AddSeconds(5);
+        while (DateTime.UtcNow < end && (requestsInFlight > 0 || DateTime.UtcNow - lastRequest < TimeSpan.FromMilliseconds(300)))
+            await Task.Delay(20);
         await ClosePopupsAsync();
         await Server.DisposeAsync();
         File.Delete(propertiesPath);

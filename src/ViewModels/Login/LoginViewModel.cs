@@ -217,6 +217,8 @@ namespace DranoLia.ViewModels.Login
                         {
                             Utils.GlobalFunction.WriteAppSetting("Checked", "true");
                         }
+                        else
+                            Utils.GlobalFunction.WriteAppSetting("Checked", "false");
                         if (Logintype == 0)
                         {
                             Utils.GlobalFunction.WriteAppSetting("Phone_Number", Email.Trim());

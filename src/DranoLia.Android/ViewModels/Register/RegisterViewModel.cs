@@ -104,7 +104,7 @@ namespace DranoLia.ViewModels.Register
 
 
                     }
-                    catch (SystemException)
+                    catch (Exception)
                     {
 
                     }
@@ -131,7 +131,7 @@ namespace DranoLia.ViewModels.Register
                         }
 
                     }
-                    catch (SystemException)
+                    catch (Exception)
                     {
 
                     }

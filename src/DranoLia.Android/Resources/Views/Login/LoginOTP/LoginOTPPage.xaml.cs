@@ -196,7 +196,7 @@ namespace DranoLia.Views.Login.LoginOTP
                         }
                         else
                         {
-                            await PopupNavigation.Instance.PushAsync(new MessagePopup(loginViewModel.MSG, "success"), true);
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup(loginViewModel.MSG, "Warning"), true);
                         }
                     }
                     catch (Exception)

@@ -132,19 +132,24 @@ namespace Xamarin.Forms
         public static readonly BindableProperty ContentTemplateProperty = BindableProperty.Create(nameof(ContentTemplate), typeof(DataTemplate), typeof(ShellContent), null);
 
         Page page;
+        readonly object pageLock = new object();
 
         public object Content { get => GetValue(ContentProperty); set => SetValue(ContentProperty, value); }
         public DataTemplate ContentTemplate { get => (DataTemplate)GetValue(ContentTemplateProperty); set => SetValue(ContentTemplateProperty, value); }
 
         // The page shown for this content: Content when it is a page, else made once from ContentTemplate.
+        // (locked: a test's thread and the app's may ask at once; on a phone only the UI thread does)
         internal Page GetOrCreatePage()
         {
-            if (page == null && ContentTemplate != null)
+            lock (pageLock)
             {
-                page = (Page)ContentTemplate.CreateContent();
-                page.Parent = this;
+                if (page == null && ContentTemplate != null)
+                {
+                    page = (Page)ContentTemplate.CreateContent();
+                    page.Parent = this;
+                }
+                return page;
             }
-            return page;
         }
 
         void OnContentChanged(object oldValue, object newValue)
@@ -191,7 +196,8 @@ namespace Xamarin.Forms
             get
             {
                 Page root = CurrentItem?.GetOrCreatePage();
-                if (root != null && stack.Root != root) stack.SetRoot(root, false);
+                lock (stack)
+                    if (root != null && stack.Root != root) stack.SetRoot(root, false);
                 return stack;
             }
         }

@@ -75,6 +75,7 @@ namespace DranoLia.Views.OpportunityList.Redeem
             }
             catch (Exception ex)
             {
+                DisableMultiClick = false;
                 DisplayAlert("Sorry", "Please Fill Car Number", "OK");
             }
         

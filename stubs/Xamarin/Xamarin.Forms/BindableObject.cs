@@ -251,11 +251,12 @@ namespace Xamarin.Forms
             }
             values[property] = value;
             if (same) return;
-            RaiseChanged(property, oldValue, value);
+            // as XF: a two-way binding pushes the value to its source before the change callbacks run
             if ((flags & SetValueFlags.FromBinding) == 0 && bindings.TryGetValue(property, out BindingExpression expression))
             {
                 expression.UpdateSource();
             }
+            RaiseChanged(property, oldValue, value);
         }
 
         void RaiseChanged(BindableProperty property, object oldValue, object newValue)

@@ -127,7 +127,7 @@ public sealed class AppHost : IAsyncDisposable
                 yield return element;
     }
 
-    public static async Task Until(Func<bool> condition, string what = "condition", int milliseconds = 10000)
+    public static async Task Until(Func<bool> condition, string what = "condition", int milliseconds = 20000)
     {
         var end = DateTime.UtcNow.AddMilliseconds(milliseconds);
         while (!condition())

@@ -8,7 +8,6 @@ namespace PCLStorage
     public enum FileAccess
     {
         Read,
-        ReadAndWrite
     }
 
     public interface IFile

@@ -11,8 +11,5 @@ namespace Plugin.InputKit.Shared.Validations
 {
     public interface IValidation
     {
-        string Message { get; }
-
-        bool Validate(object value);
     }
 }

@@ -11,10 +11,5 @@ namespace Plugin.Permissions.Abstractions
 {
     public enum PermissionStatus
     {
-        Denied,
-        Disabled,
-        Granted,
-        Restricted,
-        Unknown
     }
 }

@@ -5,8 +5,6 @@ namespace Xamarin.Essentials
     {
         Unknown,
         None,
-        Local,
-        ConstrainedInternet,
         Internet
     }
 

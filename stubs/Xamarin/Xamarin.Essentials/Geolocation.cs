@@ -30,11 +30,6 @@ namespace Xamarin.Essentials
             return Task.FromResult(Copy(DeviceLocation));
         }
 
-        public static Task<Location> GetLocationAsync()
-        {
-            return Task.FromResult(Copy(DeviceLocation));
-        }
-
         static Location Copy(Location location)
         {
             return location == null ? null : new Location(location.Latitude, location.Longitude);

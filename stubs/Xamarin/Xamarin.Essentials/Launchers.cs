@@ -27,10 +27,7 @@ namespace Xamarin.Essentials
     {
         None,
         Default,
-        Bicycling,
         Driving,
-        Transit,
-        Walking
     }
 
     public class MapLaunchOptions

@@ -39,14 +39,6 @@ namespace Xamarin.Essentials
             return Task.CompletedTask;
         }
 
-        public static bool Remove(string key)
-        {
-            lock (values)
-            {
-                return values.Remove(key);
-            }
-        }
-
         public static void RemoveAll()
         {
             lock (values)

@@ -8,8 +8,6 @@ namespace Xamarin.Forms.GoogleMaps
 {
     public class Map : View
     {
-        public static readonly BindableProperty MyLocationEnabledProperty = BindableProperty.Create(nameof(MyLocationEnabled), typeof(bool), typeof(Map), false);
-
         readonly ObservableCollection<Pin> pins = new ObservableCollection<Pin>();
 
         public event EventHandler<PinClickedEventArgs> PinClicked;
@@ -17,12 +15,6 @@ namespace Xamarin.Forms.GoogleMaps
         public IList<Pin> Pins
         {
             get { return pins; }
-        }
-
-        public bool MyLocationEnabled
-        {
-            get { return (bool)GetValue(MyLocationEnabledProperty); }
-            set { SetValue(MyLocationEnabledProperty, value); }
         }
 
         // The region the camera shows: the last one moved to.
@@ -67,8 +59,6 @@ namespace Xamarin.Forms.GoogleMaps
     {
         Generic,
         Place,
-        SavedPin,
-        SearchResult
     }
 
     public class Pin : BindableObject

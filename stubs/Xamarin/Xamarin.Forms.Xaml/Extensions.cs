@@ -127,8 +127,7 @@ namespace Xamarin.Forms.Xaml
             using (XmlReader reader = XmlReader.Create(stringReader))
             {
                 reader.MoveToContent();
-                return reader.GetAttribute("Class", XamlLoader.XamlNamespace2009)
-                    ?? reader.GetAttribute("Class", XamlLoader.XamlNamespace2006);
+                return reader.GetAttribute("Class", XamlLoader.XamlNamespace2009);
             }
         }
 

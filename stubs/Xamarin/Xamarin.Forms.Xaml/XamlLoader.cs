@@ -14,35 +14,12 @@ namespace Xamarin.Forms.Xaml
     {
         internal const string FormsNamespace = "http://xamarin.com/schemas/2014/forms";
         internal const string XamlNamespace2009 = "http://schemas.microsoft.com/winfx/2009/xaml";
-        internal const string XamlNamespace2006 = "http://schemas.microsoft.com/winfx/2006/xaml";
-        const string MarkupCompatibilityNamespace = "http://schemas.openxmlformats.org/markup-compatibility/2006";
-        const string FormsDesignNamespace = "http://xamarin.com/schemas/2014/forms/design";
-        const string BlendNamespace = "http://schemas.microsoft.com/expression/blend/2008";
 
         static readonly ConcurrentDictionary<string, Type> typeCache = new ConcurrentDictionary<string, Type>();
-
-        static readonly Dictionary<string, Type> XamlLanguageTypes = new Dictionary<string, Type>(StringComparer.Ordinal)
-        {
-            { "String", typeof(string) },
-            { "Object", typeof(object) },
-            { "Boolean", typeof(bool) },
-            { "Char", typeof(char) },
-            { "Byte", typeof(byte) },
-            { "Int16", typeof(short) },
-            { "Int32", typeof(int) },
-            { "Int64", typeof(long) },
-            { "Single", typeof(float) },
-            { "Double", typeof(double) },
-            { "Decimal", typeof(decimal) },
-            { "TimeSpan", typeof(TimeSpan) },
-            { "DateTime", typeof(DateTime) },
-            { "Uri", typeof(Uri) },
-        };
 
         readonly object root;
         readonly Type callingType;
         readonly string resourceName;
-        readonly HashSet<string> ignorableNamespaces = new HashSet<string>(StringComparer.Ordinal) { FormsDesignNamespace, BlendNamespace };
 
         XamlLoader(object root, Type callingType, string resourceName)
         {
@@ -66,19 +43,6 @@ namespace Xamarin.Forms.Xaml
 
             var loader = new XamlLoader(root, callingType, resourceName);
             XElement rootElement = document.Root;
-            XAttribute ignorable = rootElement.Attribute(XName.Get("Ignorable", MarkupCompatibilityNamespace));
-            if (ignorable != null)
-            {
-                foreach (string prefix in ignorable.Value.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries))
-                {
-                    XNamespace ignored = rootElement.GetNamespaceOfPrefix(prefix);
-                    if (ignored != null)
-                    {
-                        loader.ignorableNamespaces.Add(ignored.NamespaceName);
-                    }
-                }
-            }
-
             Type rootType = loader.ResolveElementType(rootElement);
             if (!rootType.IsInstanceOfType(root))
             {
@@ -109,7 +73,7 @@ namespace Xamarin.Forms.Xaml
                     continue;
                 }
 
-                ApplyAttribute(instance, element, attribute, scope);
+                ApplyAttribute(instance, element, attribute);
             }
 
             var content = new List<object>();
@@ -163,29 +127,24 @@ namespace Xamarin.Forms.Xaml
             }
 
             string ns = attribute.Name.NamespaceName;
-            if (ns == XamlNamespace2009 || ns == XamlNamespace2006)
+            if (ns == XamlNamespace2009)
             {
                 switch (attribute.Name.LocalName)
                 {
                     case "Name":
                     case "Class":
-                    case "DataType":
-                    case "Key":
-                    case "FieldModifier":
-                    case "ClassModifier":
-                    case "Uid":
                         return true;
                     default:
                         throw Error(attribute, "x:" + attribute.Name.LocalName + " is not supported by the stand-in XAML loader");
                 }
             }
 
-            return ns == MarkupCompatibilityNamespace || ns == XNamespace.Xml.NamespaceName || ignorableNamespaces.Contains(ns);
+            return false;
         }
 
         static XAttribute GetXamlAttribute(XElement element, string localName)
         {
-            return element.Attribute(XName.Get(localName, XamlNamespace2009)) ?? element.Attribute(XName.Get(localName, XamlNamespace2006));
+            return element.Attribute(XName.Get(localName, XamlNamespace2009));
         }
 
         static bool IsPropertyElement(XElement element)
@@ -202,39 +161,9 @@ namespace Xamarin.Forms.Xaml
                 return BuildDataTemplate(element, type);
             }
 
-            if (IsXamlLanguage(element.Name.NamespaceName) && element.Name.LocalName == "Array")
-            {
-                return BuildArray(element, scope);
-            }
-
-            if (IsXamlLanguage(element.Name.NamespaceName) && element.Name.LocalName == "Null")
-            {
-                return null;
-            }
-
-            bool simple = type == typeof(string) || type.IsPrimitive || type.IsEnum || type == typeof(decimal) || type == typeof(TimeSpan)
-                || type == typeof(DateTime) || type == typeof(Uri) || (type.IsValueType && !element.HasElements && !HasSettableAttributes(element));
-            if (simple)
-            {
-                string text = type == typeof(string) ? element.Value : element.Value.Trim();
-                object simpleValue = ConvertText(text, type, null, element, "the content of <" + element.Name.LocalName + ">");
-                XAttribute simpleName = GetXamlAttribute(element, "Name");
-                if (simpleName != null && !scope.TryRegister(simpleName.Value, simpleValue))
-                {
-                    throw Error(simpleName, "x:Name \"" + simpleName.Value + "\" is used twice in the same name scope");
-                }
-
-                return simpleValue;
-            }
-
             object instance = CreateInstance(type, element);
             Populate(instance, element, scope);
             return instance;
-        }
-
-        bool HasSettableAttributes(XElement element)
-        {
-            return element.Attributes().Any(a => !a.IsNamespaceDeclaration && a.Name.NamespaceName.Length == 0);
         }
 
         object CreateInstance(Type type, XElement element)
@@ -257,37 +186,6 @@ namespace Xamarin.Forms.Xaml
             {
                 throw Rethrow(element, "creating a " + type.FullName + " failed", exception.InnerException);
             }
-        }
-
-        object BuildArray(XElement element, XamlNameScope scope)
-        {
-            XAttribute typeAttribute = element.Attribute("Type");
-            if (typeAttribute == null)
-            {
-                throw Error(element, "x:Array needs Type=\"{x:Type prefix:Name}\"");
-            }
-
-            string typeName = typeAttribute.Value.Trim();
-            if (XamlMarkupExtension.IsMarkupExtension(typeName))
-            {
-                XamlMarkupExtension extension = XamlMarkupExtension.Parse(typeName);
-                typeName = extension.Positional.FirstOrDefault() ?? extension.Get("TypeName");
-            }
-
-            Type itemType = ResolveQualifiedType(typeName, element, typeAttribute);
-            var items = new List<object>();
-            foreach (XElement child in element.Elements())
-            {
-                items.Add(CoerceValue(BuildValue(child, scope), itemType, child, "an item of x:Array"));
-            }
-
-            Array array = Array.CreateInstance(itemType, items.Count);
-            for (int i = 0; i < items.Count; i++)
-            {
-                array.SetValue(items[i], i);
-            }
-
-            return array;
         }
 
         // <DataTemplate> holds its body unbuilt: each CreateContent() builds a new copy with a fresh name scope.
@@ -334,7 +232,7 @@ namespace Xamarin.Forms.Xaml
         void ValidateTemplateBody(XElement element)
         {
             Type type = ResolveElementType(element);
-            if (XamlReflection.IsOrDerivesFromCoreType(type, "DataTemplate") || IsXamlLanguage(element.Name.NamespaceName))
+            if (XamlReflection.IsOrDerivesFromCoreType(type, "DataTemplate"))
             {
                 return;
             }
@@ -381,7 +279,7 @@ namespace Xamarin.Forms.Xaml
 
         // ---- attributes -----------------------------------------------------------------------
 
-        void ApplyAttribute(object instance, XElement element, XAttribute attribute, XamlNameScope scope)
+        void ApplyAttribute(object instance, XElement element, XAttribute attribute)
         {
             string name = attribute.Name.LocalName;
             int dot = name.LastIndexOf('.');
@@ -389,13 +287,13 @@ namespace Xamarin.Forms.Xaml
             {
                 string ownerNamespace = attribute.Name.NamespaceName.Length > 0 ? attribute.Name.NamespaceName : element.GetDefaultNamespace().NamespaceName;
                 Type ownerType = ResolveType(ownerNamespace, name.Substring(0, dot), attribute);
-                ApplyQualifiedValue(instance, ownerType, name.Substring(dot + 1), attribute.Value, null, false, attribute, scope);
+                ApplyQualifiedValue(instance, ownerType, name.Substring(dot + 1), attribute.Value, null, false, attribute);
                 return;
             }
 
             if (attribute.Name.NamespaceName.Length > 0)
             {
-                throw Error(attribute, "attribute " + attribute.Name + " is in an unknown namespace (only xmlns prefixes for types, x:, mc: and d: are known)");
+                throw Error(attribute, "attribute " + attribute.Name + " is in an unknown namespace (only xmlns prefixes for types and x: are known)");
             }
 
             EventInfo eventInfo = XamlReflection.FindEvent(instance.GetType(), name);
@@ -412,11 +310,11 @@ namespace Xamarin.Forms.Xaml
                 throw Error(attribute, instance.GetType().FullName + " has no property, bindable property or event named " + name);
             }
 
-            ApplyMemberValue(instance, member, attribute.Value, null, false, attribute, scope);
+            ApplyMemberValue(instance, member, attribute.Value, null, false, attribute);
         }
 
         // Owner.Property: an attached bindable property (Grid.Row), or a plain property named with its type.
-        void ApplyQualifiedValue(object instance, Type ownerType, string propertyName, string text, object value, bool isObject, IXmlLineInfo where, XamlNameScope scope)
+        void ApplyQualifiedValue(object instance, Type ownerType, string propertyName, string text, object value, bool isObject, IXmlLineInfo where)
         {
             object bindableProperty = XamlReflection.FindBindableProperty(ownerType, propertyName);
             if (ownerType.IsInstanceOfType(instance))
@@ -424,7 +322,7 @@ namespace Xamarin.Forms.Xaml
                 XamlMember own = XamlReflection.FindMember(instance.GetType(), propertyName);
                 if (own != null)
                 {
-                    ApplyMemberValue(instance, own, text, value, isObject, where, scope);
+                    ApplyMemberValue(instance, own, text, value, isObject, where);
                     return;
                 }
             }
@@ -440,17 +338,17 @@ namespace Xamarin.Forms.Xaml
             }
 
             var member = new XamlMember(ownerType.Name + "." + propertyName, XamlReflection.GetReturnType(bindableProperty), null, bindableProperty);
-            ApplyMemberValue(instance, member, text, value, isObject, where, scope);
+            ApplyMemberValue(instance, member, text, value, isObject, where);
         }
 
         // Sets a member from attribute text (markup extensions included) or from a built object.
-        void ApplyMemberValue(object instance, XamlMember member, string text, object value, bool isObject, IXmlLineInfo where, XamlNameScope scope)
+        void ApplyMemberValue(object instance, XamlMember member, string text, object value, bool isObject, IXmlLineInfo where)
         {
             if (!isObject)
             {
                 if (XamlMarkupExtension.IsMarkupExtension(text))
                 {
-                    value = EvaluateMarkup(text, member, where, scope);
+                    value = EvaluateMarkup(text, where);
                     if (XamlReflection.IsOrDerivesFromCoreType(value == null ? null : value.GetType(), "BindingBase"))
                     {
                         if (member.BindableProperty == null || !XamlReflection.IsBindableObject(instance))
@@ -534,14 +432,14 @@ namespace Xamarin.Forms.Xaml
 
         // ---- markup extensions ----------------------------------------------------------------
 
-        object EvaluateMarkup(string text, XamlMember member, IXmlLineInfo where, XamlNameScope scope)
+        object EvaluateMarkup(string text, IXmlLineInfo where)
         {
             XamlMarkupExtension extension = XamlMarkupExtension.Parse(text);
             XElement context = ContextElement(where);
             switch (extension.Name)
             {
                 case "Binding":
-                    return CreateBinding(extension, where, scope);
+                    return CreateBinding(extension, where);
                 case "DataTemplate":
                     {
                         string typeName = extension.Positional.FirstOrDefault() ?? extension.Get("TypeName");
@@ -562,39 +460,11 @@ namespace Xamarin.Forms.Xaml
                     }
             }
 
-            int colon = extension.Name.IndexOf(':');
-            string prefix = colon > 0 ? extension.Name.Substring(0, colon) : string.Empty;
-            string localName = colon > 0 ? extension.Name.Substring(colon + 1) : extension.Name;
-            XNamespace ns = context == null ? null : (prefix.Length == 0 ? context.GetDefaultNamespace() : context.GetNamespaceOfPrefix(prefix));
-            if (ns != null && IsXamlLanguage(ns.NamespaceName))
-            {
-                switch (localName)
-                {
-                    case "Null":
-                        return null;
-                    case "Type":
-                        return ResolveQualifiedType(extension.Positional.FirstOrDefault() ?? extension.Get("TypeName"), context, where);
-                    case "Static":
-                        return EvaluateStatic(extension.Positional.FirstOrDefault() ?? extension.Get("Member"), context, where);
-                    case "Reference":
-                        {
-                            string name = extension.Positional.FirstOrDefault() ?? extension.Get("Name");
-                            object found;
-                            if (name == null || !scope.TryFind(name, out found))
-                            {
-                                throw Error(where, "{x:Reference " + name + "}: no element of that x:Name is defined before this point");
-                            }
-
-                            return found;
-                        }
-                }
-            }
-
             throw Error(where, "markup extension {" + extension.Name + "} is not supported by the stand-in XAML loader (it knows {Binding ...}, "
-                + "{DataTemplate prefix:Type}, {x:Null}, {x:Type}, {x:Static}, {x:Reference}; keep the XAML plain)");
+                + "{DataTemplate prefix:Type}; keep the XAML plain)");
         }
 
-        object CreateBinding(XamlMarkupExtension extension, IXmlLineInfo where, XamlNameScope scope)
+        object CreateBinding(XamlMarkupExtension extension, IXmlLineInfo where)
         {
             Type bindingType = XamlReflection.CoreType("Binding");
             if (bindingType == null)
@@ -609,7 +479,6 @@ namespace Xamarin.Forms.Xaml
             }
 
             var arguments = new Dictionary<string, object>(StringComparer.Ordinal) { { "path", path.Trim() } };
-            var properties = new Dictionary<string, object>(StringComparer.Ordinal);
             foreach (KeyValuePair<string, string> pair in extension.Named)
             {
                 switch (pair.Key)
@@ -634,28 +503,8 @@ namespace Xamarin.Forms.Xaml
                     case "StringFormat":
                         arguments["stringFormat"] = pair.Value;
                         break;
-                    case "Converter":
-                    case "ConverterParameter":
-                    case "Source":
-                    case "FallbackValue":
-                    case "TargetNullValue":
-                        {
-                            object value = XamlMarkupExtension.IsMarkupExtension(pair.Value) ? EvaluateMarkup(pair.Value, null, where, scope) : pair.Value;
-                            string argumentName = char.ToLowerInvariant(pair.Key[0]) + pair.Key.Substring(1);
-                            if (pair.Key == "Converter" || pair.Key == "ConverterParameter" || pair.Key == "Source")
-                            {
-                                arguments[argumentName] = value;
-                            }
-                            else
-                            {
-                                properties[pair.Key] = value;
-                            }
-
-                            break;
-                        }
-
                     default:
-                        throw Error(where, "{Binding} has no " + pair.Key + " in the stand-in XAML loader (Path, Mode, StringFormat, Source, Converter, ConverterParameter, FallbackValue, TargetNullValue)");
+                        throw Error(where, "{Binding} has no " + pair.Key + " in the stand-in XAML loader (Path, Mode, StringFormat)");
                 }
             }
 
@@ -685,7 +534,7 @@ namespace Xamarin.Forms.Xaml
             }
 
             object binding = Invoke(where, "creating a Binding", () => constructor.Invoke(values));
-            foreach (KeyValuePair<string, object> left in arguments.Select(a => new KeyValuePair<string, object>(char.ToUpperInvariant(a.Key[0]) + a.Key.Substring(1), a.Value)).Concat(properties))
+            foreach (KeyValuePair<string, object> left in arguments.Select(a => new KeyValuePair<string, object>(char.ToUpperInvariant(a.Key[0]) + a.Key.Substring(1), a.Value)))
             {
                 PropertyInfo property = bindingType.GetProperty(left.Key);
                 if (property == null || property.GetSetMethod() == null)
@@ -698,31 +547,6 @@ namespace Xamarin.Forms.Xaml
             }
 
             return binding;
-        }
-
-        object EvaluateStatic(string memberPath, XElement context, IXmlLineInfo where)
-        {
-            int dot = memberPath == null ? -1 : memberPath.LastIndexOf('.');
-            if (dot <= 0)
-            {
-                throw Error(where, "{x:Static} needs prefix:Type.Member");
-            }
-
-            Type owner = ResolveQualifiedType(memberPath.Substring(0, dot), context, where);
-            string memberName = memberPath.Substring(dot + 1);
-            FieldInfo field = owner.GetField(memberName, BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-            if (field != null)
-            {
-                return field.GetValue(null);
-            }
-
-            PropertyInfo property = owner.GetProperty(memberName, BindingFlags.Public | BindingFlags.Static | BindingFlags.FlattenHierarchy);
-            if (property != null)
-            {
-                return property.GetValue(null);
-            }
-
-            throw Error(where, owner.FullName + " has no public static field or property " + memberName);
         }
 
         // ---- property elements and content ----------------------------------------------------
@@ -960,17 +784,6 @@ namespace Xamarin.Forms.Xaml
                         + " (xmlns \"" + FormsNamespace + "\")");
                 }
             }
-            else if (IsXamlLanguage(namespaceUri))
-            {
-                if (localName == "Array" || localName == "Null")
-                {
-                    found = typeof(object);
-                }
-                else if (!XamlLanguageTypes.TryGetValue(localName, out found))
-                {
-                    throw Error(where, "x:" + localName + " is not supported by the stand-in XAML loader");
-                }
-            }
             else
             {
                 string clrNamespace = ParseClrNamespace(namespaceUri);
@@ -990,21 +803,12 @@ namespace Xamarin.Forms.Xaml
             return found;
         }
 
-        static bool IsXamlLanguage(string namespaceUri)
-        {
-            return namespaceUri == XamlNamespace2009 || namespaceUri == XamlNamespace2006;
-        }
-
         static string ParseClrNamespace(string namespaceUri)
         {
             string rest;
             if (namespaceUri.StartsWith("clr-namespace:", StringComparison.Ordinal))
             {
                 rest = namespaceUri.Substring("clr-namespace:".Length);
-            }
-            else if (namespaceUri.StartsWith("using:", StringComparison.Ordinal))
-            {
-                rest = namespaceUri.Substring("using:".Length);
             }
             else
             {

@@ -15,7 +15,7 @@ namespace Xamarin.Forms.Xaml
             Named = new List<KeyValuePair<string, string>>();
         }
 
-        // As written, e.g. "Binding", "DataTemplate", "x:Null".
+        // As written, e.g. "Binding", "DataTemplate".
         internal string Name { get; }
 
         internal List<string> Positional { get; }

@@ -154,11 +154,6 @@ namespace Xamarin.Forms.Xaml
             return (Type)GetMemberValue(bindableProperty, "ReturnType") ?? typeof(object);
         }
 
-        internal static string GetPropertyName(object bindableProperty)
-        {
-            return GetMemberValue(bindableProperty, "PropertyName") as string;
-        }
-
         static object GetMemberValue(object instance, string name)
         {
             Type type = instance.GetType();

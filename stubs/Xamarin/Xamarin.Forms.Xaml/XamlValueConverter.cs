@@ -73,26 +73,6 @@ namespace Xamarin.Forms.Xaml
                 return Convert.ChangeType(trimmed, targetType, CultureInfo.InvariantCulture);
             }
 
-            if (targetType == typeof(TimeSpan))
-            {
-                return TimeSpan.Parse(trimmed, CultureInfo.InvariantCulture);
-            }
-
-            if (targetType == typeof(DateTime))
-            {
-                return DateTime.Parse(trimmed, CultureInfo.InvariantCulture);
-            }
-
-            if (targetType == typeof(Uri))
-            {
-                return new Uri(trimmed, UriKind.RelativeOrAbsolute);
-            }
-
-            if (targetType == typeof(Type))
-            {
-                throw new FormatException("a Type is written {x:Type prefix:Name}");
-            }
-
             if (XamlReflection.IsCoreType(targetType, "Color"))
             {
                 return ConvertColor(trimmed, targetType);
@@ -116,15 +96,6 @@ namespace Xamarin.Forms.Xaml
             if (XamlReflection.IsOrDerivesFromCoreType(targetType, "ImageSource"))
             {
                 return ConvertImageSource(trimmed, targetType);
-            }
-
-            if (XamlReflection.IsCoreType(targetType, "WebViewSource"))
-            {
-                object source = ConvertWebViewSource(trimmed, targetType);
-                if (source != null)
-                {
-                    return source;
-                }
             }
 
             object converted;
@@ -184,12 +155,7 @@ namespace Xamarin.Forms.Xaml
             if (text.StartsWith("#", StringComparison.Ordinal))
             {
                 MethodInfo fromHex = colorType.GetMethod("FromHex", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
-                if (fromHex != null)
-                {
-                    return fromHex.Invoke(null, new object[] { text });
-                }
-
-                return ColorFromHex(text, colorType);
+                return fromHex.Invoke(null, new object[] { text });
             }
 
             string name = text.StartsWith("Color.", StringComparison.Ordinal) ? text.Substring("Color.".Length) : text;
@@ -200,44 +166,6 @@ namespace Xamarin.Forms.Xaml
             }
 
             throw new FormatException("'" + text + "' is neither a color name of " + colorType.FullName + " nor #RGB/#ARGB/#RRGGBB/#AARRGGBB");
-        }
-
-        static object ColorFromHex(string text, Type colorType)
-        {
-            string hex = text.Substring(1);
-            if (hex.Length == 3 || hex.Length == 4)
-            {
-                hex = string.Concat(hex.Select(c => new string(c, 2)));
-            }
-
-            if (hex.Length == 6)
-            {
-                hex = "FF" + hex;
-            }
-
-            if (hex.Length != 8)
-            {
-                throw new FormatException("'" + text + "' is not #RGB, #ARGB, #RRGGBB or #AARRGGBB");
-            }
-
-            uint argb = uint.Parse(hex, NumberStyles.HexNumber, CultureInfo.InvariantCulture);
-            double a = ((argb >> 24) & 0xFF) / 255.0;
-            double r = ((argb >> 16) & 0xFF) / 255.0;
-            double g = ((argb >> 8) & 0xFF) / 255.0;
-            double b = (argb & 0xFF) / 255.0;
-            ConstructorInfo constructor = colorType.GetConstructor(new[] { typeof(double), typeof(double), typeof(double), typeof(double) });
-            if (constructor != null)
-            {
-                return constructor.Invoke(new object[] { r, g, b, a });
-            }
-
-            MethodInfo fromRgba = colorType.GetMethod("FromRgba", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(double), typeof(double), typeof(double), typeof(double) }, null);
-            if (fromRgba != null)
-            {
-                return fromRgba.Invoke(null, new object[] { r, g, b, a });
-            }
-
-            throw new FormatException(colorType.FullName + " has neither FromHex(string) nor a (r, g, b, a) constructor");
         }
 
         static object ConvertThickness(string text, Type thicknessType)
@@ -352,20 +280,6 @@ namespace Xamarin.Forms.Xaml
         static object ConvertImageSource(string text, Type targetType)
         {
             Type imageSourceType = XamlReflection.CoreType("ImageSource");
-            Uri uri;
-            if (Uri.TryCreate(text, UriKind.Absolute, out uri) && uri.Scheme != "file")
-            {
-                MethodInfo fromUri = imageSourceType.GetMethod("FromUri", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(Uri) }, null);
-                if (fromUri != null && targetType.IsAssignableFrom(fromUri.ReturnType))
-                {
-                    object source = fromUri.Invoke(null, new object[] { uri });
-                    if (targetType.IsInstanceOfType(source))
-                    {
-                        return source;
-                    }
-                }
-            }
-
             MethodInfo fromFile = imageSourceType.GetMethod("FromFile", BindingFlags.Public | BindingFlags.Static, null, new[] { typeof(string) }, null);
             if (fromFile != null)
             {
@@ -383,25 +297,6 @@ namespace Xamarin.Forms.Xaml
             }
 
             throw new FormatException("no ImageSource.FromFile(string) or implicit operator gives a " + targetType.FullName + " from a string");
-        }
-
-        static object ConvertWebViewSource(string text, Type targetType)
-        {
-            Type urlSourceType = XamlReflection.CoreType("UrlWebViewSource");
-            if (urlSourceType == null || !targetType.IsAssignableFrom(urlSourceType))
-            {
-                return null;
-            }
-
-            object source = Activator.CreateInstance(urlSourceType);
-            PropertyInfo url = urlSourceType.GetProperty("Url");
-            if (url == null)
-            {
-                return null;
-            }
-
-            url.SetValue(source, text);
-            return source;
         }
 
         // Implicit operator from string; a public static member of that name; a System.ComponentModel converter.

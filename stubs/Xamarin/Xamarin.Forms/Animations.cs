@@ -9,16 +9,8 @@ namespace Xamarin.Forms
     public class Easing
     {
         public static readonly Easing Linear = new Easing(x => x);
-        public static readonly Easing SinOut = new Easing(x => Math.Sin(x * Math.PI * 0.5));
-        public static readonly Easing SinIn = new Easing(x => 1.0 - Math.Cos(x * Math.PI * 0.5));
-        public static readonly Easing SinInOut = new Easing(x => -Math.Cos(Math.PI * x) / 2.0 + 0.5);
         public static readonly Easing CubicIn = new Easing(x => x * x * x);
         public static readonly Easing CubicOut = new Easing(x => Math.Pow(x - 1.0, 3.0) + 1.0);
-        public static readonly Easing CubicInOut = new Easing(x => x < 0.5 ? Math.Pow(x * 2.0, 3.0) / 2.0 : (Math.Pow((x - 1) * 2.0, 3.0) + 2.0) / 2.0);
-        public static readonly Easing BounceOut = new Easing(x => 1 - Math.Abs(Math.Cos(x * 4.5 * Math.PI)) * (1 - x));
-        public static readonly Easing BounceIn = new Easing(x => Math.Abs(Math.Cos((1 - x) * 4.5 * Math.PI)) * x);
-        public static readonly Easing SpringIn = new Easing(x => x * x * ((1.70158 + 1) * x - 1.70158));
-        public static readonly Easing SpringOut = new Easing(x => (x - 1) * (x - 1) * ((1.70158 + 1) * (x - 1) + 1.70158) + 1);
 
         readonly Func<double, double> easingFunc;
 
@@ -26,8 +18,6 @@ namespace Xamarin.Forms
         {
             this.easingFunc = easingFunc ?? throw new ArgumentNullException(nameof(easingFunc));
         }
-
-        public double Ease(double v) => easingFunc(v);
 
         public static implicit operator Easing(Func<double, double> func) => new Easing(func);
     }
@@ -66,11 +56,6 @@ namespace Xamarin.Forms
             return this;
         }
 
-        public Animation WithConcurrent(Animation animation, double beginAt = 0, double finishAt = 1)
-        {
-            return Insert(beginAt, finishAt, animation);
-        }
-
         public void Commit(IAnimatable owner, string name, uint rate = 16, uint length = 250, Easing easing = null,
             Action<double, bool> finished = null, Func<bool> repeat = null)
         {
@@ -95,45 +80,10 @@ namespace Xamarin.Forms
     {
         static readonly Task<bool> Completed = Task.FromResult(false);
 
-        public static Task<bool> FadeTo(this VisualElement view, double opacity, uint length = 250, Easing easing = null)
-        {
-            view.Opacity = opacity;
-            return Completed;
-        }
-
         public static Task<bool> ScaleTo(this VisualElement view, double scale, uint length = 250, Easing easing = null)
         {
             view.Scale = scale;
             return Completed;
-        }
-
-        public static Task<bool> RelScaleTo(this VisualElement view, double dscale, uint length = 250, Easing easing = null)
-        {
-            view.Scale += dscale;
-            return Completed;
-        }
-
-        public static Task<bool> RotateTo(this VisualElement view, double rotation, uint length = 250, Easing easing = null)
-        {
-            view.Rotation = rotation;
-            return Completed;
-        }
-
-        public static Task<bool> RelRotateTo(this VisualElement view, double drotation, uint length = 250, Easing easing = null)
-        {
-            view.Rotation += drotation;
-            return Completed;
-        }
-
-        public static Task<bool> TranslateTo(this VisualElement view, double x, double y, uint length = 250, Easing easing = null)
-        {
-            view.TranslationX = x;
-            view.TranslationY = y;
-            return Completed;
-        }
-
-        public static void CancelAnimations(this VisualElement view)
-        {
         }
     }
 }

@@ -77,14 +77,6 @@ namespace Xamarin.Forms
         {
         }
 
-        protected virtual void OnSleep()
-        {
-        }
-
-        protected virtual void OnResume()
-        {
-        }
-
         static Dictionary<string, object> LoadProperties()
         {
             var result = new Dictionary<string, object>();

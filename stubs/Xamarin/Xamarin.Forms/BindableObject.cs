@@ -46,7 +46,6 @@ namespace Xamarin.Forms
         public Type DeclaringType { get; }
         public object DefaultValue { get; }
         public BindingMode DefaultBindingMode { get; }
-        public bool IsReadOnly => false;
 
         internal bool IsAttached { get; }
         internal ValidateValueDelegate ValidateValue { get; }
@@ -167,17 +166,6 @@ namespace Xamarin.Forms
         public void SetValue(BindableProperty property, object value)
         {
             SetValueCore(property, value, SetValueFlags.None);
-        }
-
-        public bool IsSet(BindableProperty property) => values.ContainsKey(property);
-
-        public void ClearValue(BindableProperty property)
-        {
-            object oldValue = GetValue(property);
-            values.Remove(property);
-            object newValue = GetValue(property);
-            if (property == BindingContextProperty) bindingContextSetLocally = false;
-            if (!Equals(oldValue, newValue)) RaiseChanged(property, oldValue, newValue);
         }
 
         public void SetBinding(BindableProperty targetProperty, BindingBase binding)

@@ -16,54 +16,36 @@ namespace Xamarin.Forms
         TwoWay,
         OneWay,
         OneWayToSource,
-        OneTime,
-    }
-
-    public interface IValueConverter
-    {
-        object Convert(object value, Type targetType, object parameter, CultureInfo culture);
-        object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture);
     }
 
     public abstract class BindingBase
     {
         public BindingMode Mode { get; set; }
         public string StringFormat { get; set; }
-        public object TargetNullValue { get; set; }
-        public object FallbackValue { get; set; }
     }
 
     public sealed class Binding : BindingBase
     {
         public const string SelfPath = ".";
 
-        public Binding()
-        {
-        }
-
-        public Binding(string path, BindingMode mode = BindingMode.Default, IValueConverter converter = null, object converterParameter = null,
+        public Binding(string path, BindingMode mode = BindingMode.Default,
             string stringFormat = null, object source = null)
         {
             Path = path;
             Mode = mode;
-            Converter = converter;
-            ConverterParameter = converterParameter;
             StringFormat = stringFormat;
             Source = source;
         }
 
         public string Path { get; set; }
-        public IValueConverter Converter { get; set; }
-        public object ConverterParameter { get; set; }
         public object Source { get; set; }
     }
 
     public static class BindableObjectExtensions
     {
-        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path, BindingMode mode = BindingMode.Default,
-            IValueConverter converter = null, string stringFormat = null)
+        public static void SetBinding(this BindableObject self, BindableProperty targetProperty, string path)
         {
-            self.SetBinding(targetProperty, new Binding(path, mode, converter, stringFormat: stringFormat));
+            self.SetBinding(targetProperty, new Binding(path));
         }
     }
 
@@ -110,7 +92,7 @@ namespace Xamarin.Forms
                 UpdateSource();
                 return;
             }
-            if (!resolved) value = binding.FallbackValue ?? property.DefaultValue;
+            if (!resolved) value = property.DefaultValue;
             else value = ToTarget(value);
             target.SetValueCore(property, value, SetValueFlags.FromBinding);
         }
@@ -130,7 +112,6 @@ namespace Xamarin.Forms
             object value = target.GetValue(property);
             Type sourceType = leaf.GetValueType(owner);
             if (sourceType == null) return;
-            if (binding.Converter != null) value = binding.Converter.ConvertBack(value, sourceType, binding.ConverterParameter, CultureInfo.CurrentUICulture);
             if (!ValueConversion.TryConvert(ref value, sourceType)) return;
             updatingSource = true;
             try
@@ -145,8 +126,6 @@ namespace Xamarin.Forms
 
         object ToTarget(object value)
         {
-            if (binding.Converter != null) value = binding.Converter.Convert(value, property.ReturnType, binding.ConverterParameter, CultureInfo.CurrentUICulture);
-            if (value == null && binding.TargetNullValue != null) value = binding.TargetNullValue;
             if (binding.StringFormat != null && value != null) value = string.Format(CultureInfo.CurrentCulture, binding.StringFormat, value);
             return value;
         }

@@ -73,16 +73,10 @@ namespace Xamarin.Forms
     public class TextCell : Cell
     {
         public static readonly BindableProperty TextProperty = BindableProperty.Create(nameof(Text), typeof(string), typeof(TextCell), null);
-        public static readonly BindableProperty DetailProperty = BindableProperty.Create(nameof(Detail), typeof(string), typeof(TextCell), null);
-        public static readonly BindableProperty TextColorProperty = BindableProperty.Create(nameof(TextColor), typeof(Color), typeof(TextCell), Color.Default);
-        public static readonly BindableProperty DetailColorProperty = BindableProperty.Create(nameof(DetailColor), typeof(Color), typeof(TextCell), Color.Default);
         public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(TextCell), null);
         public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(TextCell), null);
 
         public string Text { get => (string)GetValue(TextProperty); set => SetValue(TextProperty, value); }
-        public string Detail { get => (string)GetValue(DetailProperty); set => SetValue(DetailProperty, value); }
-        public Color TextColor { get => (Color)GetValue(TextColorProperty); set => SetValue(TextColorProperty, value); }
-        public Color DetailColor { get => (Color)GetValue(DetailColorProperty); set => SetValue(DetailColorProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
 
@@ -201,7 +195,6 @@ namespace Xamarin.Forms
     {
         RetainElement,
         RecycleElement,
-        RecycleElementAndDataTemplate,
     }
 
     public class ListView : ItemsView<Cell>
@@ -210,16 +203,10 @@ namespace Xamarin.Forms
             propertyChanged: (bindable, oldValue, newValue) => ((ListView)bindable).OnSelectedItemChanged(newValue));
         public static readonly BindableProperty SelectionModeProperty = BindableProperty.Create(nameof(SelectionMode), typeof(ListViewSelectionMode), typeof(ListView), ListViewSelectionMode.Single);
         public static readonly BindableProperty HasUnevenRowsProperty = BindableProperty.Create(nameof(HasUnevenRows), typeof(bool), typeof(ListView), false);
-        public static readonly BindableProperty RowHeightProperty = BindableProperty.Create(nameof(RowHeight), typeof(int), typeof(ListView), -1);
-        public static readonly BindableProperty SeparatorVisibilityProperty = BindableProperty.Create(nameof(SeparatorVisibility), typeof(SeparatorVisibility), typeof(ListView), SeparatorVisibility.Default);
-        public static readonly BindableProperty SeparatorColorProperty = BindableProperty.Create(nameof(SeparatorColor), typeof(Color), typeof(ListView), Color.Default);
         public static readonly BindableProperty IsPullToRefreshEnabledProperty = BindableProperty.Create(nameof(IsPullToRefreshEnabled), typeof(bool), typeof(ListView), false);
         public static readonly BindableProperty IsRefreshingProperty = BindableProperty.Create(nameof(IsRefreshing), typeof(bool), typeof(ListView), false, BindingMode.TwoWay);
         public static readonly BindableProperty RefreshCommandProperty = BindableProperty.Create(nameof(RefreshCommand), typeof(ICommand), typeof(ListView), null);
-        public static readonly BindableProperty RefreshControlColorProperty = BindableProperty.Create(nameof(RefreshControlColor), typeof(Color), typeof(ListView), Color.Default);
         public static readonly BindableProperty HeaderProperty = BindableProperty.Create(nameof(Header), typeof(object), typeof(ListView), null);
-        public static readonly BindableProperty FooterProperty = BindableProperty.Create(nameof(Footer), typeof(object), typeof(ListView), null);
-        public static readonly BindableProperty IsGroupingEnabledProperty = BindableProperty.Create(nameof(IsGroupingEnabled), typeof(bool), typeof(ListView), false);
 
         public ListView()
         {
@@ -237,16 +224,10 @@ namespace Xamarin.Forms
         public object SelectedItem { get => GetValue(SelectedItemProperty); set => SetValue(SelectedItemProperty, value); }
         public ListViewSelectionMode SelectionMode { get => (ListViewSelectionMode)GetValue(SelectionModeProperty); set => SetValue(SelectionModeProperty, value); }
         public bool HasUnevenRows { get => (bool)GetValue(HasUnevenRowsProperty); set => SetValue(HasUnevenRowsProperty, value); }
-        public int RowHeight { get => (int)GetValue(RowHeightProperty); set => SetValue(RowHeightProperty, value); }
-        public SeparatorVisibility SeparatorVisibility { get => (SeparatorVisibility)GetValue(SeparatorVisibilityProperty); set => SetValue(SeparatorVisibilityProperty, value); }
-        public Color SeparatorColor { get => (Color)GetValue(SeparatorColorProperty); set => SetValue(SeparatorColorProperty, value); }
         public bool IsPullToRefreshEnabled { get => (bool)GetValue(IsPullToRefreshEnabledProperty); set => SetValue(IsPullToRefreshEnabledProperty, value); }
         public bool IsRefreshing { get => (bool)GetValue(IsRefreshingProperty); set => SetValue(IsRefreshingProperty, value); }
         public ICommand RefreshCommand { get => (ICommand)GetValue(RefreshCommandProperty); set => SetValue(RefreshCommandProperty, value); }
-        public Color RefreshControlColor { get => (Color)GetValue(RefreshControlColorProperty); set => SetValue(RefreshControlColorProperty, value); }
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
-        public object Footer { get => GetValue(FooterProperty); set => SetValue(FooterProperty, value); }
-        public bool IsGroupingEnabled { get => (bool)GetValue(IsGroupingEnabledProperty); set => SetValue(IsGroupingEnabledProperty, value); }
 
         // Settable here so that XAML may write CachingStrategy="RecycleElement" (XF's loader treats it as the constructor argument).
         public ListViewCachingStrategy CachingStrategy { get; set; }
@@ -272,11 +253,6 @@ namespace Xamarin.Forms
             if (command != null && command.CanExecute(null)) command.Execute(null);
         }
 
-        public void EndRefresh()
-        {
-            IsRefreshing = false;
-        }
-
         protected override Cell CreateDefault(object item) => new TextCell { Text = item?.ToString() };
 
         void OnSelectedItemChanged(object item)
@@ -285,61 +261,12 @@ namespace Xamarin.Forms
         }
     }
 
-    public interface IItemsLayout
-    {
-    }
-
-    public enum ItemsLayoutOrientation
-    {
-        Vertical,
-        Horizontal,
-    }
-
-    public abstract class ItemsLayout : BindableObject, IItemsLayout
-    {
-        protected ItemsLayout(ItemsLayoutOrientation orientation)
-        {
-            Orientation = orientation;
-        }
-
-        public ItemsLayoutOrientation Orientation { get; }
-    }
-
-    public class LinearItemsLayout : ItemsLayout
-    {
-        public static readonly IItemsLayout Vertical = new LinearItemsLayout(ItemsLayoutOrientation.Vertical);
-        public static readonly IItemsLayout Horizontal = new LinearItemsLayout(ItemsLayoutOrientation.Horizontal);
-
-        public LinearItemsLayout(ItemsLayoutOrientation orientation) : base(orientation)
-        {
-        }
-
-        public double ItemSpacing { get; set; }
-    }
-
-    public class GridItemsLayout : ItemsLayout
-    {
-        public GridItemsLayout(ItemsLayoutOrientation orientation) : this(1, orientation)
-        {
-        }
-
-        public GridItemsLayout(int span, ItemsLayoutOrientation orientation) : base(orientation)
-        {
-            Span = span;
-        }
-
-        public int Span { get; set; }
-        public double VerticalItemSpacing { get; set; }
-        public double HorizontalItemSpacing { get; set; }
-    }
-
     public abstract class ItemsView : View
     {
         public static readonly BindableProperty ItemsSourceProperty = BindableProperty.Create(nameof(ItemsSource), typeof(IEnumerable), typeof(ItemsView), null,
             propertyChanged: (bindable, oldValue, newValue) => ((ItemsView)bindable).OnItemsSourceChanged((IEnumerable)newValue));
         public static readonly BindableProperty ItemTemplateProperty = BindableProperty.Create(nameof(ItemTemplate), typeof(DataTemplate), typeof(ItemsView), null,
             propertyChanged: (bindable, oldValue, newValue) => ((ItemsView)bindable).templatedItems.SetTemplate((DataTemplate)newValue));
-        public static readonly BindableProperty EmptyViewProperty = BindableProperty.Create(nameof(EmptyView), typeof(object), typeof(ItemsView), null);
 
         readonly TemplatedItems<View> templatedItems;
 
@@ -350,7 +277,6 @@ namespace Xamarin.Forms
 
         public IEnumerable ItemsSource { get => (IEnumerable)GetValue(ItemsSourceProperty); set => SetValue(ItemsSourceProperty, value); }
         public DataTemplate ItemTemplate { get => (DataTemplate)GetValue(ItemTemplateProperty); set => SetValue(ItemTemplateProperty, value); }
-        public object EmptyView { get => GetValue(EmptyViewProperty); set => SetValue(EmptyViewProperty, value); }
 
         // The views made from ItemTemplate for the current items (what would be on screen, all of them).
         public IReadOnlyList<View> TemplatedItems => templatedItems.Visuals;
@@ -364,12 +290,8 @@ namespace Xamarin.Forms
     public class StructuredItemsView : ItemsView
     {
         public static readonly BindableProperty HeaderProperty = BindableProperty.Create(nameof(Header), typeof(object), typeof(StructuredItemsView), null);
-        public static readonly BindableProperty FooterProperty = BindableProperty.Create(nameof(Footer), typeof(object), typeof(StructuredItemsView), null);
-        public static readonly BindableProperty ItemsLayoutProperty = BindableProperty.Create(nameof(ItemsLayout), typeof(IItemsLayout), typeof(StructuredItemsView), LinearItemsLayout.Vertical);
 
         public object Header { get => GetValue(HeaderProperty); set => SetValue(HeaderProperty, value); }
-        public object Footer { get => GetValue(FooterProperty); set => SetValue(FooterProperty, value); }
-        public IItemsLayout ItemsLayout { get => (IItemsLayout)GetValue(ItemsLayoutProperty); set => SetValue(ItemsLayoutProperty, value); }
     }
 
     public class SelectableItemsView : StructuredItemsView
@@ -401,9 +323,6 @@ namespace Xamarin.Forms
 
     public class GroupableItemsView : SelectableItemsView
     {
-        public static readonly BindableProperty IsGroupedProperty = BindableProperty.Create(nameof(IsGrouped), typeof(bool), typeof(GroupableItemsView), false);
-
-        public bool IsGrouped { get => (bool)GetValue(IsGroupedProperty); set => SetValue(IsGroupedProperty, value); }
     }
 
     public class CollectionView : GroupableItemsView
@@ -441,20 +360,12 @@ namespace Xamarin.Forms
             propertyChanged: (bindable, oldValue, newValue) => ((CarouselView)bindable).OnPositionChanged((int)oldValue, (int)newValue));
         public static readonly BindableProperty CurrentItemProperty = BindableProperty.Create(nameof(CurrentItem), typeof(object), typeof(CarouselView), null, BindingMode.TwoWay,
             propertyChanged: (bindable, oldValue, newValue) => ((CarouselView)bindable).OnCurrentItemChanged(oldValue, newValue));
-        public static readonly BindableProperty LoopProperty = BindableProperty.Create(nameof(Loop), typeof(bool), typeof(CarouselView), true);
-        public static readonly BindableProperty IsSwipeEnabledProperty = BindableProperty.Create(nameof(IsSwipeEnabled), typeof(bool), typeof(CarouselView), true);
-        public static readonly BindableProperty PeekAreaInsetsProperty = BindableProperty.Create(nameof(PeekAreaInsets), typeof(Thickness), typeof(CarouselView), default(Thickness));
-        public static readonly BindableProperty ItemsLayoutProperty = BindableProperty.Create(nameof(ItemsLayout), typeof(IItemsLayout), typeof(CarouselView), LinearItemsLayout.Horizontal);
 
         public event EventHandler<CurrentItemChangedEventArgs> CurrentItemChanged;
         public event EventHandler<PositionChangedEventArgs> PositionChanged;
 
         public int Position { get => (int)GetValue(PositionProperty); set => SetValue(PositionProperty, value); }
         public object CurrentItem { get => GetValue(CurrentItemProperty); set => SetValue(CurrentItemProperty, value); }
-        public bool Loop { get => (bool)GetValue(LoopProperty); set => SetValue(LoopProperty, value); }
-        public bool IsSwipeEnabled { get => (bool)GetValue(IsSwipeEnabledProperty); set => SetValue(IsSwipeEnabledProperty, value); }
-        public Thickness PeekAreaInsets { get => (Thickness)GetValue(PeekAreaInsetsProperty); set => SetValue(PeekAreaInsetsProperty, value); }
-        public IItemsLayout ItemsLayout { get => (IItemsLayout)GetValue(ItemsLayoutProperty); set => SetValue(ItemsLayoutProperty, value); }
 
         internal override void OnItemsSourceChanged(IEnumerable newValue)
         {

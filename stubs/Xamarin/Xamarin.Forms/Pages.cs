@@ -11,8 +11,6 @@ namespace Xamarin.Forms
     {
         public static readonly BindableProperty TitleProperty = BindableProperty.Create(nameof(Title), typeof(string), typeof(Page), null);
         public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(Page), null);
-        public static readonly BindableProperty BackgroundImageSourceProperty = BindableProperty.Create(nameof(BackgroundImageSource), typeof(ImageSource), typeof(Page), null);
-        public static readonly BindableProperty PaddingProperty = BindableProperty.Create(nameof(Padding), typeof(Thickness), typeof(Page), default(Thickness));
         public static readonly BindableProperty IsBusyProperty = BindableProperty.Create(nameof(IsBusy), typeof(bool), typeof(Page), false);
 
         // Every dialog shown ("<title>: <message>" for an alert, "<title>: <button>, <button>..." for an action sheet)
@@ -20,23 +18,14 @@ namespace Xamarin.Forms
         public static readonly List<string> Dialogs = new List<string>();
         public static readonly Queue<object> DialogAnswers = new Queue<object>();
 
-        readonly ElementCollection<ToolbarItem> toolbarItems;
         bool hasAppeared;
-
-        public Page()
-        {
-            toolbarItems = new ElementCollection<ToolbarItem>(this);
-        }
 
         public event EventHandler Appearing;
         public event EventHandler Disappearing;
 
         public string Title { get => (string)GetValue(TitleProperty); set => SetValue(TitleProperty, value); }
         public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
-        public ImageSource BackgroundImageSource { get => (ImageSource)GetValue(BackgroundImageSourceProperty); set => SetValue(BackgroundImageSourceProperty, value); }
-        public Thickness Padding { get => (Thickness)GetValue(PaddingProperty); set => SetValue(PaddingProperty, value); }
         public bool IsBusy { get => (bool)GetValue(IsBusyProperty); set => SetValue(IsBusyProperty, value); }
-        public IList<ToolbarItem> ToolbarItems => toolbarItems;
 
         // True between SendAppearing and SendDisappearing: the page is on screen.
         internal bool HasAppeared => hasAppeared;
@@ -138,10 +127,6 @@ namespace Xamarin.Forms
     public class NavigationPage : Page
     {
         public static readonly BindableProperty HasNavigationBarProperty = BindableProperty.CreateAttached("HasNavigationBar", typeof(bool), typeof(NavigationPage), true);
-        public static readonly BindableProperty HasBackButtonProperty = BindableProperty.CreateAttached("HasBackButton", typeof(bool), typeof(NavigationPage), true);
-        public static readonly BindableProperty BackButtonTitleProperty = BindableProperty.CreateAttached("BackButtonTitle", typeof(string), typeof(NavigationPage), null);
-        public static readonly BindableProperty BarBackgroundColorProperty = BindableProperty.Create(nameof(BarBackgroundColor), typeof(Color), typeof(NavigationPage), Color.Default);
-        public static readonly BindableProperty BarTextColorProperty = BindableProperty.Create(nameof(BarTextColor), typeof(Color), typeof(NavigationPage), Color.Default);
 
         public NavigationPage()
         {
@@ -160,19 +145,9 @@ namespace Xamarin.Forms
         public event EventHandler<NavigationEventArgs> Popped;
 
         public Page CurrentPage => StackNavigation.Top;
-        public Page RootPage => StackNavigation.Root;
-        public Color BarBackgroundColor { get => (Color)GetValue(BarBackgroundColorProperty); set => SetValue(BarBackgroundColorProperty, value); }
-        public Color BarTextColor { get => (Color)GetValue(BarTextColorProperty); set => SetValue(BarTextColorProperty, value); }
 
         internal PageStackNavigation StackNavigation { get; }
         internal override Page ShownChild => CurrentPage;
-
-        public static bool GetHasNavigationBar(BindableObject page) => (bool)page.GetValue(HasNavigationBarProperty);
-        public static void SetHasNavigationBar(BindableObject page, bool value) => page.SetValue(HasNavigationBarProperty, value);
-        public static bool GetHasBackButton(Page page) => (bool)page.GetValue(HasBackButtonProperty);
-        public static void SetHasBackButton(Page page, bool value) => page.SetValue(HasBackButtonProperty, value);
-        public static string GetBackButtonTitle(BindableObject page) => (string)page.GetValue(BackButtonTitleProperty);
-        public static void SetBackButtonTitle(BindableObject page, string value) => page.SetValue(BackButtonTitleProperty, value);
 
         public Task PushAsync(Page page) => StackNavigation.PushAsync(page);
         public Task PushAsync(Page page, bool animated) => StackNavigation.PushAsync(page);
@@ -204,7 +179,6 @@ namespace Xamarin.Forms
         public static readonly BindableProperty IconImageSourceProperty = BindableProperty.Create(nameof(IconImageSource), typeof(ImageSource), typeof(MenuItem), null);
         public static readonly BindableProperty CommandProperty = BindableProperty.Create(nameof(Command), typeof(ICommand), typeof(MenuItem), null);
         public static readonly BindableProperty CommandParameterProperty = BindableProperty.Create(nameof(CommandParameter), typeof(object), typeof(MenuItem), null);
-        public static readonly BindableProperty IsDestructiveProperty = BindableProperty.Create(nameof(IsDestructive), typeof(bool), typeof(MenuItem), false);
         public static readonly BindableProperty IsEnabledProperty = BindableProperty.Create(nameof(IsEnabled), typeof(bool), typeof(MenuItem), true);
 
         public event EventHandler Clicked;
@@ -213,7 +187,6 @@ namespace Xamarin.Forms
         public ImageSource IconImageSource { get => (ImageSource)GetValue(IconImageSourceProperty); set => SetValue(IconImageSourceProperty, value); }
         public ICommand Command { get => (ICommand)GetValue(CommandProperty); set => SetValue(CommandProperty, value); }
         public object CommandParameter { get => GetValue(CommandParameterProperty); set => SetValue(CommandParameterProperty, value); }
-        public bool IsDestructive { get => (bool)GetValue(IsDestructiveProperty); set => SetValue(IsDestructiveProperty, value); }
         public bool IsEnabled { get => (bool)GetValue(IsEnabledProperty); set => SetValue(IsEnabledProperty, value); }
 
         // A touch on the item (in the flyout or the toolbar).
@@ -224,18 +197,5 @@ namespace Xamarin.Forms
             if (command != null && command.CanExecute(CommandParameter)) command.Execute(CommandParameter);
             Clicked?.Invoke(this, EventArgs.Empty);
         }
-    }
-
-    public enum ToolbarItemOrder
-    {
-        Default,
-        Primary,
-        Secondary,
-    }
-
-    public class ToolbarItem : MenuItem
-    {
-        public ToolbarItemOrder Order { get; set; }
-        public int Priority { get; set; }
     }
 }

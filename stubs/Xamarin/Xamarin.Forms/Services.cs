@@ -27,32 +27,10 @@ namespace Xamarin.Forms
             Deliver(sender, message, typeof(TSender), null, null);
         }
 
-        public static void Send<TSender, TArgs>(TSender sender, string message, TArgs args) where TSender : class
-        {
-            if (sender == null) throw new ArgumentNullException(nameof(sender));
-            Deliver(sender, message, typeof(TSender), typeof(TArgs), args);
-        }
-
         public static void Subscribe<TSender>(object subscriber, string message, Action<TSender> callback, TSender source = null) where TSender : class
         {
             if (callback == null) throw new ArgumentNullException(nameof(callback));
             Add(subscriber, message, typeof(TSender), null, source, (sender, args) => callback((TSender)sender));
-        }
-
-        public static void Subscribe<TSender, TArgs>(object subscriber, string message, Action<TSender, TArgs> callback, TSender source = null) where TSender : class
-        {
-            if (callback == null) throw new ArgumentNullException(nameof(callback));
-            Add(subscriber, message, typeof(TSender), typeof(TArgs), source, (sender, args) => callback((TSender)sender, (TArgs)args));
-        }
-
-        public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
-        {
-            Remove(subscriber, message, typeof(TSender), null);
-        }
-
-        public static void Unsubscribe<TSender, TArgs>(object subscriber, string message) where TSender : class
-        {
-            Remove(subscriber, message, typeof(TSender), typeof(TArgs));
         }
 
         // The real one has this for its own tests: a test's new App starts with no subscriber left over.
@@ -69,14 +47,6 @@ namespace Xamarin.Forms
             lock (subscriptions)
             {
                 subscriptions.Add(new Subscription { Subscriber = subscriber, Message = message, SenderType = senderType, ArgsType = argsType, Source = source, Callback = callback });
-            }
-        }
-
-        static void Remove(object subscriber, string message, Type senderType, Type argsType)
-        {
-            lock (subscriptions)
-            {
-                subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.SenderType == senderType && s.ArgsType == argsType);
             }
         }
 
@@ -100,7 +70,6 @@ namespace Xamarin.Forms
     public enum DependencyFetchTarget
     {
         GlobalInstance,
-        NewInstance,
     }
 
     public static class DependencyService
@@ -137,16 +106,6 @@ namespace Xamarin.Forms
             return (T)Activator.CreateInstance(implementation.Type);
         }
 
-        public static void Register<T>() where T : class
-        {
-            lock (gate)
-            {
-                if (registeredTypes.Contains(typeof(T))) return;
-                registeredTypes.Add(typeof(T));
-                foreach (Type key in implementations.Where(pair => pair.Value == null).Select(pair => pair.Key).ToList()) implementations.Remove(key);
-            }
-        }
-
         public static void Register<T, TImpl>() where T : class where TImpl : class, T
         {
             lock (gate) implementations[typeof(T)] = new Implementation { Type = typeof(TImpl) };
@@ -160,7 +119,6 @@ namespace Xamarin.Forms
 
     public static class Device
     {
-        public const string iOS = "iOS";
         public const string Android = "Android";
 
         static readonly HashSet<Timer> timers = new HashSet<Timer>();
@@ -254,7 +212,5 @@ namespace Xamarin.Forms
 
         // Runs the action at once, on the caller's thread.
         public void Execute(object parameter) => execute(parameter);
-
-        public void ChangeCanExecute() => CanExecuteChanged?.Invoke(this, EventArgs.Empty);
     }
 }

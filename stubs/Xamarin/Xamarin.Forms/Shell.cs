@@ -11,34 +11,6 @@ namespace Xamarin.Forms
     {
         Disabled,
         Flyout,
-        Locked,
-    }
-
-    public enum FlyoutHeaderBehavior
-    {
-        Default,
-        Fixed,
-        Scroll,
-        CollapseOnScroll,
-    }
-
-    public enum FlyoutDisplayOptions
-    {
-        AsSingleItem,
-        AsMultipleItems,
-    }
-
-    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true, Inherited = true)]
-    public class QueryPropertyAttribute : Attribute
-    {
-        public QueryPropertyAttribute(string name, string queryId)
-        {
-            Name = name;
-            QueryId = queryId;
-        }
-
-        public string Name { get; }
-        public string QueryId { get; }
     }
 
     public static class Routing
@@ -50,39 +22,6 @@ namespace Xamarin.Forms
             if (string.IsNullOrWhiteSpace(route)) throw new ArgumentNullException(nameof(route));
             lock (routes) routes[route] = type ?? throw new ArgumentNullException(nameof(type));
         }
-
-        public static void UnRegisterRoute(string route)
-        {
-            lock (routes) routes.Remove(route);
-        }
-
-        internal static Page CreatePage(string route)
-        {
-            Type type;
-            lock (routes)
-            {
-                if (!routes.TryGetValue(route, out type)) return null;
-            }
-            return (Page)Activator.CreateInstance(type);
-        }
-    }
-
-    public class ShellNavigationState
-    {
-        public ShellNavigationState(string location)
-        {
-            Location = new Uri(location ?? string.Empty, UriKind.RelativeOrAbsolute);
-        }
-
-        public ShellNavigationState(Uri location)
-        {
-            Location = location;
-        }
-
-        public Uri Location { get; }
-
-        public static implicit operator ShellNavigationState(string value) => new ShellNavigationState(value);
-        public static implicit operator ShellNavigationState(Uri uri) => new ShellNavigationState(uri);
     }
 
     public class BaseShellItem : NavigableElement
@@ -119,9 +58,6 @@ namespace Xamarin.Forms
 
     public class ShellGroupItem : BaseShellItem
     {
-        public static readonly BindableProperty FlyoutDisplayOptionsProperty = BindableProperty.Create(nameof(FlyoutDisplayOptions), typeof(FlyoutDisplayOptions), typeof(ShellGroupItem), FlyoutDisplayOptions.AsSingleItem);
-
-        public FlyoutDisplayOptions FlyoutDisplayOptions { get => (FlyoutDisplayOptions)GetValue(FlyoutDisplayOptionsProperty); set => SetValue(FlyoutDisplayOptionsProperty, value); }
     }
 
     [ContentProperty(nameof(Content))]
@@ -234,10 +170,6 @@ namespace Xamarin.Forms
         public static implicit operator ShellSection(TemplatedPage page) => (ShellContent)page;
     }
 
-    public class Tab : ShellSection
-    {
-    }
-
     [ContentProperty(nameof(Items))]
     public class ShellItem : ShellGroupItem
     {
@@ -288,10 +220,6 @@ namespace Xamarin.Forms
     {
     }
 
-    public class TabBar : ShellItem
-    {
-    }
-
     // A MenuItem placed among a Shell's items: selecting it activates the menu item (as XF's MenuShellItem).
     internal sealed class MenuShellItem : ShellItem
     {
@@ -315,17 +243,9 @@ namespace Xamarin.Forms
         public static readonly BindableProperty FlyoutIsPresentedProperty = BindableProperty.Create(nameof(FlyoutIsPresented), typeof(bool), typeof(Shell), false, BindingMode.TwoWay);
         public static readonly BindableProperty FlyoutHeaderProperty = BindableProperty.Create(nameof(FlyoutHeader), typeof(object), typeof(Shell), null,
             propertyChanged: (bindable, oldValue, newValue) => ContentView.Reparent((Element)bindable, oldValue as Element, newValue as Element));
-        public static readonly BindableProperty FlyoutHeaderBehaviorProperty = BindableProperty.Create(nameof(FlyoutHeaderBehavior), typeof(FlyoutHeaderBehavior), typeof(Shell), FlyoutHeaderBehavior.Default);
-        public static readonly BindableProperty FlyoutBackgroundColorProperty = BindableProperty.Create(nameof(FlyoutBackgroundColor), typeof(Color), typeof(Shell), Color.Default);
         public static readonly BindableProperty FlyoutIconProperty = BindableProperty.Create(nameof(FlyoutIcon), typeof(ImageSource), typeof(Shell), null);
         public static readonly BindableProperty FlyoutBehaviorProperty = BindableProperty.CreateAttached("FlyoutBehavior", typeof(FlyoutBehavior), typeof(Shell), FlyoutBehavior.Flyout);
         public static readonly BindableProperty NavBarIsVisibleProperty = BindableProperty.CreateAttached("NavBarIsVisible", typeof(bool), typeof(Shell), true);
-        public static readonly BindableProperty TabBarIsVisibleProperty = BindableProperty.CreateAttached("TabBarIsVisible", typeof(bool), typeof(Shell), true);
-        public static new readonly BindableProperty BackgroundColorProperty = BindableProperty.CreateAttached("BackgroundColor", typeof(Color), typeof(Shell), Color.Default);
-        public static readonly BindableProperty ForegroundColorProperty = BindableProperty.CreateAttached("ForegroundColor", typeof(Color), typeof(Shell), Color.Default);
-        public static readonly BindableProperty TitleColorProperty = BindableProperty.CreateAttached("TitleColor", typeof(Color), typeof(Shell), Color.Default);
-        public static readonly BindableProperty DisabledColorProperty = BindableProperty.CreateAttached("DisabledColor", typeof(Color), typeof(Shell), Color.Default);
-        public static readonly BindableProperty UnselectedColorProperty = BindableProperty.CreateAttached("UnselectedColor", typeof(Color), typeof(Shell), Color.Default);
 
         readonly ElementCollection<ShellItem> items;
 
@@ -345,8 +265,6 @@ namespace Xamarin.Forms
         public ShellItem CurrentItem { get => (ShellItem)GetValue(CurrentItemProperty); set => SetValue(CurrentItemProperty, value); }
         public bool FlyoutIsPresented { get => (bool)GetValue(FlyoutIsPresentedProperty); set => SetValue(FlyoutIsPresentedProperty, value); }
         public object FlyoutHeader { get => GetValue(FlyoutHeaderProperty); set => SetValue(FlyoutHeaderProperty, value); }
-        public FlyoutHeaderBehavior FlyoutHeaderBehavior { get => (FlyoutHeaderBehavior)GetValue(FlyoutHeaderBehaviorProperty); set => SetValue(FlyoutHeaderBehaviorProperty, value); }
-        public Color FlyoutBackgroundColor { get => (Color)GetValue(FlyoutBackgroundColorProperty); set => SetValue(FlyoutBackgroundColorProperty, value); }
         public ImageSource FlyoutIcon { get => (ImageSource)GetValue(FlyoutIconProperty); set => SetValue(FlyoutIconProperty, value); }
         public FlyoutBehavior FlyoutBehavior { get => (FlyoutBehavior)GetValue(FlyoutBehaviorProperty); set => SetValue(FlyoutBehaviorProperty, value); }
 
@@ -356,58 +274,6 @@ namespace Xamarin.Forms
         internal override Page ShownChild => CurrentPage;
 
         internal INavigation StackNavigation => (INavigation)CurrentItem?.CurrentItem?.StackNavigation ?? PlatformNavigation.Instance;
-
-        public static FlyoutBehavior GetFlyoutBehavior(BindableObject obj) => (FlyoutBehavior)obj.GetValue(FlyoutBehaviorProperty);
-        public static void SetFlyoutBehavior(BindableObject obj, FlyoutBehavior value) => obj.SetValue(FlyoutBehaviorProperty, value);
-        public static bool GetNavBarIsVisible(BindableObject obj) => (bool)obj.GetValue(NavBarIsVisibleProperty);
-        public static void SetNavBarIsVisible(BindableObject obj, bool value) => obj.SetValue(NavBarIsVisibleProperty, value);
-        public static bool GetTabBarIsVisible(BindableObject obj) => (bool)obj.GetValue(TabBarIsVisibleProperty);
-        public static void SetTabBarIsVisible(BindableObject obj, bool value) => obj.SetValue(TabBarIsVisibleProperty, value);
-        public static Color GetBackgroundColor(BindableObject obj) => (Color)obj.GetValue(BackgroundColorProperty);
-        public static void SetBackgroundColor(BindableObject obj, Color value) => obj.SetValue(BackgroundColorProperty, value);
-        public static Color GetForegroundColor(BindableObject obj) => (Color)obj.GetValue(ForegroundColorProperty);
-        public static void SetForegroundColor(BindableObject obj, Color value) => obj.SetValue(ForegroundColorProperty, value);
-        public static Color GetTitleColor(BindableObject obj) => (Color)obj.GetValue(TitleColorProperty);
-        public static void SetTitleColor(BindableObject obj, Color value) => obj.SetValue(TitleColorProperty, value);
-        public static Color GetDisabledColor(BindableObject obj) => (Color)obj.GetValue(DisabledColorProperty);
-        public static void SetDisabledColor(BindableObject obj, Color value) => obj.SetValue(DisabledColorProperty, value);
-        public static Color GetUnselectedColor(BindableObject obj) => (Color)obj.GetValue(UnselectedColorProperty);
-        public static void SetUnselectedColor(BindableObject obj, Color value) => obj.SetValue(UnselectedColorProperty, value);
-
-        public Task GoToAsync(ShellNavigationState state) => GoToAsync(state, true);
-
-        // "//route[/route...]" selects the item, section or content with that Route (then pushes the rest),
-        // ".." pops, any other segment pushes the page registered with Routing.RegisterRoute;
-        // "?name=value" is given to the last page's [QueryProperty] properties.
-        public async Task GoToAsync(ShellNavigationState state, bool animate)
-        {
-            string location = state.Location.OriginalString;
-            string query = null;
-            int mark = location.IndexOf('?');
-            if (mark >= 0)
-            {
-                query = location.Substring(mark + 1);
-                location = location.Substring(0, mark);
-            }
-            bool absolute = location.StartsWith("//", StringComparison.Ordinal);
-            List<string> segments = location.Split(new[] { '/' }, StringSplitOptions.RemoveEmptyEntries).ToList();
-            if (absolute || (segments.Count > 0 && FindByRoute(segments[0]) != null))
-            {
-                if (segments.Count == 0 || !Select(segments[0])) throw new ArgumentException("unable to figure out route for: " + state.Location, nameof(state));
-                segments.RemoveAt(0);
-            }
-            foreach (string segment in segments)
-            {
-                if (segment == "..")
-                {
-                    await StackNavigation.PopAsync();
-                    continue;
-                }
-                Page page = Routing.CreatePage(segment) ?? throw new ArgumentException("unable to figure out route for: " + state.Location, nameof(state));
-                await StackNavigation.PushAsync(page);
-            }
-            if (query != null && CurrentPage != null) ApplyQuery(CurrentPage, query);
-        }
 
         // A touch on an entry of the flyout: a MenuItem is activated, an item (section, content) becomes current; the flyout closes.
         public void OnFlyoutItemSelected(Element element)
@@ -452,31 +318,6 @@ namespace Xamarin.Forms
             newPage?.SendAppearing();
         }
 
-        BaseShellItem FindByRoute(string route)
-        {
-            foreach (ShellItem item in items)
-            {
-                if (item.Route == route) return item;
-                foreach (ShellSection section in item.Items)
-                {
-                    if (section.Route == route) return section;
-                    foreach (ShellContent content in section.Items)
-                    {
-                        if (content.Route == route) return content;
-                    }
-                }
-            }
-            return null;
-        }
-
-        bool Select(string route)
-        {
-            BaseShellItem found = FindByRoute(route);
-            if (found == null) return false;
-            Select(found);
-            return true;
-        }
-
         // Makes the item, section or content current, its section back at its root page.
         void Select(BaseShellItem element)
         {
@@ -487,19 +328,6 @@ namespace Xamarin.Forms
             if (content != null) section.CurrentItem = content;
             if (section != null && item != null) item.CurrentItem = section;
             if (item != null) CurrentItem = item;
-        }
-
-        static void ApplyQuery(Page page, string query)
-        {
-            var values = query.Split('&').Select(pair => pair.Split(new[] { '=' }, 2))
-                .ToDictionary(pair => Uri.UnescapeDataString(pair[0]), pair => pair.Length > 1 ? Uri.UnescapeDataString(pair[1]) : string.Empty);
-            foreach (QueryPropertyAttribute attribute in page.GetType().GetCustomAttributes<QueryPropertyAttribute>(true))
-            {
-                if (!values.TryGetValue(attribute.QueryId, out string value)) continue;
-                PropertyInfo property = page.GetType().GetProperty(attribute.Name);
-                object converted = value;
-                if (property != null && property.CanWrite && ValueConversion.TryConvert(ref converted, property.PropertyType)) property.SetValue(page, converted);
-            }
         }
     }
 }

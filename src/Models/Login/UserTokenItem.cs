@@ -1,5 +1,4 @@
 using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 
 namespace DranoLia.Models.Login
 {
@@ -26,19 +25,6 @@ namespace DranoLia.Models.Login
 
     public partial class UserTokenItem
     {
-        public static UserTokenItem FromJson(string json) => JsonConvert.DeserializeObject<UserTokenItem>(json, DranoLia.Models.Login.Converter.Settings);
-    }
-
-    internal static class Converter
-    {
-        public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
-        {
-            MetadataPropertyHandling = MetadataPropertyHandling.Ignore,
-            DateParseHandling = DateParseHandling.None,
-            Converters =
-            {
-                new IsoDateTimeConverter { DateTimeStyles = System.Globalization.DateTimeStyles.AssumeUniversal }
-            },
-        };
+        public static UserTokenItem FromJson(string json) => JsonConvert.DeserializeObject<UserTokenItem>(json, DranoLia.Models.Notification.Converter.Settings);
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 
 namespace DranoLia.Models.MemberDashboard
 {
@@ -45,19 +44,6 @@ namespace DranoLia.Models.MemberDashboard
 
     public partial class MemberItem
     {
-        public static MemberItem FromJson(string json) => JsonConvert.DeserializeObject<MemberItem>(json, DranoLia.Models.MemberDashboard.Converter.Settings);
-    }
-
-    internal static class Converter
-    {
-        public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
-        {
-            MetadataPropertyHandling = MetadataPropertyHandling.Ignore,
-            DateParseHandling = DateParseHandling.None,
-            Converters =
-            {
-                new IsoDateTimeConverter { DateTimeStyles = System.Globalization.DateTimeStyles.AssumeUniversal }
-            },
-        };
+        public static MemberItem FromJson(string json) => JsonConvert.DeserializeObject<MemberItem>(json, DranoLia.Models.Notification.Converter.Settings);
     }
 }

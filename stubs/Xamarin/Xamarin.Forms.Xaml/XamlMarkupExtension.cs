@@ -2,7 +2,6 @@
 // e.g. {Binding Name, Mode=TwoWay, StringFormat='{0:d}'} or {DataTemplate local:SomePage}.
 using System;
 using System.Collections.Generic;
-using System.Text;
 
 namespace Xamarin.Forms.Xaml
 {
@@ -100,41 +99,14 @@ namespace Xamarin.Forms.Xaml
         static IEnumerable<string> SplitTopLevel(string text, char separator)
         {
             var parts = new List<string>();
-            var current = new StringBuilder();
-            int depth = 0;
-            char quote = '\0';
-            foreach (char c in text)
+            int at;
+            while ((at = IndexOfTopLevel(text, separator)) >= 0)
             {
-                if (quote != '\0')
-                {
-                    if (c == quote)
-                    {
-                        quote = '\0';
-                    }
-                }
-                else if (c == '\'' || c == '"')
-                {
-                    quote = c;
-                }
-                else if (c == '{')
-                {
-                    depth++;
-                }
-                else if (c == '}')
-                {
-                    depth--;
-                }
-                else if (c == separator && depth == 0)
-                {
-                    parts.Add(current.ToString());
-                    current.Clear();
-                    continue;
-                }
-
-                current.Append(c);
+                parts.Add(text.Substring(0, at));
+                text = text.Substring(at + 1);
             }
 
-            parts.Add(current.ToString());
+            parts.Add(text);
             return parts;
         }
 

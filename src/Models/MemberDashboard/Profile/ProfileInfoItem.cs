@@ -1,6 +1,5 @@
 using System;
 using Newtonsoft.Json;
-using Newtonsoft.Json.Converters;
 
 namespace DranoLia.Models.MemberDashboard.Profile
 {
@@ -48,19 +47,6 @@ namespace DranoLia.Models.MemberDashboard.Profile
 
     public partial class ProfileInfoItem
     {
-        public static ProfileInfoItem FromJson(string json) => JsonConvert.DeserializeObject<ProfileInfoItem>(json, DranoLia.Models.MemberDashboard.Profile.Converter.Settings);
-    }
-
-    internal static class Converter
-    {
-        public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
-        {
-            MetadataPropertyHandling = MetadataPropertyHandling.Ignore,
-            DateParseHandling = DateParseHandling.None,
-            Converters =
-            {
-                new IsoDateTimeConverter { DateTimeStyles = System.Globalization.DateTimeStyles.AssumeUniversal }
-            },
-        };
+        public static ProfileInfoItem FromJson(string json) => JsonConvert.DeserializeObject<ProfileInfoItem>(json, DranoLia.Models.Notification.Converter.Settings);
     }
 }

@@ -256,7 +256,7 @@ public class AccountTests
         string phone = Seed(host, password: "old12345").Phone.Substring(3);
         await SignInAsync(host, phone, "old12345");
         var shell = await SignedInAsync(host, "Seeded Member");
-        shell.OnFlyoutItemSelected(shell.Items.Single(i => i.Title == "Change Password"));
+        host.OpenShellItem("Change Password");
         await host.ShownAsync<ChangePasswordPage>();
 
         await ChangePasswordAsync(host, "wrong123", "new12345");

@@ -91,6 +91,26 @@ public sealed class AppHost : IAsyncDisposable
         return (T)Shown;
     }
 
+    // Welcome -> Sign in -> by phone -> LoginPage, the phone typed without its 959.
+    public async Task SignInByPhoneAsync(string phone, string password)
+    {
+        await ShownAsync<DranoLia.Views.Welcome.WelcomePage>();
+        Click("signInButton");
+        await ShownAsync<DranoLia.Views.Login.SignInPhoneOrEmail.SignInPhoneOrEmailPage>();
+        Click("phoneButton");
+        await ShownAsync<DranoLia.Views.Login.LoginPage>();
+        Find<Entry>("phEntry").Text = phone;
+        Find<Entry>("pwdEntry").Text = password;
+        Click("loginBtn");
+    }
+
+    // The member shell's flyout item of that title, chosen.
+    public void OpenShellItem(string title)
+    {
+        var shell = (Shell)App.MainPage;
+        shell.OnFlyoutItemSelected(shell.Items.Single(item => item.Title == title));
+    }
+
     public T Find<T>(string name) where T : Element => Find<T>(Shown, name);
 
     public static T Find<T>(Element root, string name) where T : Element

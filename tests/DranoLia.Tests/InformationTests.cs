@@ -2,8 +2,6 @@ using DranoLia.Views.About;
 using DranoLia.Views.CSR;
 using DranoLia.Views.CSRDetail;
 using DranoLia.Views.Contact.Message;
-using DranoLia.Views.Login;
-using DranoLia.Views.Login.SignInPhoneOrEmail;
 using DranoLia.Views.Main;
 using DranoLia.Views.MemberCardRegister;
 using DranoLia.Views.TandC;
@@ -204,14 +202,7 @@ public class InformationTests
     // Signs in as the seeded card member (completing the profile when asked) and opens the shell item `title`.
     static async Task SignInAsync(AppHost host, string title)
     {
-        await host.ShownAsync<WelcomePage>();
-        host.Click("signInButton");
-        await host.ShownAsync<SignInPhoneOrEmailPage>();
-        host.Click("phoneButton");
-        await host.ShownAsync<LoginPage>();
-        host.Find<Entry>("phEntry").Text = "420000001";
-        host.Find<Entry>("pwdEntry").Text = "card1234";
-        host.Click("loginBtn");
+        await host.SignInByPhoneAsync("420000001", "card1234");
         await AppHost.Until(() => host.App.MainPage is MainPage or MemberCardRegisterPage, "signed in");
         if (host.App.MainPage is MemberCardRegisterPage)
         {
@@ -231,8 +222,7 @@ public class InformationTests
             await AppHost.Until(() => host.App.MainPage is MainPage, "profile completed");
             await PopupClosedAsync(host, "OK");
         }
-        var shell = (MainPage)host.App.MainPage;
-        shell.OnFlyoutItemSelected(shell.Items.Single(item => item.Title == title));
+        host.OpenShellItem(title);
     }
 
     static string[] Prices(ListView list) => list.TemplatedItems.Select(cell => string.Join(" ", AppHost.Texts(cell))).ToArray();

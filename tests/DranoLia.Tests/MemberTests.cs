@@ -2,8 +2,6 @@ using System.Globalization;
 using System.Net.Http.Json;
 using DranoLia.Models.Notification;
 using DranoLia.Models.Register;
-using DranoLia.Views.Login;
-using DranoLia.Views.Login.SignInPhoneOrEmail;
 using DranoLia.Views.Main;
 using DranoLia.Views.MemberDashboard;
 using DranoLia.Views.MemberDashboard.CollectStar;
@@ -13,7 +11,6 @@ using DranoLia.Views.MemberDashboard.QR_or_Voucher;
 using DranoLia.Views.MemberDashboard.StarCollectedMessage;
 using DranoLia.Views.Notification;
 using DranoLia.Views.Notification.NotiDetail;
-using DranoLia.Views.Welcome;
 using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
@@ -204,14 +201,7 @@ public class MemberTests
         http.DefaultRequestHeaders.Authorization = new("Bearer", (string)answer["data"][0]["token"]);
         foreach (var call in calls)
             Assert.Equal(1, (int)JObject.Parse(await (await http.PostAsJsonAsync(api + call.Path, call.Body)).Content.ReadAsStringAsync())["status"]);
-        await host.ShownAsync<WelcomePage>();
-        host.Click("signInButton");
-        await host.ShownAsync<SignInPhoneOrEmailPage>();
-        host.Click("phoneButton");
-        await host.ShownAsync<LoginPage>();
-        host.Find<Entry>("phEntry").Text = Phone.Substring(3);
-        host.Find<Entry>("pwdEntry").Text = Password;
-        host.Click("loginBtn");
+        await host.SignInByPhoneAsync(Phone.Substring(3), Password);
         return await host.ShownAsync<MemberPage>();
     }
 }

@@ -1,7 +1,5 @@
 using System.Net.Http.Json;
 using DranoLia.Models.OpportunityList;
-using DranoLia.Views.Login;
-using DranoLia.Views.Login.SignInPhoneOrEmail;
 using DranoLia.Views.Main;
 using DranoLia.Views.Main.MessagePopup;
 using DranoLia.Views.MemberDashboard;
@@ -13,7 +11,6 @@ using DranoLia.Views.OpportunityList.Redeem;
 using DranoLia.Views.OpportunityList.Success;
 using DranoLia.Views.RedeemHistory;
 using DranoLia.Views.TransactionHistory;
-using DranoLia.Views.Welcome;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xunit;
@@ -221,8 +218,7 @@ public class RewardsTests
 
     static async Task<T> OpenAsync<T>(AppHost host, string title) where T : Page
     {
-        var shell = (MainPage)host.App.MainPage;
-        shell.OnFlyoutItemSelected(shell.Items.Single(i => i.Title == title));
+        host.OpenShellItem(title);
         return await host.ShownAsync<T>();
     }
 
@@ -246,14 +242,7 @@ public class RewardsTests
         });
         foreach (var voucher in vouchers)
             Assert.Contains("\"status\":1", await (await http.PostAsJsonAsync("mobile/MemberRegister/CheckRedeemCode", new { Redeemcode = voucher })).Content.ReadAsStringAsync());
-        await host.ShownAsync<WelcomePage>();
-        host.Click("signInButton");
-        await host.ShownAsync<SignInPhoneOrEmailPage>();
-        host.Click("phoneButton");
-        await host.ShownAsync<LoginPage>();
-        host.Find<Entry>("phEntry").Text = Phone.Substring(3);
-        host.Find<Entry>("pwdEntry").Text = Password;
-        host.Click("loginBtn");
+        await host.SignInByPhoneAsync(Phone.Substring(3), Password);
         await host.ShownAsync<MemberPage>();
         return http;
     }

@@ -90,10 +90,34 @@ public class AccountTests
         await host.ShownAsync<RegisterPage>();
 
         host.Find<Entry>("ConfirmPassword").Text = "abc12345";
+        string photo = Path.GetTempFileName(); // empty: the server refuses it, the account is made all the same
+        Plugin.Media.CrossMedia.QueuedPhotoPaths.Enqueue(photo);
+        Page.DialogAnswers.Enqueue("Pick a Photo from Gallery");
+        host.Tap((View)host.Find<Image>("profile").Parent);
+        await AppHost.Until(() => host.Find<Image>("profile").Source is StreamImageSource, "the picked photo shown");
         host.Click("registerButton");
         await SignedInAsync(host, "New Member");
-        Assert.Contains("Successfully Registered!", await host.PopupMessageAsync());
+        Assert.Equal("success Successfully Registered!", await CloseMessageAsync(host));
+        Assert.Equal("Warning No photo was sent", await CloseMessageAsync(host));
         Assert.Equal(phone, ServerOf(host).Members.Last().Phone.Substring(3));
+        File.Delete(photo);
+    }
+
+    [Fact]
+    public async Task SignUpByPhoneWithAnEmptyOrShortNumberIsWarned()
+    {
+        await using var host = await Start();
+        await host.ShownAsync<WelcomePage>();
+        host.Tap(host.Find<Label>("signUpLabel"));
+        await host.ShownAsync<LoginPhoneOrEmailPage>();
+        host.Click("phoneButton");
+        foreach (string phone in new[] { null, "1234" })
+        {
+            host.Find<Entry>("phEntry").Text = phone;
+            host.Click("requestOTPButton");
+            Assert.Equal("Warning Invalid Phone Number", await CloseMessageAsync(host));
+        }
+        await host.ShownAsync<LoginPhoneOrEmailPage>();
     }
 
     [Fact]
@@ -115,7 +139,7 @@ public class AccountTests
     public async Task SignUpByEmailSignsIn()
     {
         await using var host = await Start();
-        string mail = "m" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.com";
+        string mail = "m" + Guid.NewGuid().ToString("N").Substring(0, 8) + "@example.info";
         await RequestOtpAsync(host, "emailButton", "emailEntry", mail);
         await EnterOtpAsync(host, host.Otp(mail));
         await AgreeToTermsAsync(host);
@@ -223,6 +247,8 @@ public class AccountTests
         Assert.Equal("Sent to +959" + CardPhone, host.Find<Label>("PhNumberLbl").Text);
         await EnterOtpAsync(host, host.Otp("959" + CardPhone));
         await host.ShownAsync<ResetPasswordPage>();
+        host.Click("resetButton");
+        Assert.Equal("Warning! Your password must contain at least one letter!", await CloseMessageAsync(host));
         host.Find<Entry>("Password").Text = "new12345";
         host.Find<Entry>("ConfirmPassword").Text = "new12345";
         host.Click("resetButton");

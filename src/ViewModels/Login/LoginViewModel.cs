@@ -211,7 +211,7 @@ namespace DranoLia.ViewModels.Login
                     string version = VersionTracking.CurrentVersion;
                     jsonObject.Add("app_version", version);
                     var items = await loginService.PostTaskObjAsync(jsonObject);
-                    if (items.Member.Message.Equals("Login Successfully"))
+                    if (items?.Member?.Message == "Login Successfully")
                     {
                         if (IsChecked)
                         {
@@ -262,6 +262,7 @@ namespace DranoLia.ViewModels.Login
                 }
                 catch (Exception)
                 {
+                    await PopupNavigation.Instance.PushAsync(new MessagePopup(MSG, "Warning"), true);
                 }
                 finally
                 {

@@ -81,7 +81,8 @@ namespace DranoLia.Views.Create
                 DateTime dt1 = DateTime.Parse(DOBPicker.Date.ToString());
                 DateTime dt2 = DateTime.Today;
                 TimeSpan calc = dt2 - dt1;
-                Age = calc.Days / 365;
+                Age = dt2.Year - dt1.Year;
+                if (dt1 > dt2.AddYears(-Age)) Age--;
 
                 Regex r1 = new Regex(@".{6,}");
 
@@ -113,7 +114,7 @@ namespace DranoLia.Views.Create
                 {
                     await PopupNavigation.Instance.PushAsync(new Main.MessagePopup.MessagePopup("Confirm Password and Password are not match.", "Warning"));
                 }
-                else if (!r1.IsMatch(this.Password.Text) || !r1.IsMatch(this.ConfirmPassword.Text))
+                else if (!r1.IsMatch(this.Password.Text ?? "") || !r1.IsMatch(this.ConfirmPassword.Text ?? ""))
                 {
                     await PopupNavigation.Instance.PushAsync(new Main.MessagePopup.MessagePopup("Your password must contain at least 6 characters!", "Warning!"));
                 }

@@ -174,7 +174,7 @@ namespace DranoLia.Views.Login.ResetPassword
         {
             Regex rxcount_4 = new Regex(@".{6,}");
 
-            Regex rx_a_to_z = new Regex(@"[a-z]+");
+            Regex rx_a_to_z = new Regex(@"[a-zA-Z]+");
 
             Regex rx_0_to_9 = new Regex(@"[0-9]+");
 
@@ -269,7 +269,7 @@ namespace DranoLia.Views.Login.ResetPassword
         {
             Regex rxcount_4 = new Regex(@".{6,}");
 
-            Regex rx_a_to_z = new Regex(@"[a-z]+");
+            Regex rx_a_to_z = new Regex(@"[a-zA-Z]+");
 
             Regex rx_0_to_9 = new Regex(@"[0-9]+");
 
@@ -362,11 +362,11 @@ namespace DranoLia.Views.Login.ResetPassword
                     {
                         Regex rxcount_4 = new Regex(@".{6,}");
 
-                        Regex rx_a_to_z = new Regex(@"[a-z]+");
+                        Regex rx_a_to_z = new Regex(@"[a-zA-Z]+");
 
                         Regex rx_0_to_9 = new Regex(@"[0-9]+");
 
-                        if (!rx_a_to_z.IsMatch(Password.Text) || !rx_a_to_z.IsMatch(ConfirmPassword.Text))
+                        if (!rx_a_to_z.IsMatch(Password.Text ?? "") || !rx_a_to_z.IsMatch(ConfirmPassword.Text ?? ""))
                         {
                             await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one letter!", "Warning!") { }, true);
                             return;

@@ -169,6 +169,8 @@ namespace DranoLia.Views.Login.LoginOTP
                     {
 
                         OTPModel OTPmodel = new OTPModel();
+                        OTPmodel.Phone = otpmodel.Phone;
+                        OTPmodel.Email = otpmodel.Email;
                         if (otpmodel.Phone == null)
                         {
                             OTPmodel.Phone = "";
@@ -177,8 +179,6 @@ namespace DranoLia.Views.Login.LoginOTP
                         {
                             OTPmodel.Email = "";
                         }
-                        OTPmodel.Phone = otpmodel.Phone;
-                        OTPmodel.Email = otpmodel.Email;
                         string OTPNumber = box1.Text + box2.Text + box3.Text + box4.Text + box5.Text + box6.Text;
                         OTPmodel.OTP = OTPNumber.Trim();
                         await loginViewModel.ExecuteOTPCheck(OTPmodel);

@@ -105,7 +105,7 @@ namespace DranoLia.Views.Login.LoginPhoneOrEmail
             {
                 if (phonegrid.IsVisible)
                 {
-                    string phone = "959" + phEntry.Text.Trim();
+                    string phone = phEntry.Text?.Trim();
                     if (string.IsNullOrEmpty(phone))
                     {
                         await PopupNavigation.Instance.PushAsync(new MessagePopup("Invalid " + phEntry.Placeholder, "Warning"), true);
@@ -118,6 +118,7 @@ namespace DranoLia.Views.Login.LoginPhoneOrEmail
                     }
                     else
                     {
+                        phone = "959" + phone;
                         Device.BeginInvokeOnMainThread(async () =>
                         {
                             try

@@ -165,7 +165,7 @@ namespace DranoLia.Views.Login.ChangePassword
         private void Password_TextChanged(object sender, TextChangedEventArgs e)
         {
             Regex Rx = new Regex(@".{6,}"); //Password must be at least 6 characters 
-            Regex Rx2 = new Regex(@"[a-z]+"); //Password must contain at least one letter
+            Regex Rx2 = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
             Regex Rx4 = new Regex(@"[0-9]+"); //Password must contain at least one number
             try
             {
@@ -234,7 +234,7 @@ namespace DranoLia.Views.Login.ChangePassword
         private void ConfirmPassword_TextChanged(object sender, TextChangedEventArgs e)
         {
             Regex Rx = new Regex(@".{6,}"); //Password must be at least 6 characters 
-            Regex Rx2 = new Regex(@"[a-z]+"); //Password must contain at least one letter
+            Regex Rx2 = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
             Regex Rx4 = new Regex(@"[0-9]+"); //Password must contain at least one number
             try
             {
@@ -321,7 +321,7 @@ namespace DranoLia.Views.Login.ChangePassword
                         DisableMultiClick = true; //button clicked setting DisableMultiClick true
 
                         Regex Rx = new Regex(@".{6,}"); //Password must be at least 6 characters 
-                        Regex Rx2 = new Regex(@"[a-z]+"); //Password must contain at least one letter
+                        Regex Rx2 = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
                         Regex Rx4 = new Regex(@"[0-9]+"); //Password must contain at least one number
 
                         if (!string.IsNullOrEmpty(OldPassword.Text)) //If Old Password entry not empty

@@ -119,7 +119,7 @@ namespace DranoLia.Views.Login
                         }
 
                         passwordIcon.IsVisible = false;
-                        loginBtn.IsEnabled = true;
+                        loginBtn.IsEnabled = !string.IsNullOrEmpty(phEntry.Text);
                     }
                     else
                     {
@@ -145,7 +145,7 @@ namespace DranoLia.Views.Login
                                 Hide_Password_Layout.IsVisible = true;
                             }
                             passwordIcon.IsVisible = false;
-                            loginBtn.IsEnabled = true;
+                            loginBtn.IsEnabled = !string.IsNullOrEmpty(phEntry.Text);
                         }
                        
                     }
@@ -177,7 +177,7 @@ namespace DranoLia.Views.Login
                         }
                         
                         passwordIcon.IsVisible = false;
-                        loginBtn.IsEnabled = true;
+                        loginBtn.IsEnabled = !string.IsNullOrEmpty(phEntry.Text);
                     }
                     else
                     {

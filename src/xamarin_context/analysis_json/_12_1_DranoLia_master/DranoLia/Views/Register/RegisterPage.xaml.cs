@@ -24,7 +24,7 @@ namespace DranoLia.Views.Register
             if (!string.IsNullOrEmpty(Email.Text))
             {
                 isEmail = Regex.Match(Email.Text,
-                                @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success;
+                                @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success;
             }
             else
             {
@@ -37,7 +37,8 @@ namespace DranoLia.Views.Register
                     FFImageLoading.Forms.Platform.CachedImageRenderer.Init(true);
                     DateTime Dt = DateTime.Parse(DOBPicker.Date.ToString());
                     TimeSpan Todaydt = DateTime.Today - Dt;
-                    Age = Todaydt.Days / 365;
+                    Age = DateTime.Today.Year - Dt.Year;
+                    if (Dt > DateTime.Today.AddYears(-Age)) Age--;
 
                     div = DivisionPick.SelectedItem as NRCModel;
                     town = TownPick.SelectedItem as NRCModel;
@@ -46,7 +47,7 @@ namespace DranoLia.Views.Register
 
 
                     var passwordRegex = new System.Text.RegularExpressions.Regex(@".{6,}");
-                    var letterRegex = new System.Text.RegularExpressions.Regex(@"[a-z]+");
+                    var letterRegex = new System.Text.RegularExpressions.Regex(@"[a-zA-Z]+");
                     var numberRegex = new System.Text.RegularExpressions.Regex(@"[0-9]+");
 
 
@@ -138,6 +139,7 @@ namespace DranoLia.Views.Register
                         else
                         {
                             await PopupNavigation.Instance.PushAsync(new MessagePopup("Please fill in all required fields", "Warning"));
+                            allSuccess = false;
                         }
                     }
                     else
@@ -236,6 +238,7 @@ namespace DranoLia.Views.Register
                         else
                         {
                             await PopupNavigation.Instance.PushAsync(new MessagePopup("Please fill in all required fields", "Warning"));
+                            allSuccess = false;
                         }
                     }
                     if (allSuccess)
@@ -278,22 +281,23 @@ namespace DranoLia.Views.Register
                                     token = registerViewModel.Token
                                 };
                                 await registerViewModel.ExecuteUploadPhotoCommand();
-                                if (registerViewModel.Status == 1)
+                                if (registerViewModel.Status != 1)
                                 {
-                                    await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
-                                    if (RegisterItem.type == 0)
-                                    {
-                                        loginViewModel.Email = RegisterItem.mail;
-                                        loginViewModel.EmailPassword = RegisterItem.password;
-                                    }
-                                    else
-                                    {
-
-                                        loginViewModel.Phone_Number = RegisterItem.phone;
-                                        loginViewModel.Password = RegisterItem.password;
-                                    }
-                                    loginViewModel.LoginCommand.Execute(null);
+                                    await PopupNavigation.Instance.PushAsync(new MessagePopup(registerViewModel.MSG, "Warning"));
                                 }
+                                await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
+                                if (RegisterItem.type == 0)
+                                {
+                                    loginViewModel.Email = RegisterItem.mail;
+                                    loginViewModel.EmailPassword = RegisterItem.password;
+                                }
+                                else
+                                {
+
+                                    loginViewModel.Phone_Number = RegisterItem.phone;
+                                    loginViewModel.Password = RegisterItem.password;
+                                }
+                                loginViewModel.LoginCommand.Execute(null);
                             }
                             else
                             {
@@ -435,6 +439,7 @@ namespace DranoLia.Views.Register
                                 {
                                     emptyFrame.IsVisible = true;
                                     await DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
+                                    return;
                                 }
                                 else
                                 {
@@ -453,6 +458,7 @@ namespace DranoLia.Views.Register
                             }
                             catch (Exception)
                             {
+                                await DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
                             }
                         });
                     }
@@ -489,6 +495,7 @@ namespace DranoLia.Views.Register
                                 {
                                     emptyFrame.IsVisible = true;
                                     await DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
+                                    return;
                                 }
                                 else
                                 {
@@ -506,6 +513,7 @@ namespace DranoLia.Views.Register
                             }
                             catch (Exception)
                             {
+                                await DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
                             }
                         });
                     }

@@ -140,7 +140,7 @@ namespace DranoLia.Views.Login.LoginEmail
                         }
 
                         passwordIcon.IsVisible = false;
-                        loginBtn.IsEnabled = true;
+                        loginBtn.IsEnabled = !string.IsNullOrEmpty(phEntry.Text);
 
                     }
                     else
@@ -169,7 +169,7 @@ namespace DranoLia.Views.Login.LoginEmail
                             }
 
                             passwordIcon.IsVisible = false;
-                            loginBtn.IsEnabled = true;
+                            loginBtn.IsEnabled = !string.IsNullOrEmpty(phEntry.Text);
                         }
                     }
                 }
@@ -200,7 +200,7 @@ namespace DranoLia.Views.Login.LoginEmail
                         }
 
                         passwordIcon.IsVisible = false;
-                        loginBtn.IsEnabled = true;
+                        loginBtn.IsEnabled = !string.IsNullOrEmpty(phEntry.Text);
 
                     }
                     else

@@ -176,11 +176,13 @@ public class InformationTests
         Assert.Empty(Store(host).Contacts);
 
         host.Find<Entry>("subject").Text = "Car wash hours";
-        Send(host);
+        var send = AppHost.Descendants(page).OfType<Button>().Single(b => b.Text == "Send");
+        send.SendClicked();
+        send.SendClicked();   // a second tap while the message is sent
         Assert.Equal("Success Send Message successfully", await host.PopupMessageAsync());
         var sent = Store(host).Contacts.Single();
         Assert.Equal((1001, "Aung Min", "aung.min@example.com", "Car wash hours", "Is the Hlaing car wash open at night?"), (sent.MemberId, sent.Name, sent.Mail, sent.Subject, sent.Message));
-        Assert.Equal("", AppHost.Find<Entry>(page, "userName").Text);
+        await AppHost.Until(() => AppHost.Find<Entry>(page, "userName").Text == "", "the form cleared");
     }
 
     [Fact]

@@ -68,7 +68,7 @@ namespace DranoLia.Services.MemberDashboard
 
             try
             {
-                message = JsonConvert.DeserializeObject<MessageItem>(JObject.Parse(httpClientProvider.PostDataByAuth("mobile/MemberRegister/SaveContact", obj).Result).ToString());
+                message = JsonConvert.DeserializeObject<MessageItem>(JObject.Parse(await httpClientProvider.PostDataByAuth("mobile/MemberRegister/SaveContact", obj)).ToString());
             }
             catch (Exception ex)
             {

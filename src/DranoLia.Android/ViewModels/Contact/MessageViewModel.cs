@@ -62,6 +62,8 @@ namespace DranoLia.ViewModels.Contact
                 return;
             }
             IsBusy = true;
+            Status = 0;
+            MSG = "Something went wrong!";
             await App.ExecuteIfConnected(async () =>
                 {
                     try

@@ -65,12 +65,13 @@ namespace DranoLia.Views.Contact.Message
                     messageModel.Subject = this.subject.Text;
                     messageModel.Message = this.message.Text;
                     messageViewModel.messageModel = messageModel;
-                    this.messageViewModel.LoadSendMessageItemsCommand.Execute(null);
+                    await this.messageViewModel.ExecuteSendMessageItemsCommand();
 
                     if (messageViewModel.Status == 1)
                     {
                         await PopupNavigation.Instance.PushAsync(new Main.MessagePopup.MessagePopup("Send Message successfully", "Success"));
                         ResetData();
+                        DisableMultiClick = false;
                     }
                     else
                     {
@@ -79,7 +80,6 @@ namespace DranoLia.Views.Contact.Message
                     }
 
                 });
-                DisableMultiClick = false;
             }
             catch (Exception)
             {

@@ -125,6 +125,22 @@ public class InformationTests
     }
 
     [Fact]
+    public async Task StationsLoadWithoutALocationAndAgainWhenShownAgain()
+    {
+        await using var host = await AppHost.StartAsync(() => Xamarin.Essentials.Geolocation.DeviceLocation = null);
+        await SignInAsync(host, "Stations");
+        var page = await host.ShownAsync<StationsPage>();
+        var map = host.Find<Xamarin.Forms.GoogleMaps.Map>("map");
+        await AppHost.Until(() => map.Pins.Count == 5, "five station pins");
+
+        var old = map.Pins[0];
+        host.OpenShellItem("About");
+        host.OpenShellItem("Stations");
+        await AppHost.Until(() => !map.Pins.Contains(old) && map.Pins.Count == 5, "the five pins loaded again");
+        Assert.Equal(5, ((DranoLia.ViewModels.Stations.StationsViewModel)page.BindingContext).StationList.Count);
+    }
+
+    [Fact]
     public async Task NearbyStationsSearchOpensTheMap()
     {
         await using var host = await AppHost.StartAsync();

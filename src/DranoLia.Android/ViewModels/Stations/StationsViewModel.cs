@@ -37,6 +37,7 @@ namespace DranoLia.ViewModels.Stations
                     {
                         var item = await stationsService.GetTaskObjAsync();
 
+                        StationList.Clear();
                         foreach (var stlist in item.Station)
                         {
                             StationList.Add(stlist);

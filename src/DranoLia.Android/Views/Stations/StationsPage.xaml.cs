@@ -111,7 +111,7 @@ namespace DranoLia.Views.Stations
                     {
                         var location = await Xamarin.Essentials.Geolocation.GetLastKnownLocationAsync();
 
-                        if (location != null)
+                        if (location != null || Station != null)
                         {
                             try
                             {
@@ -150,6 +150,10 @@ namespace DranoLia.Views.Stations
 
                             }
 
+                        }
+                        else
+                        {
+                            LoadItemsCommand.Execute(null);
                         }
 
                     }
@@ -295,7 +299,8 @@ namespace DranoLia.Views.Stations
                                         WidthRequest = 25,
                                         HeightRequest = 25
                                     }),
-                                    Tag = station
+                                    Tag = station,
+                                    ZIndex = Convert.ToInt32(station.Stationid)
                                 };
 
                                 map.Pins.Add(pin);

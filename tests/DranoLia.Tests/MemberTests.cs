@@ -144,10 +144,20 @@ public class MemberTests
         await AppHost.Until(() => view.TemplatedItems.Count == 2, "two notifications listed");
         Assert.Equal(new[] { "Gift redeemed", "Stars collected" }, view.TemplatedItems.Select(cell => AppHost.Texts(cell).First()).Order());
 
+        var notice = host.Server.Services.GetRequiredService<Store>().Notices.Single(n => n.Title == "Stars collected");
+        notice.Image = null;   // a notification without a picture
         view.NotifyItemTapped(((IEnumerable<Noti>)view.ItemsSource).Single(n => n.Title == "Stars collected"));
         var detail = await host.ShownAsync<NotiDetailPage>();
         await AppHost.Until(() => AppHost.Texts(detail).Contains("Stars collected"), "the detail's title");
         Assert.Contains("You collected 100 stars at Harbor Fuels Hlaing. You now have 100 stars.", AppHost.Texts(detail));
+        var pictures = AppHost.Find<CarouselView>(detail, "Carousel");
+        await AppHost.Until(() => pictures.ItemsSource.Cast<object>().Count() == 1, "one picture frame");
+
+        notice.Title = "Stars collected at Hlaing";   // the detail, shown again after the profile, is loaded again
+        host.Tap((View)((MainPage)host.App.MainPage).FlyoutHeader);
+        await host.ShownAsync<ProfilePage>();
+        host.App.MainPage.SendBackButtonPressed();
+        await AppHost.Until(() => AppHost.Texts(detail).Contains("Stars collected at Hlaing") && pictures.ItemsSource.Cast<object>().Count() == 1, "the new title, one picture frame");
         host.Tap(Back(detail));
         await host.ShownAsync<NotiPage>();
         host.Tap(Back(list));

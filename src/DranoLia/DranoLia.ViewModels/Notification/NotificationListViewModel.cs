@@ -147,7 +147,7 @@ namespace DranoLia.ViewModels.Notification
                      {
                          IsVisible = true;
                          ListVisible = false;
-                         MSG = obj.Messages;
+                         MSG = "Something went wrong!";
                      }
 
 
@@ -175,7 +175,8 @@ namespace DranoLia.ViewModels.Notification
              {
                  try
                  {
-                     NotificationList.Clear();
+                     DetailList.Clear();
+                     Image.Clear();
                      JObject jObject = new JObject();
                      jObject.Add("MemberID", settingService.LoginUserID);
                      jObject.Add("NotiID", NotiID);
@@ -219,7 +220,6 @@ namespace DranoLia.ViewModels.Notification
             {
                 try
                 {
-                    NotificationList.Clear();
                     JObject jObject = new JObject();
                     jObject.Add("MemberID", settingService.LoginUserID);
                     jObject.Add("Date", Datetime);

@@ -39,6 +39,8 @@ namespace DranoLia.Models.Notification
         {
             get
             {
+                if (ImageString == null)
+                    return null;
                 byte[] Base64Stream = System.Convert.FromBase64String(ImageString);
                 image = Xamarin.Forms.ImageSource.FromStream(() => new System.IO.MemoryStream(Base64Stream));
                 return image;

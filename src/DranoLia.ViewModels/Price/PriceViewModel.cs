@@ -109,7 +109,7 @@ namespace DranoLia.ViewModels.Price
                         item.Gradeid = GradeList[i].Gradeid;
                         item.CurPrice = "0000";
                         string s = obj.Prices.Where(x => x.Key.Equals(GradeList[i].Gradeid.ToString())).Select(x => x.Value.CurPrice.ToString()).FirstOrDefault();
-                        item.CurPrice = s;
+                        item.CurPrice = s ?? item.CurPrice;
                         item.Gradename = GradeList[i].Gradename;
 
                         PricesAllList.Add(item);

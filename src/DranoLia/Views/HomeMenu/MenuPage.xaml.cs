@@ -2,6 +2,7 @@ using DranoLia.Models;
 using DranoLia.Views.Home;
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using Xamarin.Forms;
 using Xamarin.Forms.Xaml;
 
@@ -23,7 +24,7 @@ namespace DranoLia.Views.HomeMenu
 
                 if (result.Equals(true))
                 {
-                    foreach (var page in Navigation.NavigationStack)
+                    foreach (var page in Navigation.NavigationStack.Take(Navigation.NavigationStack.Count - 1).ToList())
                     {
                         Navigation.RemovePage(page);
                     }

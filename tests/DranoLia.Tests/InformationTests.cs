@@ -125,6 +125,22 @@ public class InformationTests
     }
 
     [Fact]
+    public async Task StationsLoadWithoutALocationAndAgainWhenShownAgain()
+    {
+        await using var host = await AppHost.StartAsync(() => Xamarin.Essentials.Geolocation.DeviceLocation = null);
+        await SignInAsync(host, "Stations");
+        var page = await host.ShownAsync<StationsPage>();
+        var map = host.Find<Xamarin.Forms.GoogleMaps.Map>("map");
+        await AppHost.Until(() => map.Pins.Count == 5, "five station pins");
+
+        var old = map.Pins[0];
+        host.OpenShellItem("About");
+        host.OpenShellItem("Stations");
+        await AppHost.Until(() => !map.Pins.Contains(old) && map.Pins.Count == 5, "the five pins loaded again");
+        Assert.Equal(5, ((DranoLia.ViewModels.Stations.StationsViewModel)page.BindingContext).StationList.Count);
+    }
+
+    [Fact]
     public async Task NearbyStationsSearchOpensTheMap()
     {
         await using var host = await AppHost.StartAsync();
@@ -176,11 +192,13 @@ public class InformationTests
         Assert.Empty(Store(host).Contacts);
 
         host.Find<Entry>("subject").Text = "Car wash hours";
-        Send(host);
+        var send = AppHost.Descendants(page).OfType<Button>().Single(b => b.Text == "Send");
+        send.SendClicked();
+        send.SendClicked();   // a second tap while the message is sent
         Assert.Equal("Success Send Message successfully", await host.PopupMessageAsync());
         var sent = Store(host).Contacts.Single();
         Assert.Equal((1001, "Aung Min", "aung.min@example.com", "Car wash hours", "Is the Hlaing car wash open at night?"), (sent.MemberId, sent.Name, sent.Mail, sent.Subject, sent.Message));
-        Assert.Equal("", AppHost.Find<Entry>(page, "userName").Text);
+        await AppHost.Until(() => AppHost.Find<Entry>(page, "userName").Text == "", "the form cleared");
     }
 
     [Fact]

@@ -27,12 +27,29 @@ public class RewardsTests
     {
         await using var host = await AppHost.StartAsync();
         using var http = await SignInAsync(host, Voucher200);
+        Store(host).Data.Gifts[1].Icon = null;   // a gift without an icon
         var page = await OpenAsync<OpportunityPage>(host, "Opportunity List");
 
         await AppHost.Until(() => Text(page, "starLabel") == "280", "280 stars shown, not " + Text(page, "starLabel"));
         await AppHost.Until(() => GiftNames(page).Count == 4, "four gifts listed");
         Assert.Equal(new[] { "Free car wash", "Coffee at the station shop", "Engine oil 1 litre", "10 litres of Octane 95" }, GiftNames(page));
         Assert.Contains("120 Stars", AppHost.Texts(Gifts(page)));
+    }
+
+    [Fact]
+    public async Task OpportunityListOpenedOfflineComesBackOnline()
+    {
+        await using var host = await AppHost.StartAsync();
+        using var http = await SignInAsync(host);
+        Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.None;
+        host.OpenShellItem("Opportunity List");
+        Assert.Contains("There is no internet connection", await host.PopupMessageAsync());
+        while (host.Shown is MessagePopup)
+            host.Click("closeButton");
+        Xamarin.Essentials.Connectivity.NetworkAccess = Xamarin.Essentials.NetworkAccess.Internet;
+        host.OpenShellItem("Member");
+        var page = await OpenAsync<OpportunityPage>(host, "Opportunity List");
+        await AppHost.Until(() => GiftNames(page).Count == 4, "the gifts listed");
     }
 
     [Fact]
@@ -74,7 +91,11 @@ public class RewardsTests
         Assert.Equal(("280", "Engine oil 1 litre"), (Text(redeem, "starLabel"), Text(redeem, "giftLabel")));
         AppHost.Find<Entry>(redeem, "firstEntry").Text = "12A";
         AppHost.Find<Entry>(redeem, "secondEntry").Text = "34 56";
-        Button(redeem, "Redeem").SendClicked();
+        lock (Store(host))   // the server busy: a second tap while the first is saved
+        {
+            Button(redeem, "Redeem").SendClicked();
+            Button(redeem, "Redeem").SendClicked();
+        }
         var success = await host.ShownAsync<SuccessPopup>();
         Assert.Equal("Engine oil 1 litre", Text(success, "giftLabel"));
         Button(success, "OK").SendClicked();
@@ -117,6 +138,10 @@ public class RewardsTests
 
         var (pending, list) = await OpenPendingAsync(host, page);
         Assert.Equal(new[] { "10 litres of Octane 95", "Engine oil 1 litre" }, Rows(list).Select(r => r[0]));
+        list.NotifyItemTapped(((System.Collections.IList)list.ItemsSource)[0]);
+        host.Tap(AppHost.Descendants(await host.ShownAsync<EditPendingPage>()).OfType<Label>().First(l => l.Text == "Back"));   // opened and left
+        await host.ShownAsync<PendingPage>();
+        await AppHost.Until(() => Rows(list).Count == 2, "the pending list reloaded");
         list.NotifyItemTapped(((System.Collections.IList)list.ItemsSource)[1]);
         var edit = await host.ShownAsync<EditPendingPage>();
         Assert.Equal(("Engine oil 1 litre", "5B/1111"), (Text(edit, "giftLabel"), AppHost.Find<Entry>(edit, "carNoEntry").Text));
@@ -186,6 +211,8 @@ public class RewardsTests
     // ---- helpers ----
 
     static string Text(Element root, string name) => AppHost.Find<Label>(root, name).Text;
+
+    static DranoLia.Api.Store Store(AppHost host) => (DranoLia.Api.Store)host.Server.Services.GetService(typeof(DranoLia.Api.Store));
 
     static Button Button(Element root, string text) => AppHost.Descendants(root).OfType<Button>().Single(b => b.Text == text);
 

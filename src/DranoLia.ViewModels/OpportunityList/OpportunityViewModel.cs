@@ -43,7 +43,7 @@ namespace DranoLia.ViewModels.OpportunityList
                 jObject.Add("MemberID", settingService.LoginUserID);
                 opportunityItem = await opportunityService.PostTaskObjAsync(jObject);
 
-                if (opportunityItem.Data != null)
+                if (opportunityItem.Data != null && opportunityItem.Data.Length != 0)
                 {
                     foreach (var item in opportunityItem.Data)
                     {

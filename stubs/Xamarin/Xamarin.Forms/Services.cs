@@ -33,6 +33,14 @@ namespace Xamarin.Forms
             Add(subscriber, message, typeof(TSender), null, source, (sender, args) => callback((TSender)sender));
         }
 
+        public static void Unsubscribe<TSender>(object subscriber, string message) where TSender : class
+        {
+            if (subscriber == null) throw new ArgumentNullException(nameof(subscriber));
+            if (message == null) throw new ArgumentNullException(nameof(message));
+            lock (subscriptions)
+                subscriptions.RemoveAll(s => s.Subscriber == subscriber && s.Message == message && s.SenderType == typeof(TSender) && s.ArgsType == null);
+        }
+
         // The real one has this for its own tests: a test's new App starts with no subscriber left over.
         public static void ClearSubscribers()
         {

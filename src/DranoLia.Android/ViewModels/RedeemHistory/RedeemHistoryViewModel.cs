@@ -82,7 +82,8 @@ namespace DranoLia.ViewModels.RedeemHistory
                     }
                     catch
                     {
-
+                        IsVisible = true;
+                        ListVisible = false;
                     }
                     finally
                     {

@@ -47,9 +47,9 @@ namespace DranoLia.ViewModels.Rewards
 
                         rewardsItem = await rewardsService.PostTaskObjAsync(param);
                     }
-                    catch
+                    catch (Exception ex)
                     {
-
+                        rewardsItem = new RewardsItem { Messages = ex.Message };
                     }
                     finally
                     {

@@ -25,7 +25,7 @@ namespace DranoLia.Views.Rewards
 
             });
 
-            MessagingCenter.Subscribe(Application.Current, "OnRefresh", (App sender) =>
+            MessagingCenter.Subscribe(this, "OnRefresh", (App sender) =>
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -34,6 +34,14 @@ namespace DranoLia.Views.Rewards
                 });
             });
 
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+
+            if (Parent == null)
+                MessagingCenter.Unsubscribe<App>(this, "OnRefresh");
         }
 
         private async void OnCollectionViewSelectionChanged(object sender, SelectionChangedEventArgs e)

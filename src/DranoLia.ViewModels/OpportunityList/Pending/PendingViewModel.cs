@@ -162,6 +162,7 @@ namespace DranoLia.ViewModels.OpportunityList.Pending
                 catch (Exception ex)
                 {
                     System.Diagnostics.Debug.WriteLine(ex);
+                    await PopupNavigation.Instance.PushAsync(new MessagePopup("Fail!", "Fail!"));
                 }
                 finally
                 {

@@ -32,7 +32,8 @@ namespace DranoLia.Views.OpportunityList
                     async (sender) =>
                     {
                         await opportunityViewModel.ExecuteLoadItemsCommand();
-                        starLabel.Text = opportunityViewModel.opportunityItem.Data[0].YouHaveStars.ToString();
+                        if (opportunityViewModel.dataList.Count > 0)
+                            starLabel.Text = opportunityViewModel.dataList[0].YouHaveStars.ToString();
                         //Load Pending
                         pendingViewModel.LoadItemsCommand.Execute(null);
                     });
@@ -63,13 +64,14 @@ namespace DranoLia.Views.OpportunityList
                     {
                         //Load Opportunity
 
-                        await opportunityViewModel.ExecuteLoadItemsCommand();
                         if (opportunityViewModel != null)
                         {
-                            starLabel.Text = opportunityViewModel.opportunityItem.Data[0].YouHaveStars.ToString();
+                            await opportunityViewModel.ExecuteLoadItemsCommand();
+                            if (opportunityViewModel.dataList.Count > 0)
+                                starLabel.Text = opportunityViewModel.dataList[0].YouHaveStars.ToString();
+                            //Load Pending
+                            pendingViewModel.LoadItemsCommand.Execute(null);
                         }
-                        //Load Pending
-                        pendingViewModel.LoadItemsCommand.Execute(null);
                     });
                 });
             }

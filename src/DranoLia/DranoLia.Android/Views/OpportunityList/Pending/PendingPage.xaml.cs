@@ -14,8 +14,13 @@ namespace DranoLia.Views.OpportunityList.Pending
         {
             InitializeComponent();
             BindingContext = pendingViewModel = new PendingViewModel();
+        }
 
-            MessagingCenter.Subscribe<App>(Application.Current as App, "OnPendingRefresh", (sender) =>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            MessagingCenter.Subscribe<App>(this, "OnPendingRefresh", (sender) =>
             {
                 Device.BeginInvokeOnMainThread(() =>
                 {
@@ -23,11 +28,6 @@ namespace DranoLia.Views.OpportunityList.Pending
                     pendingViewModel.LoadItemsCommand.Execute(null);
                 });
             });
-        }
-
-        protected override void OnAppearing()
-        {
-            base.OnAppearing();
 
             Device.BeginInvokeOnMainThread(() =>
             {
@@ -35,6 +35,13 @@ namespace DranoLia.Views.OpportunityList.Pending
                 pendingViewModel.LoadItemsCommand.Execute(null);
             });
 
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            MessagingCenter.Unsubscribe<App>(this, "OnPendingRefresh");
         }
 
         private async void BackIcon_Tapped(object sender, EventArgs e)

@@ -70,8 +70,6 @@ namespace DranoLia.Views.OpportunityList.Redeem
 
 
                 });
-
-                DisableMultiClick = false;
             }
             catch (Exception ex)
             {

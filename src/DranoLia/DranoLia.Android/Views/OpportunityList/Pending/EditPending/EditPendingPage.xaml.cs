@@ -19,13 +19,25 @@ namespace DranoLia.Views.OpportunityList.Pending.EditPending
             giftLabel.Text = item.Gift;
             giftDateLabel.Text = item.Date.ToString("dd MMM yyyy hh:mm tt");
             carNoEntry.Text = item.CarNo;
+        }
 
-            MessagingCenter.Subscribe<App>(Application.Current as App, "OnPendingUpdated", (sender) =>
+        protected override void OnAppearing()
+        {
+            base.OnAppearing();
+
+            MessagingCenter.Subscribe<App>(this, "OnPendingUpdated", (sender) =>
             {
 
                 Navigation.PopAsync();
          
             });
+        }
+
+        protected override void OnDisappearing()
+        {
+            base.OnDisappearing();
+
+            MessagingCenter.Unsubscribe<App>(this, "OnPendingUpdated");
         }
         
         private void Update_Clicked(object sender, EventArgs e)

@@ -50,6 +50,8 @@ namespace DranoLia.Models.OpportunityList
         {
             get
             {
+                if (IconString == null)
+                    return image;
                 byte[] Base64Stream = Convert.FromBase64String(IconString);
                 image = Xamarin.Forms.ImageSource.FromStream(() => new System.IO.MemoryStream(Base64Stream));
                 return image;

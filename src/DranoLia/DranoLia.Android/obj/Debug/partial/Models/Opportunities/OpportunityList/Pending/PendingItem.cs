@@ -36,6 +36,8 @@ namespace DranoLia.Models.OpportunityList.Pending
         {
             get
             {
+                if (Icon == null)
+                    return image;
                 byte[] Base64Stream = Convert.FromBase64String(Icon);
                 image = Xamarin.Forms.ImageSource.FromStream(() => new System.IO.MemoryStream(Base64Stream));
                 return image;

@@ -185,11 +185,22 @@ public class AccountTests
         Assert.Equal(CardPhone, host.Find<Entry>("Telephone").Text);
         await FillNrcAsync(host, "123456");
         await FillPlaceAsync(host);
+        // a photo picked, then the camera and the gallery cancelled: the photo stays
+        var photo = Path.Combine(Path.GetTempPath(), "card-" + Guid.NewGuid() + ".png");
+        File.WriteAllBytes(photo, new byte[] { 0x89, 0x50, 0x4E, 0x47, 5, 6 });
+        Plugin.Media.CrossMedia.QueuedPhotoPaths.Enqueue(photo);
+        foreach (var choice in new[] { "Pick a Photo from Gallery", "Take a Picture", "Pick a Photo from Gallery" })
+        {
+            Page.DialogAnswers.Enqueue(choice);
+            host.Tap(AppHost.Descendants(host.Shown).OfType<Grid>().First(g => g.GestureRecognizers.Count > 0));
+        }
         host.Click("saveButton");
         await SignedInAsync(host, "Aung Min");
         Assert.Equal("success Successfully Registered!", await CloseMessageAsync(host));
         var card = ServerOf(host).Members.Single(m => m.Id == 1001);
         Assert.Equal(("Aung Min", "12/KaMaYa(N)123456", "no_need"), (card.Name, card.Nrc, card.ProfileStatus));
+        Assert.Equal(File.ReadAllBytes(photo), ServerOf(host).Photos[card.Photo]);
+        File.Delete(photo);
 
         host.Restart();
         await SignInAsync(host, CardPhone, CardPassword);

@@ -84,9 +84,9 @@ namespace DranoLia.ViewModels.CardRegister
                     {
                         Status = items.Status;
                         MSG = items.Messages;
-                        Token = items.Data[0].Token;
-                        if (items.Data != null)
+                        if (items.Data != null && items.Data.Length > 0)
                         {
+                            Token = items.Data[0].Token;
                             MemberID = items.Data[0].Memberid;
                         }
                     }

@@ -146,8 +146,8 @@ namespace DranoLia.Views.MemberCardRegister
                     CachedImageRenderer.Init(true);
 
                     DateTime dtcomp = DateTime.Parse(DOBPicker.Date.ToString());
-                    TimeSpan compdt = DateTime.Today - dtcomp;
-                    Age = compdt.Days / 365;
+                    Age = DateTime.Today.Year - dtcomp.Year;
+                    if (dtcomp.Date > DateTime.Today.AddYears(-Age)) Age--;
 
                     div = DivisionPick.SelectedItem as NRCModel;
                     town = TownPick.SelectedItem as NRCModel;
@@ -498,7 +498,7 @@ namespace DranoLia.Views.MemberCardRegister
                         photoFrame.IsVisible = false;
                         profile.IsVisible = true;
 
-                        file = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
+                        var taken = await CrossMedia.Current.TakePhotoAsync(new Plugin.Media.Abstractions.StoreCameraMediaOptions
                         {
                             DefaultCamera = CameraDevice.Front,
                             PhotoSize = PhotoSize.Small,
@@ -507,8 +507,9 @@ namespace DranoLia.Views.MemberCardRegister
                         });
 
                         
-                        if (file != null)
+                        if (taken != null)
                         {
+                            file = taken;
                             emptyFrame.IsVisible = true;
                         }
                         else
@@ -517,6 +518,7 @@ namespace DranoLia.Views.MemberCardRegister
                             {
                                 emptyFrame.IsVisible = true;
                                 await this.DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
+                                return;
                             }
                             else
                             {
@@ -535,7 +537,7 @@ namespace DranoLia.Views.MemberCardRegister
                     }
                     catch (Exception)
                     {
-
+                        await this.DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
                     }
                 });
             }
@@ -565,13 +567,14 @@ namespace DranoLia.Views.MemberCardRegister
                         profile.IsVisible = true;
 
                         // Get the file.
-                        file = await CrossMedia.Current.PickPhotoAsync(new Plugin.Media.Abstractions.PickMediaOptions
+                        var picked = await CrossMedia.Current.PickPhotoAsync(new Plugin.Media.Abstractions.PickMediaOptions
                         {
                             PhotoSize = PhotoSize.Small
                         });
 
-                        if (file != null)
+                        if (picked != null)
                         {
+                            file = picked;
                             emptyFrame.IsVisible = true;
 
                         }
@@ -581,6 +584,7 @@ namespace DranoLia.Views.MemberCardRegister
                             {
                                 emptyFrame.IsVisible = true;
                                 await this.DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
+                                return;
                             }
                             else
                             {
@@ -602,7 +606,7 @@ namespace DranoLia.Views.MemberCardRegister
                     }
                     catch(Exception)
                     {
-
+                        await this.DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
                     }
                 });
             }

@@ -63,6 +63,12 @@ public class MemberTests
         Assert.Contains("Please fill your name!", await host.PopupMessageAsync());
         host.Click("closeButton");
         await host.ShownAsync<ProfilePage>();
+        Assert.Contains("12/*************", AppHost.Texts(page));
+        name.Text = "   ";
+        update.SendClicked();
+        Assert.Contains("Please enter your name", await host.PopupMessageAsync());
+        host.Click("closeButton");
+        await host.ShownAsync<ProfilePage>();
 
         var photo = Path.Combine(Path.GetTempPath(), "photo-" + Guid.NewGuid() + ".png");
         byte[] bytes = { 0x89, 0x50, 0x4E, 0x47, 1, 2, 3, 4 };
@@ -194,7 +200,7 @@ public class MemberTests
         await http.PostAsJsonAsync(api + "mobile/MemberRegister/SendVerificationSMS", new { PhoneNo = Phone });
         var answer = JObject.Parse(await (await http.PostAsJsonAsync(api + "mobile/MemberRegister/SaveMemberList", new
         {
-            LoginName = Name, password = Password, phone = Phone, NRC = "12/BAHANA(N)654321", nrctype = 1, date_of_birth = "1990-05-20",
+            LoginName = Name, password = Password, phone = Phone, NRC = "12/BAHANA(N)654521", nrctype = 1, date_of_birth = "1990-05-20",
             address = "5 Pyay Road", customer_type = 1, divisionid = 1, townshipid = 102, otpcode = host.Otp(Phone),
         })).Content.ReadAsStringAsync());
         Assert.Equal(1, (int)answer["status"]);

@@ -18,6 +18,8 @@ namespace DranoLia.Models.MemberDashboard
         {
             get
             {
+                if (ProfileImageString == null)
+                    return null;
                 byte[] Base64Stream = System.Convert.FromBase64String(ProfileImageString);
                 return Xamarin.Forms.ImageSource.FromStream(() => new System.IO.MemoryStream(Base64Stream));
             }

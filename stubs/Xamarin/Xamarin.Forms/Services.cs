@@ -3,6 +3,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading;
+using System.Threading.Tasks;
 using System.Windows.Input;
 
 namespace Xamarin.Forms
@@ -129,6 +130,12 @@ namespace Xamarin.Forms
         public static void BeginInvokeOnMainThread(Action action)
         {
             action();
+        }
+
+        // The same for async work: it starts at once and its task is handed back.
+        public static Task InvokeOnMainThreadAsync(Func<Task> funcTask)
+        {
+            return funcTask();
         }
 
         // A real timer: the callback runs every interval until it returns false.

@@ -1,5 +1,6 @@
 using System;
 using System.Linq;
+using System.Threading.Tasks;
 using FFImageLoading.Forms.Platform;
 using DranoLia.Models.MemberDashboard;
 using DranoLia.Models.MemberDashboard.Profile;
@@ -29,6 +30,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
         ISettingService settingService;
         State RegionItem = new State();
         Township TownshipItem = new Township();
+        Task regionLoad = Task.CompletedTask;
         public ProfilePage()
         {
             try
@@ -45,7 +47,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                 Device.BeginInvokeOnMainThread(() =>
                 {
                     regionPicker.BindingContext = this.registerViewModel;
-                    registerViewModel.LoadAllRegionCommand.Execute(null);
+                    regionLoad = registerViewModel.ExecuteLoadRegionCommand();
                 });   
             }
             catch (Exception e)
@@ -63,6 +65,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                 if (Connectivity.NetworkAccess == NetworkAccess.Internet)
                 {
                     await profileViewModel.ExecuteLoadItemsCommand();
+                    await regionLoad;
 
                     var region = registerViewModel.regionList.Where(x => x.DivisionId.Equals(profileViewModel.StateID)).FirstOrDefault();
 
@@ -205,7 +208,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                 {
                     try
                     {
-                        Device.BeginInvokeOnMainThread(async () =>
+                        await Device.InvokeOnMainThreadAsync(async () =>
                           {
                               try
                               {
@@ -245,7 +248,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                               }
                               catch (Exception ex)
                               {
-
+                                  await DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
                               }
                           });
                     }
@@ -259,7 +262,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                 {
                     try
                     {
-                        Device.BeginInvokeOnMainThread(async () =>
+                        await Device.InvokeOnMainThreadAsync(async () =>
                           {
                               try
                               {
@@ -297,7 +300,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                               }
                               catch (Exception ex)
                               {
-
+                                  await DisplayAlert("Error", "Could not get the photo", "Please Try Again", "OK");
                               }
                           });
                     }

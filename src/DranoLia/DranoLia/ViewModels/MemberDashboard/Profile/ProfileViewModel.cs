@@ -138,7 +138,7 @@ namespace DranoLia.ViewModels.MemberDashboard
                         Address = infoList[0].Address;
                         StateID = infoList[0].DivisionId;
                         TownshipID = infoList[0].TownshipId;
-						var reg = Regex.Replace(infoList[0].Nrc.ToString(), @"(/)\w{2}[^\n]*3", @"$1" + "*************");
+						var reg = Regex.Replace(infoList[0].Nrc.ToString(), @"(/)\w{2}[^\n]*", @"$1" + "*************");
 						NRC = reg;
                         System.Console.WriteLine(NRC);
                         DOB = infoList[0].DateOfBrith.ToString("dd MMMM")+"****";
@@ -203,9 +203,15 @@ namespace DranoLia.ViewModels.MemberDashboard
                     if (updateStatus != null)
                     {
                         Status = updateStatus.Status;
-
-						MessagingCenter.Send((App)Application.Current, "OnProfileRefresh");
-                        await PopupNavigation.Instance.PushAsync(new MessagePopup("Updated Your Profile", "Success"), true);
+                        if (Status == 1)
+                        {
+                            MessagingCenter.Send((App)Application.Current, "OnProfileRefresh");
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Updated Your Profile", "Success"), true);
+                        }
+                        else
+                        {
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup(updateStatus.Messages, "Warning"), true);
+                        }
                     }
                     
                     

@@ -75,6 +75,15 @@ namespace Xamarin.Forms
         }
     }
 
+    // Commit runs each animation to its end at once: none is left running to abort.
+    public static class AnimationExtensions
+    {
+        public static bool AbortAnimation(this IAnimatable self, string handle)
+        {
+            return false;
+        }
+    }
+
     // The animations of a view: each sets the final value at once and completes (false: not cancelled).
     public static class ViewExtensions
     {

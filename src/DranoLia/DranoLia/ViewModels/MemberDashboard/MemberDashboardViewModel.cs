@@ -135,7 +135,7 @@ namespace DranoLia.ViewModels.MemberDashboard
 
                     memberItem = await memberService.PostTaskObjAsync(jsonValuesObj);
 
-                    if (memberItem != null)
+                    if (memberItem != null && memberItem.Data.Length > 0)
                     {
 
                         foreach (var item in memberItem.Data)
@@ -191,11 +191,11 @@ namespace DranoLia.ViewModels.MemberDashboard
 
                     };
 
-                    memberItem = await memberService.GetPointExpiryAsync(jsonValuesObj);
+                    var expiryItem = await memberService.GetPointExpiryAsync(jsonValuesObj);
 
-                    if (memberItem.remark != string.Empty)
+                    if (!string.IsNullOrEmpty(expiryItem.remark))
                     {
-                        PointExpiryMsg = memberItem.remark;
+                        PointExpiryMsg = expiryItem.remark;
                         ExpiryMsgVisibility = true;
                     }
                     else

@@ -81,6 +81,7 @@ namespace DranoLia.Views.MemberDashboard.QRScanner
 
 			scanner.IsScanning = false;
 			scanner.IsAnalyzing = false;
+			this.AbortAnimation("ScanAnimation");
         }
 
         private void BackIcon_Tapped(object sender, EventArgs e)

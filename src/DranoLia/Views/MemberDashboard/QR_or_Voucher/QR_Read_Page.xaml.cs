@@ -44,7 +44,7 @@ namespace DranoLia.Views.MemberDashboard.QR_or_Voucher
             }
             catch (Exception exe)
             {
-
+                disableMultiClick = false;
             }
         }
 

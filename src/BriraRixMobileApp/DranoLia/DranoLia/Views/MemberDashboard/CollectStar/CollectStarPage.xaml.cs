@@ -50,6 +50,8 @@ namespace DranoLia.Views.MemberDashboard.CollectStar
             }
             else if (e.NewTextValue == "")
             {
+                Box1_Length = 0;
+                Valid_Text1 = 0;
                 BtnLbl.IsEnabled = false;
             }
             else if (e.NewTextValue.Length != 4)
@@ -77,6 +79,8 @@ namespace DranoLia.Views.MemberDashboard.CollectStar
             }
             else if (e.NewTextValue == "")
             {
+                Box2_Length = 0;
+                Valid_Text2 = 0;
                 box1.CursorPosition = 5;
                 BtnLbl.IsEnabled = false;
             }
@@ -105,6 +109,8 @@ namespace DranoLia.Views.MemberDashboard.CollectStar
             }
             else if (e.NewTextValue == "")
             {
+                Box3_Length = 0;
+                Valid_Text3 = 0;
                 box2.CursorPosition = 5;
                 BtnLbl.IsEnabled = false;
             }
@@ -131,6 +137,8 @@ namespace DranoLia.Views.MemberDashboard.CollectStar
             }
             else if (e.NewTextValue == "")
             {
+                Box4_Length = 0;
+                Valid_Text4 = 0;
                 box3.CursorPosition = 5;
                 BtnLbl.IsEnabled = false;
 

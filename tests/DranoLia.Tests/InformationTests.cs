@@ -185,7 +185,7 @@ public class InformationTests
         Send(host);
         Assert.Equal("Warning! Please Fill Your Email Correctly", await host.PopupMessageAsync());
         await PopupClosedAsync(host, "OK");
-        host.Find<Entry>("emailBox").Text = "aung.min@example.com";
+        host.Find<Entry>("emailBox").Text = "aung.min@example.info";
         Send(host);
         Assert.Equal("Warning! Please Fill Subject", await host.PopupMessageAsync());
         await PopupClosedAsync(host, "OK");
@@ -197,7 +197,7 @@ public class InformationTests
         send.SendClicked();   // a second tap while the message is sent
         Assert.Equal("Success Send Message successfully", await host.PopupMessageAsync());
         var sent = Store(host).Contacts.Single();
-        Assert.Equal((1001, "Aung Min", "aung.min@example.com", "Car wash hours", "Is the Hlaing car wash open at night?"), (sent.MemberId, sent.Name, sent.Mail, sent.Subject, sent.Message));
+        Assert.Equal((1001, "Aung Min", "aung.min@example.info", "Car wash hours", "Is the Hlaing car wash open at night?"), (sent.MemberId, sent.Name, sent.Mail, sent.Subject, sent.Message));
         await AppHost.Until(() => AppHost.Find<Entry>(page, "userName").Text == "", "the form cleared");
     }
 

@@ -39,7 +39,7 @@ namespace DranoLia.Views.Contact.Message
                     DisableMultiClick = false;
                     return;
                 }
-                else if (string.IsNullOrEmpty(this.emailBox.Text) || !(Regex.Match(this.emailBox.Text, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success))
+                else if (string.IsNullOrEmpty(this.emailBox.Text) || !(Regex.Match(this.emailBox.Text, @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success))
                 {
                     await PopupNavigation.Instance.PushAsync(new Main.MessagePopup.MessagePopup("Please Fill Your Email Correctly", "Warning!"));
                     DisableMultiClick = false;

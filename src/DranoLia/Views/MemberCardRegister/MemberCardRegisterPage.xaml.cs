@@ -127,7 +127,7 @@ namespace DranoLia.Views.MemberCardRegister
             if (!string.IsNullOrEmpty(Email.Text))
             {
                 isValidEmail = System.Text.RegularExpressions.Regex.Match(Email.Text,
-                       @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,3})+)$").Success;
+                       @"^([\w\.\-]+)@([\w\-]+)((\.(\w){2,})+)$").Success;
             }
             else
             {

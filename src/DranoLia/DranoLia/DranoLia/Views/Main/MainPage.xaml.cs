@@ -35,7 +35,7 @@ namespace DranoLia.Views.Main
                     memberViewModel.LoadItemsCommand.Execute(null);
                 });
 
-                MessagingCenter.Subscribe<App>(Application.Current, "OnRefresh", (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnRefresh", (sender) =>
              {
                  Device.BeginInvokeOnMainThread(() =>
                  {
@@ -43,7 +43,7 @@ namespace DranoLia.Views.Main
                  });
              }, null);
 
-                MessagingCenter.Subscribe<App>(Application.Current, "OnProfileRefresh", (sender) =>
+                MessagingCenter.Subscribe<App>(this, "OnProfileRefresh", (sender) =>
                 {
                     Device.BeginInvokeOnMainThread(() =>
                     {
@@ -68,6 +68,17 @@ namespace DranoLia.Views.Main
             }
             catch (Exception)
             {
+            }
+        }
+
+        protected override void OnParentSet()
+        {
+            base.OnParentSet();
+
+            if (Parent == null)
+            {
+                MessagingCenter.Unsubscribe<App>(this, "OnRefresh");
+                MessagingCenter.Unsubscribe<App>(this, "OnProfileRefresh");
             }
         }
 

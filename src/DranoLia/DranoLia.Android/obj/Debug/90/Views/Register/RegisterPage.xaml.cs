@@ -68,7 +68,7 @@ namespace DranoLia.Views.Register
         private void Password_TextChanged(object sender, TextChangedEventArgs e)
         {
             Regex regexLeastSix = new Regex(@".{6,}");
-            Regex regexLowercase = new Regex(@"[a-z]+");
+            Regex regexLowercase = new Regex(@"[a-zA-Z]+");
             Regex regexNumber = new Regex(@"[0-9]+");
 
 
@@ -153,7 +153,7 @@ namespace DranoLia.Views.Register
         private void ConfirmPassword_TextChanged(object sender, TextChangedEventArgs e)
         {
             Regex regexLeastSix = new Regex(@".{6,}");
-            Regex regexLowercase = new Regex(@"[a-z]+");
+            Regex regexLowercase = new Regex(@"[a-zA-Z]+");
             Regex regexNumber = new Regex(@"[0-9]+");
 
 

@@ -53,8 +53,7 @@ public class InformationTests
         Assert.Contains(host.Find<Label>("dateLabel").Text + " " + host.Find<Label>("timeLabel").Text, new[] { opened, DateTime.Now }.Select(t => t.ToString("dd MMMM yyyy h:mm tt")));
 
         picker.SelectedIndex = 1;
-        await AppHost.Until(() => Prices(list).FirstOrDefault() == "Octane 92 2480", "Mandalay's prices shown");
-        Assert.Equal(new[] { "Octane 92 2480", "Octane 95 2630", "Diesel 2570", "Premium Diesel 2720" }, Prices(list));
+        await AppHost.Until(() => Prices(list).SequenceEqual(new[] { "Octane 92 2480", "Octane 95 2630", "Diesel 2570", "Premium Diesel 2720" }), "Mandalay's prices shown");
 
         Store(host).Data.PriceKeywords[0].Prices["1"] = 2500;
         picker.SelectedIndex = 0;
@@ -193,8 +192,11 @@ public class InformationTests
 
         host.Find<Entry>("subject").Text = "Car wash hours";
         var send = AppHost.Descendants(page).OfType<Button>().Single(b => b.Text == "Send");
-        send.SendClicked();
-        send.SendClicked();   // a second tap while the message is sent
+        lock (Store(host))   // the server busy: a second tap while the message is sent
+        {
+            send.SendClicked();
+            send.SendClicked();
+        }
         Assert.Equal("Success Send Message successfully", await host.PopupMessageAsync());
         var sent = Store(host).Contacts.Single();
         Assert.Equal((1001, "Aung Min", "aung.min@example.info", "Car wash hours", "Is the Hlaing car wash open at night?"), (sent.MemberId, sent.Name, sent.Mail, sent.Subject, sent.Message));

@@ -134,16 +134,53 @@ namespace Xamarin.Forms
 
         public static string RuntimePlatform => Android;
 
-        // There is one thread of control here: the action runs at once, on the caller's thread.
+        // The action runs at once, on the caller's thread, as the phone's main thread: one piece of
+        // main-thread work at a time, and the continuations of its awaits come back to it.
         public static void BeginInvokeOnMainThread(Action action)
         {
-            action();
+            MainThread.Run(action);
         }
 
         // The same for async work: it starts at once and its task is handed back.
         public static Task InvokeOnMainThreadAsync(Func<Task> funcTask)
         {
-            return funcTask();
+            Task task = null;
+            MainThread.Run(() => task = funcTask());
+            return task;
+        }
+
+        // The main thread's context: what is posted to it runs on a pool thread, but never beside other main-thread work.
+        sealed class MainThread : SynchronizationContext
+        {
+            static readonly MainThread instance = new MainThread();
+            static readonly object gate = new object();
+
+            public override void Post(SendOrPostCallback callback, object state)
+            {
+                ThreadPool.QueueUserWorkItem(_ => Run(() => callback(state)));
+            }
+
+            public override void Send(SendOrPostCallback callback, object state)
+            {
+                Run(() => callback(state));
+            }
+
+            public static void Run(Action action)
+            {
+                lock (gate)
+                {
+                    SynchronizationContext previous = Current;
+                    SetSynchronizationContext(instance);
+                    try
+                    {
+                        action();
+                    }
+                    finally
+                    {
+                        SetSynchronizationContext(previous);
+                    }
+                }
+            }
         }
 
         // A real timer: the callback runs every interval until it returns false.

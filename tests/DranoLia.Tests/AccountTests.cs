@@ -15,7 +15,6 @@ using DranoLia.Views.MemberCardRegister;
 using DranoLia.Views.Register;
 using DranoLia.Views.TandC;
 using DranoLia.Views.Welcome;
-using Microsoft.Extensions.DependencyInjection;
 using Rg.Plugins.Popup.Services;
 using Xamarin.Forms;
 using Xunit;
@@ -99,7 +98,7 @@ public class AccountTests
         await SignedInAsync(host, "New Member");
         Assert.Equal("success Successfully Registered!", await CloseMessageAsync(host));
         Assert.Equal("Warning No photo was sent", await CloseMessageAsync(host));
-        Assert.Equal(phone, ServerOf(host).Members.Last().Phone.Substring(3));
+        Assert.Equal(phone, host.Store.Members.Last().Phone.Substring(3));
         File.Delete(photo);
     }
 
@@ -147,7 +146,7 @@ public class AccountTests
         Assert.Equal(mail, host.Find<Entry>("Email").Text);
         host.Click("registerButton");
         await SignedInAsync(host, "New Member");
-        Assert.Equal(mail, ServerOf(host).Members.Last().Mail);
+        Assert.Equal(mail, host.Store.Members.Last().Mail);
     }
 
     [Fact]
@@ -221,9 +220,9 @@ public class AccountTests
         host.Click("saveButton");
         await SignedInAsync(host, "Aung Min");
         Assert.Equal("success Successfully Registered!", await CloseMessageAsync(host));
-        var card = ServerOf(host).Members.Single(m => m.Id == 1001);
+        var card = host.Store.Members.Single(m => m.Id == 1001);
         Assert.Equal(("Aung Min", "12/KaMaYa(N)123456", "no_need"), (card.Name, card.Nrc, card.ProfileStatus));
-        Assert.Equal(File.ReadAllBytes(photo), ServerOf(host).Photos[card.Photo]);
+        Assert.Equal(File.ReadAllBytes(photo), host.Store.Photos[card.Photo]);
         File.Delete(photo);
 
         host.Restart();
@@ -242,7 +241,7 @@ public class AccountTests
         host.Click("saveButton");
         Assert.Equal("Warning This NRC is already registered", await CloseMessageAsync(host));
         Assert.IsType<MemberCardRegisterPage>(host.App.MainPage);
-        Assert.Equal("need", ServerOf(host).Members.Single(m => m.Id == 1001).ProfileStatus);
+        Assert.Equal("need", host.Store.Members.Single(m => m.Id == 1001).ProfileStatus);
     }
 
     [Fact]
@@ -367,12 +366,11 @@ public class AccountTests
         beforeStart?.Invoke();
     });
 
-    static Store ServerOf(AppHost host) => host.Server.Services.GetRequiredService<Store>();
 
     // A member already on the server, signed up earlier (its profile complete).
     static Member Seed(AppHost host, string phone = null, string mail = "", string password = "pass1234")
     {
-        var store = ServerOf(host);
+        var store = host.Store;
         lock (store)
         {
             var member = new Member { Id = 5001 + store.Members.Count, Name = "Seeded Member", Phone = phone ?? "959" + FreshPhone(), Mail = mail, Password = password, Nrc = "12/BaHaNa(N)" + FreshNrc(), IssueDate = DateTime.Today };

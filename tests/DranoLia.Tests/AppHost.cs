@@ -1,6 +1,7 @@
 using System.Text.RegularExpressions;
 using DranoLia.Api;
 using Microsoft.AspNetCore.Builder;
+using Microsoft.Extensions.DependencyInjection;
 using Microsoft.Extensions.Logging;
 using Rg.Plugins.Popup.Pages;
 using Rg.Plugins.Popup.Services;
@@ -62,6 +63,9 @@ public sealed class AppHost : IAsyncDisposable
         App = new App();
         App.SendStart();
     }
+
+    // the member server's state, as the tests seed and read it
+    public Store Store => Server.Services.GetRequiredService<Store>();
 
     public Page Shown
     {

@@ -55,10 +55,10 @@ public class InformationTests
         picker.SelectedIndex = 1;
         await AppHost.Until(() => Prices(list).SequenceEqual(new[] { "Octane 92 2480", "Octane 95 2630", "Diesel 2570", "Premium Diesel 2720" }), "Mandalay's prices shown");
 
-        Store(host).Data.PriceKeywords[0].Prices["1"] = 2500;
+        host.Store.Data.PriceKeywords[0].Prices["1"] = 2500;
         picker.SelectedIndex = 0;
         await AppHost.Until(() => Prices(list).FirstOrDefault() == "Octane 92 2500", "Yangon's new price shown");
-        Store(host).Data.PriceKeywords[0].Prices["1"] = 2510;
+        host.Store.Data.PriceKeywords[0].Prices["1"] = 2510;
         host.Tap(host.Find<Image>("reload"));
         await AppHost.Until(() => Prices(list).FirstOrDefault() == "Octane 92 2510", "reloaded price shown");
         Assert.Equal(0, picker.SelectedIndex);
@@ -188,17 +188,17 @@ public class InformationTests
         Send(host);
         Assert.Equal("Warning! Please Fill Subject", await host.PopupMessageAsync());
         await PopupClosedAsync(host, "OK");
-        Assert.Empty(Store(host).Contacts);
+        Assert.Empty(host.Store.Contacts);
 
         host.Find<Entry>("subject").Text = "Car wash hours";
         var send = AppHost.Descendants(page).OfType<Button>().Single(b => b.Text == "Send");
-        lock (Store(host))   // the server busy: a second tap while the message is sent
+        lock (host.Store)   // the server busy: a second tap while the message is sent
         {
             send.SendClicked();
             send.SendClicked();
         }
         Assert.Equal("Success Send Message successfully", await host.PopupMessageAsync());
-        var sent = Store(host).Contacts.Single();
+        var sent = host.Store.Contacts.Single();
         Assert.Equal((1001, "Aung Min", "aung.min@example.info", "Car wash hours", "Is the Hlaing car wash open at night?"), (sent.MemberId, sent.Name, sent.Mail, sent.Subject, sent.Message));
         await AppHost.Until(() => AppHost.Find<Entry>(page, "userName").Text == "", "the form cleared");
     }
@@ -211,7 +211,7 @@ public class InformationTests
         var page = await host.ShownAsync<TermsAndConditions>();
         var web = AppHost.Descendants(page).OfType<WebView>().Single();
         await AppHost.Until(() => web.Source is HtmlWebViewSource, "the terms loaded");
-        Assert.Equal(Store(host).Data.TermsHtml, ((HtmlWebViewSource)web.Source).Html);
+        Assert.Equal(host.Store.Data.TermsHtml, ((HtmlWebViewSource)web.Source).Html);
         Assert.StartsWith("<html><body><h3>Harbor Fuels Members: terms and conditions</h3>", ((HtmlWebViewSource)web.Source).Html);
         Assert.True(host.Find<StackLayout>("afterRegister").IsVisible);
         Assert.False(host.Find<StackLayout>("beforeRegister").IsVisible);
@@ -246,8 +246,6 @@ public class InformationTests
     }
 
     static string[] Prices(ListView list) => list.TemplatedItems.Select(cell => string.Join(" ", AppHost.Texts(cell))).ToArray();
-
-    static DranoLia.Api.Store Store(AppHost host) => (DranoLia.Api.Store)host.Server.Services.GetService(typeof(DranoLia.Api.Store));
 
     static async Task PopupClosedAsync(AppHost host, string button = "Close")
     {

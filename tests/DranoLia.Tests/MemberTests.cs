@@ -11,12 +11,10 @@ using DranoLia.Views.MemberDashboard.QR_or_Voucher;
 using DranoLia.Views.MemberDashboard.StarCollectedMessage;
 using DranoLia.Views.Notification;
 using DranoLia.Views.Notification.NotiDetail;
-using Microsoft.Extensions.DependencyInjection;
 using Newtonsoft.Json.Linq;
 using Xamarin.Forms;
 using Xunit;
 using ZXing.Net.Mobile.Forms;
-using Store = DranoLia.Api.Store;
 
 namespace DranoLia.Tests;
 
@@ -85,9 +83,9 @@ public class MemberTests
         update.SendClicked();
         Assert.Contains("Updated Your Profile", await host.PopupMessageAsync());
 
-        var member = host.Server.Services.GetRequiredService<Store>().Members.Single(m => m.Phone == Phone);
+        var member = host.Store.Members.Single(m => m.Phone == Phone);
         Assert.Equal(("Thandar Win Aung", "9 Inya Road", 2, 201), (member.Name, member.Address, member.DivisionId, member.TownshipId));
-        Assert.Equal(bytes, host.Server.Services.GetRequiredService<Store>().Photos[member.Photo]);
+        Assert.Equal(bytes, host.Store.Photos[member.Photo]);
         await AppHost.Until(() => Text(dashboard, "userName") == "Thandar Win Aung", "the dashboard refreshed");
         await AppHost.Until(() => Bytes(AppHost.Find<FFImageLoading.Forms.CachedImage>(dashboard, "profileImage").Source)?.SequenceEqual(bytes) == true, "the photo on the dashboard");
         File.Delete(photo);
@@ -150,7 +148,7 @@ public class MemberTests
         await AppHost.Until(() => view.TemplatedItems.Count == 2, "two notifications listed");
         Assert.Equal(new[] { "Gift redeemed", "Stars collected" }, view.TemplatedItems.Select(cell => AppHost.Texts(cell).First()).Order());
 
-        var notice = host.Server.Services.GetRequiredService<Store>().Notices.Single(n => n.Title == "Stars collected");
+        var notice = host.Store.Notices.Single(n => n.Title == "Stars collected");
         notice.Image = null;   // a notification without a picture
         view.NotifyItemTapped(((IEnumerable<Noti>)view.ItemsSource).Single(n => n.Title == "Stars collected"));
         var detail = await host.ShownAsync<NotiDetailPage>();

@@ -27,7 +27,7 @@ public class RewardsTests
     {
         await using var host = await AppHost.StartAsync();
         using var http = await SignInAsync(host, Voucher200);
-        Store(host).Data.Gifts[1].Icon = null;   // a gift without an icon
+        host.Store.Data.Gifts[1].Icon = null;   // a gift without an icon
         var page = await OpenAsync<OpportunityPage>(host, "Opportunity List");
 
         await AppHost.Until(() => Text(page, "starLabel") == "280", "280 stars shown, not " + Text(page, "starLabel"));
@@ -91,7 +91,7 @@ public class RewardsTests
         Assert.Equal(("280", "Engine oil 1 litre"), (Text(redeem, "starLabel"), Text(redeem, "giftLabel")));
         AppHost.Find<Entry>(redeem, "firstEntry").Text = "12A";
         AppHost.Find<Entry>(redeem, "secondEntry").Text = "34 56";
-        lock (Store(host))   // the server busy: a second tap while the first is saved
+        lock (host.Store)   // the server busy: a second tap while the first is saved
         {
             Button(redeem, "Redeem").SendClicked();
             Button(redeem, "Redeem").SendClicked();
@@ -211,8 +211,6 @@ public class RewardsTests
     // ---- helpers ----
 
     static string Text(Element root, string name) => AppHost.Find<Label>(root, name).Text;
-
-    static DranoLia.Api.Store Store(AppHost host) => (DranoLia.Api.Store)host.Server.Services.GetService(typeof(DranoLia.Api.Store));
 
     static Button Button(Element root, string text) => AppHost.Descendants(root).OfType<Button>().Single(b => b.Text == text);
 

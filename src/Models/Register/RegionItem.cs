@@ -32,12 +32,12 @@ namespace DranoLia.Models.Register
         public static RegionItem FromJson(string json) => JsonConvert.DeserializeObject<RegionItem>(json, Converter.Settings);
     }
 
-    public static class Serializes
+    public static class RegionSerialize
     {
         public static string ToJson(this RegionItem self) => JsonConvert.SerializeObject(self, DranoLia.Models.Register.Converter.Settings);
     }
 
-    internal static class Converted
+    internal static class RegionConverter
     {
         public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {

@@ -32,12 +32,12 @@ namespace DranoLia.Models.Register
         public static TownshipItem FromJson(string json) => JsonConvert.DeserializeObject<TownshipItem>(json, Converter.Settings);
     }
 
-    public static class Serialized
+    public static class TownshipSerialize
     {
         public static string ToJson(this TownshipItem self) => JsonConvert.SerializeObject(self, DranoLia.Models.Register.Converter.Settings);
     }
 
-    internal static class Converts
+    internal static class TownshipConverter
     {
         public static readonly JsonSerializerSettings Settings = new JsonSerializerSettings
         {

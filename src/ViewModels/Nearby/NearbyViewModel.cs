@@ -10,7 +10,7 @@ namespace DranoLia.ViewModels.Nearby
 {
     public class NearbyViewModel : BaseViewModel
     {
-        private INearbyService NewsService;
+        private INearbyService NearbyService;
 
         public ObservableCollection<Result> resultList { get; set; }
         public Result detailresult { get; set; }
@@ -25,7 +25,7 @@ namespace DranoLia.ViewModels.Nearby
 
         public NearbyViewModel()
         {
-            NewsService = DependencyService.Get<INearbyService>();
+            NearbyService = DependencyService.Get<INearbyService>();
             resultList = new ObservableCollection<Result>();
             detailresult = new Result();
             LoadItemsCommand = new Command(async () => await ExecuteLoadItemsCommand());
@@ -43,7 +43,7 @@ namespace DranoLia.ViewModels.Nearby
             {
                 try
                 {
-                    NearbyItem obj = await NewsService.GetTaskObjAsync();
+                    NearbyItem obj = await NearbyService.GetTaskObjAsync();
                     foreach (var item in obj.Results)
                     {
                         resultList.Add(item);
@@ -74,7 +74,7 @@ namespace DranoLia.ViewModels.Nearby
             {
                 try
                 {
-                    NearbyItem mItem = await NewsService.GetDetailedNearBy(placeid);
+                    NearbyItem mItem = await NearbyService.GetDetailedNearBy(placeid);
                     if (mItem != null)
                     {
                         detailresult = mItem.Result;

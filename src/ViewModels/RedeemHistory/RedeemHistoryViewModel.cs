@@ -64,10 +64,10 @@ namespace DranoLia.ViewModels.RedeemHistory
                         param.Add("Date", Datetime);
 
 
-                        RedeemHistoryItem payment = await redeemHistoryService.PostTaskObjAsync(param);
-                        if (payment.Status == 1)
+                        RedeemHistoryItem history = await redeemHistoryService.PostTaskObjAsync(param);
+                        if (history.Status == 1)
                         {
-                            foreach (var item in payment.Data)
+                            foreach (var item in history.Data)
                             {
                                 RedeemHistoryList.Add(item);
                             }

@@ -62,10 +62,10 @@ namespace DranoLia.ViewModels.TransactionHistory
                         param.Add("Date", Datetime);
 
 
-                        HistoryItem payment = await historyService.PostTaskObjAsync(param);
-                        if (payment.Status == 1)
+                        HistoryItem history = await historyService.PostTaskObjAsync(param);
+                        if (history.Status == 1)
                         {
-                            foreach (var item in payment.Data)
+                            foreach (var item in history.Data)
                             {
                                 HistoryList.Add(item);
                             }

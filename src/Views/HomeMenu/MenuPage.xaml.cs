@@ -12,12 +12,12 @@ namespace DranoLia.Views.HomeMenu
     public partial class MenuPage : ContentPage
     {
         List<HomeMenuItem> menuItems;
-        private async void afk(object sender, SelectedItemChangedEventArgs e)
+        private async void ListViewMenu_ItemSelected(object sender, SelectedItemChangedEventArgs e)
         {
             if (e.SelectedItem == null)
                 return; // has been set to null, do not 'process' tapped event
 
-            var id = (int)((HomeMenuItem)e.SelectedItem).Id;
+            var id = ((HomeMenuItem)e.SelectedItem).Id;
             if (id == 6)
             {
                 var result = await DisplayAlert("Logout", "Do you want to Logout?", "OK", "CANCEL");

@@ -85,7 +85,7 @@ namespace DranoLia.Views.MemberCardRegister
             }
         }
 
-        private void akh()
+        private void LoadPickerSources()
         {
             DivisionPick.ItemsSource = Division;
             TypePick.ItemsSource = Type;

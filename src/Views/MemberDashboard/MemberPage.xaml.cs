@@ -16,7 +16,7 @@ namespace DranoLia.Views.MemberDashboard
 	public partial class MemberPage : ContentPage
 	{
         MemberDashboardViewModel memberViewModel;
-        public bool disableMultiClick = false;
+        public bool DisableMultiClickNoti = false;
         private bool DisableMultiClick = false;
         NotificationListViewModel notificationViewModel = new NotificationListViewModel();
 
@@ -88,15 +88,15 @@ namespace DranoLia.Views.MemberDashboard
 
         private async void Noti_Tapped(object sender, EventArgs e) 
         {
-            if (disableMultiClick) return;
-            disableMultiClick = true;
+            if (DisableMultiClickNoti) return;
+            DisableMultiClickNoti = true;
             NotiPage notiPage = new NotiPage();
-            notiPage.Disappearing += notipag_disappearing;
+            notiPage.Disappearing += NotiPage_Disappearing;
             await Navigation.PushAsync(notiPage);
-            disableMultiClick = false;
+            DisableMultiClickNoti = false;
         }
 
-        private async void notipag_disappearing(object sender, EventArgs e)
+        private async void NotiPage_Disappearing(object sender, EventArgs e)
         {
             notificationViewModel.LoadNotiCountCommand.Execute(null);
             await notificationViewModel.ExecuteLoadNotiCountCommand();

@@ -73,14 +73,14 @@ namespace DranoLia.Views.Notification
             if (item == null)
                 return;
 
-            var notiDetailPag =  new NotiDetail.NotiDetailPage(item);
-            notiDetailPag.Disappearing += notidetailpag_disappearing;
-            await Navigation.PushAsync(notiDetailPag );
+            var notiDetailPage =  new NotiDetail.NotiDetailPage(item);
+            notiDetailPage.Disappearing += NotiDetailPage_Disappearing;
+            await Navigation.PushAsync(notiDetailPage);
      
             notiListView.SelectedItem = null;
         }
 
-        void notidetailpag_disappearing(object sender, EventArgs e)
+        void NotiDetailPage_Disappearing(object sender, EventArgs e)
         {
 
             notificationViewModel.LoadItemsCommand.Execute(null);

@@ -243,33 +243,33 @@ namespace DranoLia.Views.Register
                     }
                     if (allSuccess)
                     {
-                        var RegisterItem = new RegisterModel();
+                        var registration = new RegisterModel();
 
-                        RegisterItem.LoginName = Name.Text;
-                        RegisterItem.password = Password.Text;
-                        RegisterItem.date_of_birth = DOBPicker.Date.ToString("yyyy-MM-dd");
-                        RegisterItem.otpcode = otpitem.OTP;
-                        RegisterItem.phone = Telephone.Text;
-                        RegisterItem.mail = Email.Text;
-                        RegisterItem.address = Address.Text;
+                        registration.LoginName = Name.Text;
+                        registration.password = Password.Text;
+                        registration.date_of_birth = DOBPicker.Date.ToString("yyyy-MM-dd");
+                        registration.otpcode = otpitem.OTP;
+                        registration.phone = Telephone.Text;
+                        registration.mail = Email.Text;
+                        registration.address = Address.Text;
                         if (OtherNumber.IsChecked)
                         {
-                            RegisterItem.NRC = OtherNRCNumber.Text.Trim();
-                            RegisterItem.NRCNumber = "";
-                            RegisterItem.nrctype = 1;
+                            registration.NRC = OtherNRCNumber.Text.Trim();
+                            registration.NRCNumber = "";
+                            registration.nrctype = 1;
                         }
                         else
                         {
-                            RegisterItem.NRC = div.NRCName + town.NRCName + type.NRCName + NRCNumberEntry.Text;
-                            RegisterItem.NRCNumber = NRCNumberEntry.Text;
-                            RegisterItem.nrctype = type.NRCID;
+                            registration.NRC = div.NRCName + town.NRCName + type.NRCName + NRCNumberEntry.Text;
+                            registration.NRCNumber = NRCNumberEntry.Text;
+                            registration.nrctype = type.NRCID;
                         }
-                        RegisterItem.type = otptype;
-                        RegisterItem.customer_type = customerItem.ItemId;
-                        RegisterItem.DivisionID = RegionItem.DivisionId;
-                        RegisterItem.TownshipID = TownshipItem.Township_Id;
+                        registration.type = otptype;
+                        registration.customer_type = customerItem.ItemId;
+                        registration.DivisionID = RegionItem.DivisionId;
+                        registration.TownshipID = TownshipItem.Township_Id;
                         File_Path = filepath;
-                        await registerViewModel.ExecuteRegister(RegisterItem);
+                        await registerViewModel.ExecuteRegister(registration);
                         if (registerViewModel.Status == 1)
                         {
                             if (filepath != string.Empty)
@@ -286,32 +286,32 @@ namespace DranoLia.Views.Register
                                     await PopupNavigation.Instance.PushAsync(new MessagePopup(registerViewModel.MSG, "Warning"));
                                 }
                                 await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
-                                if (RegisterItem.type == 0)
+                                if (registration.type == 0)
                                 {
-                                    loginViewModel.Email = RegisterItem.mail;
-                                    loginViewModel.EmailPassword = RegisterItem.password;
+                                    loginViewModel.Email = registration.mail;
+                                    loginViewModel.EmailPassword = registration.password;
                                 }
                                 else
                                 {
 
-                                    loginViewModel.Phone_Number = RegisterItem.phone;
-                                    loginViewModel.Password = RegisterItem.password;
+                                    loginViewModel.Phone_Number = registration.phone;
+                                    loginViewModel.Password = registration.password;
                                 }
                                 loginViewModel.LoginCommand.Execute(null);
                             }
                             else
                             {
                                 await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
-                                if (RegisterItem.type == 0)
+                                if (registration.type == 0)
                                 {
-                                    loginViewModel.Email = RegisterItem.mail;
-                                    loginViewModel.EmailPassword = RegisterItem.password;
+                                    loginViewModel.Email = registration.mail;
+                                    loginViewModel.EmailPassword = registration.password;
                                 }
                                 else
                                 {
 
-                                    loginViewModel.Phone_Number = RegisterItem.phone;
-                                    loginViewModel.Password = RegisterItem.password;
+                                    loginViewModel.Phone_Number = registration.phone;
+                                    loginViewModel.Password = registration.password;
                                 }
                                 loginViewModel.LoginCommand.Execute(null);
                             }

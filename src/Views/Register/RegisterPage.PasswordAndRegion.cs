@@ -68,7 +68,7 @@ namespace DranoLia.Views.Register
         private void Password_TextChanged(object sender, TextChangedEventArgs e)
         {
             Regex regexLeastSix = new Regex(@".{6,}");
-            Regex regexLowercase = new Regex(@"[a-zA-Z]+");
+            Regex regexLetter = new Regex(@"[a-zA-Z]+");
             Regex regexNumber = new Regex(@"[0-9]+");
 
 
@@ -101,7 +101,7 @@ namespace DranoLia.Views.Register
                     }
                     else
                     {
-                        if (regexLeastSix.IsMatch(Password.Text) && regexLowercase.IsMatch(Password.Text) && regexNumber.IsMatch(Password.Text))
+                        if (regexLeastSix.IsMatch(Password.Text) && regexLetter.IsMatch(Password.Text) && regexNumber.IsMatch(Password.Text))
                         {
                             Password.TextColor = Color.Green;
                         }
@@ -118,7 +118,7 @@ namespace DranoLia.Views.Register
                 }
                 else
                 {
-                    if (regexLeastSix.IsMatch(Password.Text) && regexLowercase.IsMatch(Password.Text) && regexNumber.IsMatch(Password.Text))
+                    if (regexLeastSix.IsMatch(Password.Text) && regexLetter.IsMatch(Password.Text) && regexNumber.IsMatch(Password.Text))
                     {
                         Password.TextColor = Color.Green;
                     }
@@ -153,7 +153,7 @@ namespace DranoLia.Views.Register
         private void ConfirmPassword_TextChanged(object sender, TextChangedEventArgs e)
         {
             Regex regexLeastSix = new Regex(@".{6,}");
-            Regex regexLowercase = new Regex(@"[a-zA-Z]+");
+            Regex regexLetter = new Regex(@"[a-zA-Z]+");
             Regex regexNumber = new Regex(@"[0-9]+");
 
 
@@ -187,7 +187,7 @@ namespace DranoLia.Views.Register
                     }
                     else
                     {
-                        if (regexLeastSix.IsMatch(ConfirmPassword.Text) && regexLowercase.IsMatch(ConfirmPassword.Text) && regexNumber.IsMatch(ConfirmPassword.Text))
+                        if (regexLeastSix.IsMatch(ConfirmPassword.Text) && regexLetter.IsMatch(ConfirmPassword.Text) && regexNumber.IsMatch(ConfirmPassword.Text))
                         {
                             ConfirmPassword.TextColor = Color.Green;
                         }
@@ -204,7 +204,7 @@ namespace DranoLia.Views.Register
                 }
                 else
                 {
-                    if (regexLeastSix.IsMatch(ConfirmPassword.Text) && regexLowercase.IsMatch(ConfirmPassword.Text) && regexNumber.IsMatch(ConfirmPassword.Text))
+                    if (regexLeastSix.IsMatch(ConfirmPassword.Text) && regexLetter.IsMatch(ConfirmPassword.Text) && regexNumber.IsMatch(ConfirmPassword.Text))
                     {
                         ConfirmPassword.TextColor = Color.Green;
                     }

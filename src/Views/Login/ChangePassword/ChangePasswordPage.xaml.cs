@@ -164,9 +164,9 @@ namespace DranoLia.Views.Login.ChangePassword
         #region: Password Entry TextChanged methods ::>
         private void Password_TextChanged(object sender, TextChangedEventArgs e)
         {
-            Regex Rx = new Regex(@".{6,}"); //Password must be at least 6 characters 
-            Regex Rx2 = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
-            Regex Rx4 = new Regex(@"[0-9]+"); //Password must contain at least one number
+            Regex passwordRegex = new Regex(@".{6,}"); //Password must be at least 6 characters 
+            Regex letterRegex = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
+            Regex numberRegex = new Regex(@"[0-9]+"); //Password must contain at least one number
             try
             {
                 if (e.OldTextValue != null)
@@ -189,7 +189,7 @@ namespace DranoLia.Views.Login.ChangePassword
                     }
                     else
                     {
-                        if (Rx.IsMatch(Password.Text) && Rx2.IsMatch(Password.Text) && Rx4.IsMatch(Password.Text))
+                        if (passwordRegex.IsMatch(Password.Text) && letterRegex.IsMatch(Password.Text) && numberRegex.IsMatch(Password.Text))
                         {
                             Password.TextColor = Color.Green;
                         }
@@ -203,7 +203,7 @@ namespace DranoLia.Views.Login.ChangePassword
                 }
                 else
                 {
-                    if (Rx.IsMatch(Password.Text) && Rx2.IsMatch(Password.Text) && Rx4.IsMatch(Password.Text))
+                    if (passwordRegex.IsMatch(Password.Text) && letterRegex.IsMatch(Password.Text) && numberRegex.IsMatch(Password.Text))
                     {
                         Password.TextColor = Color.Green;
                     }
@@ -233,9 +233,9 @@ namespace DranoLia.Views.Login.ChangePassword
         #region: Confirm Password Entry TextChanged methods ::>
         private void ConfirmPassword_TextChanged(object sender, TextChangedEventArgs e)
         {
-            Regex Rx = new Regex(@".{6,}"); //Password must be at least 6 characters 
-            Regex Rx2 = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
-            Regex Rx4 = new Regex(@"[0-9]+"); //Password must contain at least one number
+            Regex passwordRegex = new Regex(@".{6,}"); //Password must be at least 6 characters 
+            Regex letterRegex = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
+            Regex numberRegex = new Regex(@"[0-9]+"); //Password must contain at least one number
             try
             {
                 if (e.OldTextValue != null)
@@ -258,7 +258,7 @@ namespace DranoLia.Views.Login.ChangePassword
                     }
                     else
                     {
-                        if (Rx.IsMatch(ConfirmPassword.Text) && Rx2.IsMatch(ConfirmPassword.Text) && Rx4.IsMatch(ConfirmPassword.Text))
+                        if (passwordRegex.IsMatch(ConfirmPassword.Text) && letterRegex.IsMatch(ConfirmPassword.Text) && numberRegex.IsMatch(ConfirmPassword.Text))
                         {
                             ConfirmPassword.TextColor = Color.Green;
                         }
@@ -272,7 +272,7 @@ namespace DranoLia.Views.Login.ChangePassword
                 }
                 else
                 {
-                    if (Rx.IsMatch(ConfirmPassword.Text) && Rx2.IsMatch(ConfirmPassword.Text) && Rx4.IsMatch(ConfirmPassword.Text))
+                    if (passwordRegex.IsMatch(ConfirmPassword.Text) && letterRegex.IsMatch(ConfirmPassword.Text) && numberRegex.IsMatch(ConfirmPassword.Text))
                     {
                         ConfirmPassword.TextColor = Color.Green;
                     }
@@ -320,18 +320,18 @@ namespace DranoLia.Views.Login.ChangePassword
                         if (DisableMultiClick == true) return; //if double clicked return
                         DisableMultiClick = true; //button clicked setting DisableMultiClick true
 
-                        Regex Rx = new Regex(@".{6,}"); //Password must be at least 6 characters 
-                        Regex Rx2 = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
-                        Regex Rx4 = new Regex(@"[0-9]+"); //Password must contain at least one number
+                        Regex passwordRegex = new Regex(@".{6,}"); //Password must be at least 6 characters 
+                        Regex letterRegex = new Regex(@"[a-zA-Z]+"); //Password must contain at least one letter
+                        Regex numberRegex = new Regex(@"[0-9]+"); //Password must contain at least one number
 
                         if (!string.IsNullOrEmpty(OldPassword.Text)) //If Old Password entry not empty
                         {
-                            if (!Rx2.IsMatch(Password.Text) || !Rx2.IsMatch(ConfirmPassword.Text)) //check if Password or Confirm Password has letter or not
+                            if (!letterRegex.IsMatch(Password.Text) || !letterRegex.IsMatch(ConfirmPassword.Text)) //check if Password or Confirm Password has letter or not
                             {
                                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one letter!", "Warning!"), true);
                                 DisableMultiClick = false; return;
                             }
-                            else if (!Rx4.IsMatch(Password.Text) || !Rx4.IsMatch(ConfirmPassword.Text)) //check if Password or Confirm Password has number or not
+                            else if (!numberRegex.IsMatch(Password.Text) || !numberRegex.IsMatch(ConfirmPassword.Text)) //check if Password or Confirm Password has number or not
                             {
                                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one number!", "Warning!"), true);
                                 DisableMultiClick = false; return;
@@ -341,7 +341,7 @@ namespace DranoLia.Views.Login.ChangePassword
                                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new MessagePopup("Confirm Password doesn't match", "Warning!"), true);
                                 DisableMultiClick = false; return;
                             }
-                            else if (!Rx.IsMatch(Password.Text) || !Rx.IsMatch(ConfirmPassword.Text)) //check if Password or Confirm Password has at least 6 length or not
+                            else if (!passwordRegex.IsMatch(Password.Text) || !passwordRegex.IsMatch(ConfirmPassword.Text)) //check if Password or Confirm Password has at least 6 length or not
                             {
                                 await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least 6 characters!", "Warning!"), true);
                                 DisableMultiClick = false; return;

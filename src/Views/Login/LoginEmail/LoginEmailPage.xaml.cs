@@ -113,7 +113,7 @@ namespace DranoLia.Views.Login.LoginEmail
             {
                 if (e.OldTextValue != null)
                 {
-                    int k = e.OldTextValue.Length;
+                    int count = e.OldTextValue.Length;
                     if (!string.IsNullOrEmpty(pwdEntry.Text))
                     {
                         if (PasswordControl == true)
@@ -145,7 +145,7 @@ namespace DranoLia.Views.Login.LoginEmail
                     }
                     else
                     {
-                        if (k <= 1)
+                        if (count <= 1)
                         {
                             passwordIcon.IsVisible = true;
                             Show_Password_Layout.IsVisible = false;

@@ -93,26 +93,26 @@ namespace DranoLia.Views.Login.ResetPassword
 
         private static void IsPasswordPropertyChanged_Old(BindableObject bindable, object oldValue, object newValue)
         {
-            var button = (ResetPasswordPage)bindable;
-            if (button == null) return;
+            var page = (ResetPasswordPage)bindable;
+            if (page == null) return;
             var value = (bool)newValue;
-            button.OldPass_ShowHide.Source = new FileImageSource() { File = value ? imageEyeOffPassaword : imageEyePassaword };
+            page.OldPass_ShowHide.Source = new FileImageSource() { File = value ? imageEyeOffPassaword : imageEyePassaword };
         }
 
         private static void IsPasswordPropertyChanged_New(BindableObject bindable, object oldValue, object newValue)
         {
-            var button = (ResetPasswordPage)bindable;
-            if (button == null) return;
+            var page = (ResetPasswordPage)bindable;
+            if (page == null) return;
             var value = (bool)newValue;
-            button.NewPass_ShowHide.Source = new FileImageSource() { File = value ? imageEyeOffPassaword : imageEyePassaword };
+            page.NewPass_ShowHide.Source = new FileImageSource() { File = value ? imageEyeOffPassaword : imageEyePassaword };
         }
 
         private static void IsPasswordPropertyChanged_Confirm(BindableObject bindable, object oldValue, object newValue)
         {
-            var button = (ResetPasswordPage)bindable;
-            if (button == null) return;
+            var page = (ResetPasswordPage)bindable;
+            if (page == null) return;
             var value = (bool)newValue;
-            button.ConfirmPass_ShowHide.Source = new FileImageSource() { File = value ? imageEyeOffPassaword : imageEyePassaword };
+            page.ConfirmPass_ShowHide.Source = new FileImageSource() { File = value ? imageEyeOffPassaword : imageEyePassaword };
         }
 
         private void OldPassword_TextChanged(object sender, TextChangedEventArgs e)
@@ -172,7 +172,7 @@ namespace DranoLia.Views.Login.ResetPassword
 
         private void Password_TextChanged(object sender, TextChangedEventArgs e)
         {
-            Regex rxcount_4 = new Regex(@".{6,}");
+            Regex rx_6_or_more = new Regex(@".{6,}");
 
             Regex rx_a_to_z = new Regex(@"[a-zA-Z]+");
 
@@ -211,7 +211,7 @@ namespace DranoLia.Views.Login.ResetPassword
                     }
                     else
                     {
-                        if (rxcount_4.IsMatch(Password.Text) && rx_a_to_z.IsMatch(Password.Text) && rx_0_to_9.IsMatch(Password.Text))
+                        if (rx_6_or_more.IsMatch(Password.Text) && rx_a_to_z.IsMatch(Password.Text) && rx_0_to_9.IsMatch(Password.Text))
                         {
                             Password.TextColor = Color.Green;
 
@@ -232,7 +232,7 @@ namespace DranoLia.Views.Login.ResetPassword
                 }
                 else
                 {
-                    if (rxcount_4.IsMatch(Password.Text) && rx_a_to_z.IsMatch(Password.Text) && rx_0_to_9.IsMatch(Password.Text))
+                    if (rx_6_or_more.IsMatch(Password.Text) && rx_a_to_z.IsMatch(Password.Text) && rx_0_to_9.IsMatch(Password.Text))
                     {
                         Password.TextColor = Color.Green;
 
@@ -267,7 +267,7 @@ namespace DranoLia.Views.Login.ResetPassword
 
         private void ConfirmPassword_TextChanged(object sender, TextChangedEventArgs e)
         {
-            Regex rxcount_4 = new Regex(@".{6,}");
+            Regex rx_6_or_more = new Regex(@".{6,}");
 
             Regex rx_a_to_z = new Regex(@"[a-zA-Z]+");
 
@@ -303,7 +303,7 @@ namespace DranoLia.Views.Login.ResetPassword
                     }
                     else
                     {
-                        if (rxcount_4.IsMatch(ConfirmPassword.Text) && rx_a_to_z.IsMatch(ConfirmPassword.Text) && rx_0_to_9.IsMatch(ConfirmPassword.Text))
+                        if (rx_6_or_more.IsMatch(ConfirmPassword.Text) && rx_a_to_z.IsMatch(ConfirmPassword.Text) && rx_0_to_9.IsMatch(ConfirmPassword.Text))
                         {
                             ConfirmPassword.TextColor = Color.Green;
                         }
@@ -318,7 +318,7 @@ namespace DranoLia.Views.Login.ResetPassword
                 }
                 else
                 {
-                    if (rxcount_4.IsMatch(ConfirmPassword.Text) && rx_a_to_z.IsMatch(ConfirmPassword.Text) && rx_0_to_9.IsMatch(ConfirmPassword.Text))
+                    if (rx_6_or_more.IsMatch(ConfirmPassword.Text) && rx_a_to_z.IsMatch(ConfirmPassword.Text) && rx_0_to_9.IsMatch(ConfirmPassword.Text))
                     {
                         ConfirmPassword.TextColor = Color.Green;
                     }
@@ -360,7 +360,7 @@ namespace DranoLia.Views.Login.ResetPassword
                 {
                     try
                     {
-                        Regex rxcount_4 = new Regex(@".{6,}");
+                        Regex rx_6_or_more = new Regex(@".{6,}");
 
                         Regex rx_a_to_z = new Regex(@"[a-zA-Z]+");
 
@@ -384,7 +384,7 @@ namespace DranoLia.Views.Login.ResetPassword
                             return;
                         }
 
-                        else if (!rxcount_4.IsMatch(Password.Text) || !rxcount_4.IsMatch(ConfirmPassword.Text))
+                        else if (!rx_6_or_more.IsMatch(Password.Text) || !rx_6_or_more.IsMatch(ConfirmPassword.Text))
                         {
                             await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least 6 characters!", "Warning!") { }, true);
                             return;

@@ -314,37 +314,37 @@ namespace DranoLia.Views.MemberDashboard.Profile
             }
             DisableMultiClick = false;
         }
-        bool disableMultiClick = false;
+        bool DisableMultiClickUpdate = false;
 
         private void UpdateInfo_Clicked(object sender, EventArgs e)
         {
             Device.BeginInvokeOnMainThread(async () =>
             {
-                if (disableMultiClick)
+                if (DisableMultiClickUpdate)
                     return;
-                disableMultiClick = true;
+                DisableMultiClickUpdate = true;
 
                 bool doAhead = true;
                 if (string.IsNullOrEmpty(nameLabel.Text))
                 {
                     await PopupNavigation.Instance.PushAsync(new MessagePopup("Please fill your name!", "Warning"), true);
                     doAhead = false;
-                    disableMultiClick = false;
+                    DisableMultiClickUpdate = false;
                 }else if (string.IsNullOrEmpty(addressLabel.Text))
                 {
                     await PopupNavigation.Instance.PushAsync(new MessagePopup("Please fill your address!", "Warning"), true);
                     doAhead = false;
-                    disableMultiClick = false;
+                    DisableMultiClickUpdate = false;
                 }else if (RegionItem.DivisionId == 0 || RegionItem.Division_Name == null || RegionItem.Division_Name.Equals(string.Empty))
                 {
                     await PopupNavigation.Instance.PushAsync(new MessagePopup("Please choose Region/State!", "Warning!"), true);
                     doAhead = false;
-                    disableMultiClick = false;
+                    DisableMultiClickUpdate = false;
                 }else if (TownshipItem.Township_Id == 0 || TownshipItem.Township_Name == null || TownshipItem.Township_Name.Equals(string.Empty))
                 {
                     await PopupNavigation.Instance.PushAsync(new MessagePopup("Please choose Township!", "Warning!"), true);
                     doAhead = false;
-                    disableMultiClick = false;
+                    DisableMultiClickUpdate = false;
                 }
 
 
@@ -384,7 +384,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
 
                 }
 
-                disableMultiClick = false;
+                DisableMultiClickUpdate = false;
             });
         }
     }

@@ -33,10 +33,10 @@ namespace DranoLia.Views.MemberDashboard.QRScanner
             {
                 var animation = new Animation();
                 var animationUp = new Animation(v => line.TranslationY = v, 0, 240, Easing.Linear);
-                var animationOpacity = new Animation(v => line.AnchorY = (double)v, 0, 240);
+                var animationAnchor = new Animation(v => line.AnchorY = v, 0, 240);
                 var animationDown = new Animation(v => line.TranslationY = v, 240, 0, Easing.Linear);
                 animation.Add(0, 0.5, animationUp);
-                animation.Add(0, 1, animationOpacity);
+                animation.Add(0, 1, animationAnchor);
                 animation.Add(0.5, 1, animationDown);
                 animation.Commit(this, "ScanAnimation", 16, 4000, null, null, () => true);
             });
@@ -66,10 +66,10 @@ namespace DranoLia.Views.MemberDashboard.QRScanner
             {
                 var animation = new Animation();
                 var animationUp = new Animation(v => line.TranslationY = v, 0, 240, Easing.Linear);
-                var animationOpacity = new Animation(v => line.AnchorY = (double)v, 0, 240);
+                var animationAnchor = new Animation(v => line.AnchorY = v, 0, 240);
                 var animationDown = new Animation(v => line.TranslationY = v, 240, 0, Easing.Linear);
                 animation.Add(0, 0.5, animationUp);
-                animation.Add(0, 1, animationOpacity);
+                animation.Add(0, 1, animationAnchor);
                 animation.Add(0.5, 1, animationDown);
                 animation.Commit(this, "ScanAnimation", 16, 4000, null, null, () => true);
             });

@@ -13,7 +13,7 @@ namespace DranoLia.Views.MemberDashboard.QR_or_Voucher
     public partial class QR_Read_Page : ContentPage
     {
         CollectStarViewModel collectStarViewModel;
-        bool disableMultiClick;
+        bool DisableMultiClickScan;
         private bool DisableMultiClick = false;
 
         public QR_Read_Page()
@@ -33,18 +33,18 @@ namespace DranoLia.Views.MemberDashboard.QR_or_Voucher
             await Navigation.PopAsync();
         }
 
-        async void QR(System.Object sender, System.EventArgs e)
+        async void QR_Clicked(System.Object sender, System.EventArgs e)
         {
             try
             {
-                if (disableMultiClick) return;
-                disableMultiClick = true;
+                if (DisableMultiClickScan) return;
+                DisableMultiClickScan = true;
                 await Navigation.PushAsync(new ScannerPage());
-                disableMultiClick = false;
+                DisableMultiClickScan = false;
             }
             catch (Exception exe)
             {
-                disableMultiClick = false;
+                DisableMultiClickScan = false;
             }
         }
 

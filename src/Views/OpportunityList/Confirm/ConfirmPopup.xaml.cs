@@ -27,8 +27,8 @@ namespace DranoLia.Views.OpportunityList.Confirm
             this.stars = stars;
             DateTime today = DateTime.Now;
             String dateToday = today.ToString("dd MMMM yyyy");
-            DateTime dt2 = today.AddMonths(Convert.ToInt32(item.ValidDate));
-            String endDate = dt2.ToString("dd MMMM yyyy");
+            DateTime validUntil = today.AddMonths(Convert.ToInt32(item.ValidDate));
+            String endDate = validUntil.ToString("dd MMMM yyyy");
             rewardsViewModel = new RewardsViewModel();
             confirmLabel.Text = "Redeemed with " + item.StarForGift.ToString() + " Stars";
 

@@ -42,9 +42,9 @@ namespace DranoLia.Views.OpportunityList.Redeem
                     return;
                 }
                 DisableMultiClick = true;
-                string deviceName = (firstEntry.Text).ToString() + "/" + (secondEntry.Text).ToString();
+                string carNo = firstEntry.Text.ToString() + "/" + secondEntry.Text.ToString();
 
-                rewardsViewModel.CarNo = deviceName.Replace(" ", "");
+                rewardsViewModel.CarNo = carNo.Replace(" ", "");
         
                 Device.BeginInvokeOnMainThread(async () =>
                 {

@@ -21,9 +21,7 @@ namespace DranoLia.Services.MemberDashboard
         {
             try
             {
-                string response;
-
-                response = await httpClientProvider.PostDataByAuth("mobile/fileservice/Download/MembersProfile", strFileName);
+                string response = await httpClientProvider.PostDataByAuth("mobile/fileservice/Download/MembersProfile", strFileName);
 
                 return JsonConvert.DeserializeObject<ProfileItem>(JObject.Parse(response).ToString());
             }
@@ -50,15 +48,13 @@ namespace DranoLia.Services.MemberDashboard
 
         public async Task<MemberItem> PostTaskObjAsync(object obj)
         {
-            string response;
-            response = await httpClientProvider.PostDataByAuth("mobile/MemberRegister/GetMemberDashboard", obj);
+            string response = await httpClientProvider.PostDataByAuth("mobile/MemberRegister/GetMemberDashboard", obj);
             return MemberItem.FromJson(response);
         }
 
         public async Task<MemberItem> GetPointExpiryAsync(object obj)
         {
-            string response;
-            response = await httpClientProvider.PostDataByAuth("mobile/NotificationCallApi/SendPointExpireOnDashboard", obj);
+            string response = await httpClientProvider.PostDataByAuth("mobile/NotificationCallApi/SendPointExpireOnDashboard", obj);
             return MemberItem.FromJson(response);
         }
 

@@ -28,9 +28,7 @@ namespace DranoLia.Services.Price
 
         public async Task<PriceItem> GetTaskObjAsyncByID(string keywordId)
         {
-            var data = PriceItem.FromJson(await httpClientProvider.GetAsync($"api/mobile_pricelist?keywordid={keywordId}", ""));
-
-            return data;
+            return PriceItem.FromJson(await httpClientProvider.GetAsync($"api/mobile_pricelist?keywordid={keywordId}", ""));
         }
 
 

@@ -66,7 +66,7 @@ namespace DranoLia.Services.Register
             RegisterItem resultItem = null;
             try
             {
-                resultItem = JsonConvert.DeserializeObject<RegisterItem>((JObject.Parse(await GlobalFunction.UploadPhoto(filepath, memberID, token, "",false))).ToString());
+                resultItem = JsonConvert.DeserializeObject<RegisterItem>(JObject.Parse(await GlobalFunction.UploadPhoto(filepath, memberID, token, "",false)).ToString());
             }
             catch (Exception)
             {

@@ -242,8 +242,7 @@ namespace DranoLia.ViewModels.Login
                                 }
                                 else
                                 {
-                                    String _mobile = Phone_Number;
-                                    Application.Current.MainPage = new MemberCardRegisterPage(_mobile);
+                                    Application.Current.MainPage = new MemberCardRegisterPage(Phone_Number);
                                 }
                             }
                             else if (status.Equals("no_need"))
@@ -284,20 +283,18 @@ namespace DranoLia.ViewModels.Login
                     var items = await loginService.Forgot_Password(NRC, version);
                     if (items != null)
                     {
-                        ForgotData data = null;
                         if (items.Data != null)
                         {
                             foreach (var item in items.Data)
                             {
-                                data = item;
-                                if (!string.IsNullOrEmpty(data.Phone))
+                                if (!string.IsNullOrEmpty(item.Phone))
                                 {
-                                    Phone_Number = data.Phone;
+                                    Phone_Number = item.Phone;
                                     Email = "";
                                 }
-                                else if (!string.IsNullOrEmpty(data.Email))
+                                else if (!string.IsNullOrEmpty(item.Email))
                                 {
-                                    Email = data.Email;
+                                    Email = item.Email;
                                     Phone_Number = "";
                                 }
                                 else

@@ -138,8 +138,7 @@ namespace DranoLia.ViewModels.MemberDashboard
                         Address = infoList[0].Address;
                         StateID = infoList[0].DivisionId;
                         TownshipID = infoList[0].TownshipId;
-						var reg = Regex.Replace(infoList[0].Nrc.ToString(), @"(/)\w{2}[^\n]*", @"$1" + "*************");
-						NRC = reg;
+						NRC = Regex.Replace(infoList[0].Nrc, @"(/)\w{2}[^\n]*", @"$1" + "*************");
                         System.Console.WriteLine(NRC);
                         DOB = infoList[0].DateOfBrith.ToString("dd MMMM")+"****";
 

@@ -21,7 +21,7 @@ namespace DranoLia.ViewModels.Notification
         bool listvisible;
         int notiID;
         int notiCount;
-        public string Datetime = (DateTime.Now).ToString("yyyy-MM-dd");
+        public string Datetime = DateTime.Now.ToString("yyyy-MM-dd");
         INotificationService notificationService;
         ISettingService settingService;
 

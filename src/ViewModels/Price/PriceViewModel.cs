@@ -85,8 +85,7 @@ namespace DranoLia.ViewModels.Price
             {
                 try
                 {
-                    var Keywordid = KeywordList[SelectedIndex].Keywordid;
-                    this.KeywordID = Keywordid.ToString();
+                    this.KeywordID = KeywordList[SelectedIndex].Keywordid.ToString();
 
                     PricesList.Clear();
                     GradeList.Clear();
@@ -108,8 +107,7 @@ namespace DranoLia.ViewModels.Price
                         var item = new PriceAllList();
                         item.Gradeid = GradeList[i].Gradeid;
                         item.CurPrice = "0000";
-                        string s = obj.Prices.Where(x => x.Key.Equals(GradeList[i].Gradeid.ToString())).Select(x => x.Value.CurPrice.ToString()).FirstOrDefault();
-                        item.CurPrice = s ?? item.CurPrice;
+                        item.CurPrice = obj.Prices.Where(x => x.Key.Equals(GradeList[i].Gradeid.ToString())).Select(x => x.Value.CurPrice.ToString()).FirstOrDefault() ?? item.CurPrice;
                         item.Gradename = GradeList[i].Gradename;
 
                         PricesAllList.Add(item);

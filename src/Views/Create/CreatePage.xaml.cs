@@ -78,9 +78,8 @@ namespace DranoLia.Views.Create
 
                 CachedImageRenderer.Init(true);
 
-                DateTime dt1 = DateTime.Parse(DOBPicker.Date.ToString());
+                DateTime dt1 = DOBPicker.Date;
                 DateTime dt2 = DateTime.Today;
-                TimeSpan calc = dt2 - dt1;
                 Age = dt2.Year - dt1.Year;
                 if (dt1 > dt2.AddYears(-Age)) Age--;
 

@@ -93,7 +93,7 @@ namespace DranoLia.Views.Main
 
         protected override bool OnBackButtonPressed()
         {
-            if ((Navigation.NavigationStack.ToList()).Count > 1)
+            if (Navigation.NavigationStack.Count > 1)
             {
                 return base.OnBackButtonPressed();
             }

@@ -145,7 +145,7 @@ namespace DranoLia.Views.MemberCardRegister
 
                     CachedImageRenderer.Init(true);
 
-                    DateTime dtcomp = DateTime.Parse(DOBPicker.Date.ToString());
+                    DateTime dtcomp = DOBPicker.Date;
                     Age = DateTime.Today.Year - dtcomp.Year;
                     if (dtcomp.Date > DateTime.Today.AddYears(-Age)) Age--;
 

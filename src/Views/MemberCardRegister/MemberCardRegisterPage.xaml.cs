@@ -15,7 +15,7 @@ namespace DranoLia.Views.MemberCardRegister
 
         public MemberCardRegisterPage(string MemberPhoneNo)
         {
-            ObservableCollection<NRCModel> divisonList = new ObservableCollection<NRCModel>
+            Division = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID=  1, NRCName = "1/"},
                 new NRCModel { NRCID = 2 ,NRCName = "2/"},
@@ -32,9 +32,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 13, NRCName = "13/" },
                 new NRCModel { NRCID = 14, NRCName = "14/" },
             };
-            Division = divisonList;
 
-            ObservableCollection<NRCModel> townoneList = new ObservableCollection<NRCModel>
+            TownOne = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 1, NRCName = "AhGaYa" },
                 new NRCModel { NRCID = 1, NRCName = "BaMaNa" },
@@ -66,8 +65,7 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 1, NRCName = "YaBaYa" },
                 new NRCModel { NRCID = 1, NRCName = "YaKaNa" },
             };
-            TownOne = townoneList;
-            ObservableCollection<NRCModel> townTwoList = new ObservableCollection<NRCModel>
+            TownTwo = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 2, NRCName = "BaLaKha" },
                 new NRCModel { NRCID = 2, NRCName = "DaMaSa" },
@@ -78,8 +76,7 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 2, NRCName = "YaTaNa" },
                 new NRCModel { NRCID = 2, NRCName = "YaThaNa" },
             };
-            TownTwo = townTwoList;
-            ObservableCollection<NRCModel> towntreeList = new ObservableCollection<NRCModel>
+            TownThree = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 3, NRCName = "BaAhNa" },
                 new NRCModel { NRCID = 3, NRCName = "BaGaLa" },
@@ -99,9 +96,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 3, NRCName = "YaYaTha" },
 
             };
-            TownThree = towntreeList;
 
-            ObservableCollection<NRCModel> townfourList = new ObservableCollection<NRCModel>
+            TownFour = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 4, NRCName = "HaKhaNa" },
                 new NRCModel { NRCID = 4, NRCName = "HtaTaLa" },
@@ -117,9 +113,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 4, NRCName = "YaKhaDa" },
                 new NRCModel { NRCID = 4, NRCName = "YaZaNa" },
 };
-            TownFour = townfourList;
 
-            ObservableCollection<NRCModel> townfiveList = new ObservableCollection<NRCModel>
+            TownFive = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 5, NRCName = "AhTaNa" },
                 new NRCModel { NRCID = 5, NRCName = "AhYaTa" },
@@ -167,9 +162,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 5, NRCName = "YaMaPa" },
                 new NRCModel { NRCID = 5, NRCName = "YaOuNa" },
 };
-            TownFive = townfiveList;
 
-            ObservableCollection<NRCModel> towntixList = new ObservableCollection<NRCModel>
+            TownSix = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 6, NRCName = "BaPaNa" },
                 new NRCModel { NRCID = 6, NRCName = "HtaWaNa" },
@@ -190,9 +184,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 6, NRCName = "ThaYaKha" },
                 new NRCModel { NRCID = 6, NRCName = "YaPhaNa" },
             };
-            TownSix = towntixList;
 
-            ObservableCollection<NRCModel> townsevenList = new ObservableCollection<NRCModel>
+            TownSeven = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 7, NRCName = "AhPhaNa" },
                 new NRCModel { NRCID = 7, NRCName = "AhTaNa" },
@@ -223,9 +216,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 7, NRCName = "YaTaYa" },
                 new NRCModel { NRCID = 7, NRCName = "ZaKaNa" },
             };
-            TownSeven = townsevenList;
 
-            ObservableCollection<NRCModel> towneightList = new ObservableCollection<NRCModel>
+            TownEight = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 8, NRCName = "AhLaNa" },
                 new NRCModel { NRCID = 8, NRCName = "GaGaNa" },
@@ -255,9 +247,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 8, NRCName = "YaNaKha" },
                 new NRCModel { NRCID = 8, NRCName = "YaSaKa" },
             };
-            TownEight = towneightList;
 
-            ObservableCollection<NRCModel> townnineList = new ObservableCollection<NRCModel>
+            TownNine = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 9, NRCName = "AhMaYa" },
                 new NRCModel { NRCID = 9, NRCName = "AhMaZa" },
@@ -303,8 +294,7 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 9, NRCName = "ZaBaTha" },
                 new NRCModel { NRCID = 9, NRCName = "ZaYaTha" },
             };
-            TownNine = townnineList;
-            ObservableCollection<NRCModel> townTenList = new ObservableCollection<NRCModel>
+            TownTen = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 10, NRCName = "BaLaNa" },
                 new NRCModel { NRCID = 10, NRCName = "KaHtaNa" },
@@ -319,9 +309,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 10, NRCName = "ThaPhaYa" },
                 new NRCModel { NRCID = 10, NRCName = "YaMaNa" },
             };
-            TownTen = townTenList;
 
-            ObservableCollection<NRCModel> toweElevenList = new ObservableCollection<NRCModel>
+            TownEleven = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 11, NRCName = "AhMaNa" },
                 new NRCModel { NRCID = 11, NRCName = "BaThaTa" },
@@ -344,9 +333,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 11, NRCName = "YaBaNa" },
                 new NRCModel { NRCID = 11, NRCName = "YaThaTa" },
             };
-            TownEleven = toweElevenList;
 
-            ObservableCollection<NRCModel> townTwelveList = new ObservableCollection<NRCModel>
+            TownTwelve = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 12, NRCName = "AhLaNa" },
                 new NRCModel { NRCID = 12, NRCName = "AhSaNa" },
@@ -396,9 +384,8 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 12, NRCName = "YaKaNa" },
                 new NRCModel { NRCID = 12, NRCName = "YaPaTha" },
             };
-            TownTwelve = townTwelveList;
 
-            ObservableCollection<NRCModel> townThirdTeenList = new ObservableCollection<NRCModel>
+            Town13 = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 13, NRCName = "AhTaNa" },
                 new NRCModel { NRCID = 13, NRCName = "HaMaNa" },
@@ -479,10 +466,9 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 13, NRCName = "YaNgaNa" },
                 new NRCModel { NRCID = 13, NRCName = "YaSaNa" },
             };
-            Town13 = townThirdTeenList;
 
 
-            ObservableCollection<NRCModel> townFouteenList = new ObservableCollection<NRCModel>
+            Town14 = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 14, NRCName = "AhGaPa" },
                 new NRCModel { NRCID = 14, NRCName = "AhMaNa" },
@@ -519,8 +505,7 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 14, NRCName = "YaThaYa" },
                 new NRCModel { NRCID = 14, NRCName = "ZaLaNa" },
             };
-            Town14 = townFouteenList;
-            ObservableCollection<NRCModel> typeList = new ObservableCollection<NRCModel>
+            Type = new ObservableCollection<NRCModel>
             {
                 new NRCModel { NRCID = 1, NRCName = "(N)" },
                 new NRCModel { NRCID = 1, NRCName = "(E)" },
@@ -530,7 +515,6 @@ namespace DranoLia.Views.MemberCardRegister
                 new NRCModel { NRCID = 1, NRCName = "TH" },
                 new NRCModel { NRCID = 1, NRCName = "G" },
             };
-            Type = typeList;
 
             InitializeComponent();
             BindingContext = cardRegisterViewModel = new CardRegisterViewModel();

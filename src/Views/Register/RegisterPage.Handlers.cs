@@ -35,8 +35,7 @@ namespace DranoLia.Views.Register
                 try
                 {
                     FFImageLoading.Forms.Platform.CachedImageRenderer.Init(true);
-                    DateTime Dt = DateTime.Parse(DOBPicker.Date.ToString());
-                    TimeSpan Todaydt = DateTime.Today - Dt;
+                    DateTime Dt = DOBPicker.Date;
                     Age = DateTime.Today.Year - Dt.Year;
                     if (Dt > DateTime.Today.AddYears(-Age)) Age--;
 

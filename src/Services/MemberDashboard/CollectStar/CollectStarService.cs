@@ -31,10 +31,7 @@ namespace DranoLia.Services.MemberDashboard.CollectStar
             try
             {
               
-                var response = httpClientProvider.PostDataByAuth("mobile/MemberRegister/CheckRedeemCode", obj);
-                var message = "";
-
-                message = await response;
+                string message = await httpClientProvider.PostDataByAuth("mobile/MemberRegister/CheckRedeemCode", obj);
                 JObject json = JObject.Parse(message);
                 request= JsonConvert.DeserializeObject<RedeemItem>(json.ToString());
               

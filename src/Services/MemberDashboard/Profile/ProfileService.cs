@@ -51,21 +51,17 @@ namespace DranoLia.Services.MemberDashboard.Profile
         public async Task<ProfileInfoItem> PostTaskObjAsync(dynamic obj)
         {
 
-            var httpresponseObj = await this.httpClientProvider.PostDataByAuth("mobile/MemberRegister/GetMemberList", obj);
+            string jsonString = await this.httpClientProvider.PostDataByAuth("mobile/MemberRegister/GetMemberList", obj);
 
-            var jsonString = (string)httpresponseObj;
-            var res = ProfileInfoItem.FromJson(jsonString);
-            return res;
+            return ProfileInfoItem.FromJson(jsonString);
         }
 
         public async Task<ProfileInfoItem> UpdateTaskObjAsync(dynamic obj)
         {
 
-            var httpresponseObj = await this.httpClientProvider.PostDataByAuth("mobile/MemberRegister/UpdateMemberList", obj);
+            string jsonString = await this.httpClientProvider.PostDataByAuth("mobile/MemberRegister/UpdateMemberList", obj);
 
-            var jsonString = (string)httpresponseObj;
-            var res = ProfileInfoItem.FromJson(jsonString);
-            return res;
+            return ProfileInfoItem.FromJson(jsonString);
         }
 
         #endregion

@@ -17,7 +17,7 @@ namespace DranoLia.Services.OpportunityList.Pending
         }
         public async Task<PendingItem> PostTaskObjAsync(object obj)
         {
-            string response = await httpClientProvider.PostDataByAuth("mobile/History/GetPendingRedeemlist", (dynamic)obj);
+            string response = await httpClientProvider.PostDataByAuth("mobile/History/GetPendingRedeemlist", obj);
             return GlobalFunction.ModelConverter<PendingItem>(response);
         }
         #region Interface Method
@@ -40,7 +40,7 @@ namespace DranoLia.Services.OpportunityList.Pending
 
         public async Task<PendingItem> UpdateItem(object obj)
         {
-            string response = await httpClientProvider.PostDataByAuth("mobile/History/UpdateRedeem", (dynamic)obj);
+            string response = await httpClientProvider.PostDataByAuth("mobile/History/UpdateRedeem", obj);
             return PendingItem.FromJson(response);
         }
         #endregion

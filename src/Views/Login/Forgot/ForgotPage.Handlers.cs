@@ -163,7 +163,7 @@ namespace DranoLia.Views.Login.Forgot
                     }
                     else
                     {
-                        registerModel.NRC = div.NRCName + town.NRCName + type.NRCName + NRCNumberEntry.Text.ToString();
+                        registerModel.NRC = div.NRCName + town.NRCName + type.NRCName + NRCNumberEntry.Text;
                         registerModel.NRCNumber = NRCNumberEntry.Text;
                         registerModel.nrctype = type.NRCID;
                     }

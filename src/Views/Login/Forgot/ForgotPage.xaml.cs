@@ -19,7 +19,7 @@ namespace DranoLia.Views.Login.Forgot
             registerModel = new RegisterModel();
 
 
-            ObservableCollection<NRCModel> list = new ObservableCollection<NRCModel>()
+            this.Division = new ObservableCollection<NRCModel>()
             {
                 new NRCModel { NRCID = 1, NRCName = "1/" },
                   new NRCModel { NRCID = 2, NRCName = "2/" },
@@ -36,10 +36,9 @@ namespace DranoLia.Views.Login.Forgot
                                         new NRCModel { NRCID = 13, NRCName = "13/" },
                                           new NRCModel { NRCID = 14, NRCName = "14/" },
             };
-            this.Division = list;
 
 
-            ObservableCollection<NRCModel> TownList1 = new ObservableCollection<NRCModel>()
+            this.TownOne = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 1, NRCName = "AhGaYa" },
                    new NRCModel { NRCID = 1, NRCName = "BaMaNa" },
@@ -72,10 +71,9 @@ namespace DranoLia.Views.Login.Forgot
                                               new NRCModel { NRCID = 1, NRCName = "YaKaNa" },
             };
 
-            this.TownOne = TownList1;
 
 
-            ObservableCollection<NRCModel> TownList2 = new ObservableCollection<NRCModel>()
+            this.TownTwo = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 2, NRCName = "BaLaKha" },
                    new NRCModel { NRCID = 2, NRCName = "DaMaSa" },
@@ -86,10 +84,9 @@ namespace DranoLia.Views.Login.Forgot
                         new NRCModel { NRCID = 2, NRCName = "YaTaNa" },
                          new NRCModel { NRCID = 2, NRCName = "YaThaNa" },
             };
-            this.TownTwo = TownList2;
 
 
-            ObservableCollection<NRCModel> TownList3 = new ObservableCollection<NRCModel>()
+            this.TownThree = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 3, NRCName = "BaAhNa" },
                    new NRCModel { NRCID = 3, NRCName = "BaGaLa" },
@@ -108,10 +105,9 @@ namespace DranoLia.Views.Login.Forgot
                                 new NRCModel { NRCID = 3, NRCName = "WaLaMa" },
                                  new NRCModel { NRCID = 3, NRCName = "YaYaTha" },
             };
-            this.TownThree = TownList3;
 
 
-            ObservableCollection<NRCModel> TownList4 = new ObservableCollection<NRCModel>()
+            this.TownFour = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 4, NRCName = "HaKhaNa" },
                    new NRCModel { NRCID = 4, NRCName = "HtaTaLa" },
@@ -127,10 +123,9 @@ namespace DranoLia.Views.Login.Forgot
                              new NRCModel { NRCID = 4, NRCName = "YaKhaDa" },
                               new NRCModel { NRCID = 4, NRCName = "YaZaNa" },
             };
-            this.TownFour = TownList4;
 
 
-            ObservableCollection<NRCModel> TownList5 = new ObservableCollection<NRCModel>()
+            this.TownFive = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 5, NRCName = "AhTaNa" },
                    new NRCModel { NRCID = 5, NRCName = "AhYaTa" },
@@ -178,10 +173,9 @@ namespace DranoLia.Views.Login.Forgot
                                                              new NRCModel { NRCID = 5, NRCName = "YaMaPa" },
                                                               new NRCModel { NRCID = 5, NRCName = "YaOuNa" },
             };
-            this.TownFive = TownList5;
 
 
-            ObservableCollection<NRCModel> TownList6 = new ObservableCollection<NRCModel>()
+            this.TownSix = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 6, NRCName = "BaPaNa" },
                    new NRCModel { NRCID = 6, NRCName = "HtaWaNa" },
@@ -202,10 +196,9 @@ namespace DranoLia.Views.Login.Forgot
                                   new NRCModel { NRCID = 6, NRCName = "ThaYaKha" },
                                    new NRCModel { NRCID = 6, NRCName = "YaPhaNa" },
             };
-            this.TownSix = TownList6;
 
 
-            ObservableCollection<NRCModel> TownList7 = new ObservableCollection<NRCModel>()
+            this.TownSeven = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 7, NRCName = "AhPhaNa" },
                    new NRCModel { NRCID = 7, NRCName = "AhTaNa" },
@@ -236,10 +229,9 @@ namespace DranoLia.Views.Login.Forgot
                                             new NRCModel { NRCID = 7, NRCName = "YaTaYa" },
                                              new NRCModel { NRCID = 7, NRCName = "ZaKaNa" },
             };
-            this.TownSeven = TownList7;
 
 
-            ObservableCollection<NRCModel> TownList8 = new ObservableCollection<NRCModel>()
+            this.TownEight = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 8, NRCName = "AhLaNa" },
                    new NRCModel { NRCID = 8, NRCName = "GaGaNa" },
@@ -269,10 +261,9 @@ namespace DranoLia.Views.Login.Forgot
                                            new NRCModel { NRCID = 8, NRCName = "YaNaKha" },
                                             new NRCModel { NRCID = 8, NRCName = "YaSaKa" },
             };
-            this.TownEight = TownList8;
 
 
-            ObservableCollection<NRCModel> TownList9 = new ObservableCollection<NRCModel>()
+            this.TownNine = new ObservableCollection<NRCModel>()
             {
                   new NRCModel { NRCID = 9, NRCName = "AhMaYa" },
                    new NRCModel { NRCID = 9, NRCName = "AhMaZa" },
@@ -318,10 +309,9 @@ namespace DranoLia.Views.Login.Forgot
                                                            new NRCModel { NRCID = 9, NRCName = "ZaBaTha" },
                                                             new NRCModel { NRCID = 9, NRCName = "ZaYaTha" },
             };
-            this.TownNine = TownList9;
 
 
-            ObservableCollection<NRCModel> TownList10 = new ObservableCollection<NRCModel>()
+            this.TownTen = new ObservableCollection<NRCModel>()
             {
                    new NRCModel { NRCID = 10, NRCName = "BaLaNa" },
                    new NRCModel { NRCID = 10, NRCName = "KaHtaNa" },
@@ -336,10 +326,9 @@ namespace DranoLia.Views.Login.Forgot
                             new NRCModel { NRCID = 10, NRCName = "ThaPhaYa" },
                              new NRCModel { NRCID = 10, NRCName = "YaMaNa" },
             };
-            this.TownTen = TownList10;
 
 
-            ObservableCollection<NRCModel> TownList11 = new ObservableCollection<NRCModel>()
+            this.TownEleven = new ObservableCollection<NRCModel>()
             {
                    new NRCModel { NRCID = 11, NRCName = "AhMaNa" },
                    new NRCModel { NRCID = 11, NRCName = "BaThaTa" },
@@ -362,10 +351,9 @@ namespace DranoLia.Views.Login.Forgot
                                     new NRCModel { NRCID = 11, NRCName = "YaBaNa" },
                                      new NRCModel { NRCID = 11, NRCName = "YaThaTa" },
             };
-            this.TownEleven = TownList11;
 
 
-            ObservableCollection<NRCModel> TownList12 = new ObservableCollection<NRCModel>()
+            this.TownTwelve = new ObservableCollection<NRCModel>()
             {
                    new NRCModel { NRCID = 12, NRCName = "AhLaNa" },
                    new NRCModel { NRCID = 12, NRCName = "AhSaNa" },
@@ -417,10 +405,9 @@ namespace DranoLia.Views.Login.Forgot
 
             };
 
-            this.TownTwelve = TownList12;
 
 
-            ObservableCollection<NRCModel> TownList13 = new ObservableCollection<NRCModel>()
+            this.Town13 = new ObservableCollection<NRCModel>()
             {
                    new NRCModel { NRCID = 13, NRCName = "AhTaNa" },
                    new NRCModel { NRCID = 13, NRCName = "HaMaNa" },
@@ -501,10 +488,9 @@ namespace DranoLia.Views.Login.Forgot
                                                                                              new NRCModel { NRCID = 13, NRCName = "YaNgaNa" },
                                                                                               new NRCModel { NRCID = 13, NRCName = "YaSaNa" },
             };
-            this.Town13 = TownList13;
 
 
-            ObservableCollection<NRCModel> TownList14 = new ObservableCollection<NRCModel>()
+            this.Town14 = new ObservableCollection<NRCModel>()
             {
                     new NRCModel { NRCID = 14, NRCName = "AhGaPa" },
                    new NRCModel { NRCID = 14, NRCName = "AhMaNa" },
@@ -541,10 +527,9 @@ namespace DranoLia.Views.Login.Forgot
                                                   new NRCModel { NRCID = 14, NRCName = "YaThaYa" },
                                                    new NRCModel { NRCID = 14, NRCName = "ZaLaNa" },
             };
-            this.Town14 = TownList14;
 
 
-            ObservableCollection<NRCModel> ResidentType = new ObservableCollection<NRCModel>()
+            this.Type = new ObservableCollection<NRCModel>()
             {
                    new NRCModel { NRCID = 1, NRCName = "(N)" },
                     new NRCModel { NRCID = 1, NRCName = "(E)" },
@@ -554,7 +539,6 @@ namespace DranoLia.Views.Login.Forgot
                         new NRCModel { NRCID = 1, NRCName = "TH" },
                          new NRCModel { NRCID = 1, NRCName = "G" },
             };
-            this.Type = ResidentType;
 
 
             InitializeComponent();

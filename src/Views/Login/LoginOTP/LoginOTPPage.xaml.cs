@@ -168,29 +168,28 @@ namespace DranoLia.Views.Login.LoginOTP
                     try
                     {
 
-                        OTPModel OTPmodel = new OTPModel();
-                        OTPmodel.Phone = otpmodel.Phone;
-                        OTPmodel.Email = otpmodel.Email;
+                        OTPModel enteredOtp = new OTPModel();
+                        enteredOtp.Phone = otpmodel.Phone;
+                        enteredOtp.Email = otpmodel.Email;
                         if (otpmodel.Phone == null)
                         {
-                            OTPmodel.Phone = "";
+                            enteredOtp.Phone = "";
                         }
                         if (otpmodel.Email == null)
                         {
-                            OTPmodel.Email = "";
+                            enteredOtp.Email = "";
                         }
-                        string OTPNumber = box1.Text + box2.Text + box3.Text + box4.Text + box5.Text + box6.Text;
-                        OTPmodel.OTP = OTPNumber.Trim();
-                        await loginViewModel.ExecuteOTPCheck(OTPmodel);
+                        enteredOtp.OTP = (box1.Text + box2.Text + box3.Text + box4.Text + box5.Text + box6.Text).Trim();
+                        await loginViewModel.ExecuteOTPCheck(enteredOtp);
                         if (loginViewModel.Status == 1)
                         {
                             if (App.FotgotPassword == 0)
                             {
-                                await Navigation.PushAsync(new TermsAndConditions(OTPmodel));
+                                await Navigation.PushAsync(new TermsAndConditions(enteredOtp));
                             }
                             else
                             {
-                                await Navigation.PushAsync(new ResetPasswordPage(OTPmodel));
+                                await Navigation.PushAsync(new ResetPasswordPage(enteredOtp));
                                 App.FotgotPassword = 0;
                             }
                         }

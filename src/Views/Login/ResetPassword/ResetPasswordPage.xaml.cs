@@ -368,25 +368,25 @@ namespace DranoLia.Views.Login.ResetPassword
 
                         if (!rx_a_to_z.IsMatch(Password.Text ?? "") || !rx_a_to_z.IsMatch(ConfirmPassword.Text ?? ""))
                         {
-                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one letter!", "Warning!") { }, true);
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one letter!", "Warning!"), true);
                             return;
                         }
 
                         else if (!rx_0_to_9.IsMatch(Password.Text) || !rx_0_to_9.IsMatch(ConfirmPassword.Text))
                         {
-                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one number!", "Warning!") { }, true);
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least one number!", "Warning!"), true);
                             return;
                         }
 
                         else if (Password.Text != ConfirmPassword.Text)
                         {
-                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Password doesn't match", "Warning!") { }, true);
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Password doesn't match", "Warning!"), true);
                             return;
                         }
 
                         else if (!rx_6_or_more.IsMatch(Password.Text) || !rx_6_or_more.IsMatch(ConfirmPassword.Text))
                         {
-                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least 6 characters!", "Warning!") { }, true);
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Your password must contain at least 6 characters!", "Warning!"), true);
                             return;
                         }
 

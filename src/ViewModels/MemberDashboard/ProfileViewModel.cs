@@ -202,7 +202,7 @@ namespace DranoLia.ViewModels.MemberDashboard
                     if (updateStatus != null)
                     {
                         Status = updateStatus.Status;
-                        if (Status == 1)
+                        if (Status == (int)Enumerations.Status.Success)
                         {
                             MessagingCenter.Send((App)Application.Current, "OnProfileRefresh");
                             await PopupNavigation.Instance.PushAsync(new MessagePopup("Updated Your Profile", "Success"), true);

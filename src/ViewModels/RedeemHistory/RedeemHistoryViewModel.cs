@@ -65,7 +65,7 @@ namespace DranoLia.ViewModels.RedeemHistory
 
 
                         RedeemHistoryItem history = await redeemHistoryService.PostTaskObjAsync(param);
-                        if (history.Status == 1)
+                        if (history.Status == (int)Enumerations.Status.Success)
                         {
                             foreach (var item in history.Data)
                             {

@@ -63,7 +63,7 @@ namespace DranoLia.ViewModels.TransactionHistory
 
 
                         HistoryItem history = await historyService.PostTaskObjAsync(param);
-                        if (history.Status == 1)
+                        if (history.Status == (int)Enumerations.Status.Success)
                         {
                             foreach (var item in history.Data)
                             {

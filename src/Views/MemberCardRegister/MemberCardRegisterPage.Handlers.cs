@@ -332,7 +332,7 @@ namespace DranoLia.Views.MemberCardRegister
 
                         await cardRegisterViewModel.ExecuteSaveCardUserRegister(cardRegisterModel);
 
-                        if (cardRegisterViewModel.Status == 1)
+                        if (cardRegisterViewModel.Status == (int)Enumerations.Status.Success)
                         {
                             if(filepath != string.Empty)
                             {
@@ -344,7 +344,7 @@ namespace DranoLia.Views.MemberCardRegister
                                 };
 
                                 await cardRegisterViewModel.ExecuteCardUserUploadPhotoCommand();
-                                if (cardRegisterViewModel.ImageStatus == 1)
+                                if (cardRegisterViewModel.ImageStatus == (int)Enumerations.Status.Success)
                                 {
                                     await PopupNavigation.Instance.PushAsync(new Main.MessagePopup.MessagePopup("Successfully Registered!", "success"));
                                     settingService.CompleteProfile_Status = "no_need";

@@ -269,7 +269,7 @@ namespace DranoLia.Views.Register
                         registration.TownshipID = TownshipItem.Township_Id;
                         File_Path = filepath;
                         await registerViewModel.ExecuteRegister(registration);
-                        if (registerViewModel.Status == 1)
+                        if (registerViewModel.Status == (int)Enumerations.Status.Success)
                         {
                             if (filepath != string.Empty)
                             {
@@ -280,7 +280,7 @@ namespace DranoLia.Views.Register
                                     token = registerViewModel.Token
                                 };
                                 await registerViewModel.ExecuteUploadPhotoCommand();
-                                if (registerViewModel.Status != 1)
+                                if (registerViewModel.Status != (int)Enumerations.Status.Success)
                                 {
                                     await PopupNavigation.Instance.PushAsync(new MessagePopup(registerViewModel.MSG, "Warning"));
                                 }

@@ -63,7 +63,7 @@ namespace DranoLia.ViewModels.MemberDashboard.CollectStar
 
 
                     redeemItem = await collectStarService.PostTaskObjAsync(jsonValuesObj);
-                    if (redeemItem.Status == 1)
+                    if (redeemItem.Status == (int)Enumerations.Status.Success)
                     {
                         Message = "This code is successfully collected !"; 
                         await Task.Delay(1000);

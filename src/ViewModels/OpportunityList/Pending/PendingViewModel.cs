@@ -146,7 +146,7 @@ namespace DranoLia.ViewModels.OpportunityList.Pending
 
                     if (updateItem != null)
                     {
-                        if (updateItem.Status == 1)
+                        if (updateItem.Status == (int)Enumerations.Status.Success)
                         {
                             MessagingCenter.Send((App)Xamarin.Forms.Application.Current, "OnPendingRefresh");
                             await PopupNavigation.Instance.PushAsync(new MessagePopup("Success", "Success"));

@@ -67,7 +67,7 @@ namespace DranoLia.Views.Contact.Message
                     messageViewModel.messageModel = messageModel;
                     await this.messageViewModel.ExecuteSendMessageItemsCommand();
 
-                    if (messageViewModel.Status == 1)
+                    if (messageViewModel.Status == (int)Enumerations.Status.Success)
                     {
                         await PopupNavigation.Instance.PushAsync(new Main.MessagePopup.MessagePopup("Send Message successfully", "Success"));
                         ResetData();

@@ -353,7 +353,7 @@ namespace DranoLia.Views.Login.ChangePassword
                                     OTP.OldPassword = OldPassword.Text;
                                     OTP.NewPassword = ConfirmPassword.Text;
                                     await loginview.ExecuteChangePassword(OTP);
-                                    if (loginview.Status == 1)
+                                    if (loginview.Status == (int)Enumerations.Status.Success)
                                     {
                                         await Rg.Plugins.Popup.Services.PopupNavigation.Instance.PushAsync(new MessagePopup("Password Changed Successfully!", "Success"), true);
                                         Application.Current.MainPage = new Main.MainPage();

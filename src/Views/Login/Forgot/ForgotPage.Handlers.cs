@@ -172,7 +172,7 @@ namespace DranoLia.Views.Login.Forgot
                         try
                         {
                             await loginViewModel.ExecuteForgetPassword(registerModel.NRC);
-                            if (loginViewModel.Status == 1)
+                            if (loginViewModel.Status == (int)Enumerations.Status.Success)
                             {
                                 App.FotgotPassword = 1;
                                 OTPModel otpModel = new OTPModel();

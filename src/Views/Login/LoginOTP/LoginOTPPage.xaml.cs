@@ -181,7 +181,7 @@ namespace DranoLia.Views.Login.LoginOTP
                         }
                         enteredOtp.OTP = (box1.Text + box2.Text + box3.Text + box4.Text + box5.Text + box6.Text).Trim();
                         await loginViewModel.ExecuteOTPCheck(enteredOtp);
-                        if (loginViewModel.Status == 1)
+                        if (loginViewModel.Status == (int)Enumerations.Status.Success)
                         {
                             if (App.FotgotPassword == 0)
                             {
@@ -237,7 +237,7 @@ namespace DranoLia.Views.Login.LoginOTP
                     {
                         await loginViewModel.ExecuteForgetPassword(otpmodel.NRC);
                     }
-                    if (loginViewModel.Status == 1)
+                    if (loginViewModel.Status == (int)Enumerations.Status.Success)
                     {
 
                         await PopupNavigation.Instance.PushAsync(new MessagePopup("OTP had been sent. Please check", "Success"), true);

@@ -125,7 +125,7 @@ namespace DranoLia.Views.Login.LoginPhoneOrEmail
                             {
 
                                 await loginViewModel.ExecutePhone(phone);
-                                if (loginViewModel.Status == 1)
+                                if (loginViewModel.Status == (int)Enumerations.Status.Success)
                                 {
                                     OTPModel otp = new OTPModel();
                                     otp.Phone = phone;
@@ -164,7 +164,7 @@ namespace DranoLia.Views.Login.LoginPhoneOrEmail
                             {
 
                                 await loginViewModel.ExecuteEmail(email);
-                                if (loginViewModel.Status == 1)
+                                if (loginViewModel.Status == (int)Enumerations.Status.Success)
                                 {
                                     OTPModel otp = new OTPModel();
                                     otp.Email = email;

@@ -360,7 +360,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                         registerViewModel.uploadItem = uploadItem;
                         await registerViewModel.ExecuteUploadPhotoCommand();
 
-                        if (registerViewModel.Status == 1)
+                        if (registerViewModel.Status == (int)Enumerations.Status.Success)
                         {
                             updateInfoItem.Name = nameLabel.Text;
                             updateInfoItem.Address = addressLabel.Text;

@@ -56,7 +56,7 @@ namespace DranoLia.Views.OpportunityList.Confirm
 
                 await rewardsViewModel.ExecuteSaveItemCommand();
 
-                if (rewardsViewModel.rewardsItem.Status == 1)
+                if (rewardsViewModel.rewardsItem.Status == (int)Enumerations.Status.Success)
                 {
                     await PopupNavigation.Instance.PopAsync();
                     await PopupNavigation.Instance.PushAsync(new SuccessPopup(item));

@@ -54,7 +54,7 @@ namespace DranoLia.Views.OpportunityList.Redeem
                     long Status = rewardsViewModel.rewardsItem.Status;
                     string Message = rewardsViewModel.rewardsItem.Messages;
 
-                    if (Status == 1)
+                    if (Status == (int)Enumerations.Status.Success)
                     {
 
                         await PopupNavigation.Instance.PopAsync();

@@ -22,7 +22,7 @@ namespace DranoLia.Views.Stations
     
     public partial class StationsPage : ContentPage
     {
-        private Result Station = new Result();
+        private Result place = new Result();
         private StationsViewModel stationsViewModel;
         private Result station;
         public int route;
@@ -40,7 +40,7 @@ namespace DranoLia.Views.Stations
                     try
                     {
                         InitializeComponent();
-                        this.Station = station;
+                        this.place = station;
                         if (station != null)
                         {
                             route = 1;
@@ -103,23 +103,22 @@ namespace DranoLia.Views.Stations
             try
             {
                 base.OnAppearing();
-                Result RaiseEvent = new Result();
-                RaiseEvent = Station;
+                Result placeShown = place;
                 Device.BeginInvokeOnMainThread(async () =>
                 {
                     try
                     {
                         var location = await Xamarin.Essentials.Geolocation.GetLastKnownLocationAsync();
 
-                        if (location != null || Station != null)
+                        if (location != null || place != null)
                         {
                             try
                             {
                                 
-                                if (Station != null)
+                                if (place != null)
                                 {
 
-                                    map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(Station.Geometry.Location.Lat, Station.Geometry.Location.Lng), Distance.FromMiles(1.0)), true);
+                                    map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(place.Geometry.Location.Lat, place.Geometry.Location.Lng), Distance.FromMiles(1.0)), true);
                                     LoadItemsCommand.Execute(null);
                                 }
                                 else
@@ -128,14 +127,14 @@ namespace DranoLia.Views.Stations
                                     map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position(location.Latitude, location.Longitude), Distance.FromMiles(200)), true);
                                     LoadItemsCommand.Execute(null);
                                 }
-                                if (RaiseEvent != null)
+                                if (placeShown != null)
                                 {
                                     Station stations = new Station();
-                                    stations.Latitude = Station.Geometry.Location.Lat;
-                                    stations.Longitude = Station.Geometry.Location.Lng;
-                                    stations.Stationname = Station.Name;
-                                    stations.Telephone = Station.Formatted_Phone_Number + "," + Station.International_Phone_Mumber;
-                                    stations.Address = Station.Formatted_Address;
+                                    stations.Latitude = place.Geometry.Location.Lat;
+                                    stations.Longitude = place.Geometry.Location.Lng;
+                                    stations.Stationname = place.Name;
+                                    stations.Telephone = place.Formatted_Phone_Number + "," + place.International_Phone_Mumber;
+                                    stations.Address = place.Formatted_Address;
 
                                     await PopupNavigation.Instance.PushAsync(new MapPinPopUpPage(stations, route), true);
                                 }
@@ -237,14 +236,14 @@ namespace DranoLia.Views.Stations
 
                 ObservableCollection<Station> list = new ObservableCollection<Station>();
 
-                if (Station != null)
+                if (place != null)
                 {
                     Station stations = new Station();
-                    stations.Latitude = Station.Geometry.Location.Lat;
-                    stations.Longitude = Station.Geometry.Location.Lng;
-                    stations.Stationname = Station.Name;
-                    stations.Telephone = Station.Formatted_Phone_Number + "," + Station.International_Phone_Mumber;
-                    stations.Address = Station.Formatted_Address;
+                    stations.Latitude = place.Geometry.Location.Lat;
+                    stations.Longitude = place.Geometry.Location.Lng;
+                    stations.Stationname = place.Name;
+                    stations.Telephone = place.Formatted_Phone_Number + "," + place.International_Phone_Mumber;
+                    stations.Address = place.Formatted_Address;
 
                     list.Add(stations);
 

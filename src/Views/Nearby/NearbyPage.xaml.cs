@@ -107,13 +107,13 @@ namespace DranoLia.Views.Nearby
 
                         stationsListView.SelectedItem = null;
                     }
-                    catch (Exception ex1)
+                    catch (Exception)
                     {
 
                     }
                 });
             }
-            catch (Exception exe)
+            catch (Exception)
             {
 
             }

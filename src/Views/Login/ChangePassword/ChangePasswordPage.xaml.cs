@@ -48,7 +48,7 @@ namespace DranoLia.Views.Login.ChangePassword
 			{
 				BindingContext = loginview = new DranoLia.ViewModels.Login.LoginViewModel();
 			}
-			catch (Exception e1) { }
+			catch (Exception) { }
 		}
         #endregion
 
@@ -146,7 +146,7 @@ namespace DranoLia.Views.Login.ChangePassword
                     OldPass_ShowHide.IsVisible = true;
                 }
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -157,7 +157,7 @@ namespace DranoLia.Views.Login.ChangePassword
             {
                 IsPassword_Old = !IsPassword_Old;
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -215,7 +215,7 @@ namespace DranoLia.Views.Login.ChangePassword
                     NewPass_ShowHide.IsVisible = true;
                 }
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -226,7 +226,7 @@ namespace DranoLia.Views.Login.ChangePassword
             {
                 IsPassword_New = !IsPassword_New;
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -284,7 +284,7 @@ namespace DranoLia.Views.Login.ChangePassword
                     ConfirmPass_ShowHide.IsVisible = true;
                 }
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -295,7 +295,7 @@ namespace DranoLia.Views.Login.ChangePassword
             {
                 IsPassword_Confirm = !IsPassword_Confirm;
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
 
@@ -374,11 +374,11 @@ namespace DranoLia.Views.Login.ChangePassword
                         }
                         #endregion
                     }
-                    catch (Exception e1) { }
+                    catch (Exception) { }
                     DisableMultiClick = false;
                 });
             }
-            catch (Exception e1) { }
+            catch (Exception) { }
         }
         #endregion
     }

@@ -252,7 +252,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                               }
                           });
                     }
-                    catch (Exception e2)
+                    catch (Exception)
                     {
 
                     }
@@ -304,7 +304,7 @@ namespace DranoLia.Views.MemberDashboard.Profile
                               }
                           });
                     }
-                    catch (Exception e2)
+                    catch (Exception)
                     {
 
                     }

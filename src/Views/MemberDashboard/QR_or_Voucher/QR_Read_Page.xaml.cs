@@ -42,7 +42,7 @@ namespace DranoLia.Views.MemberDashboard.QR_or_Voucher
                 await Navigation.PushAsync(new ScannerPage());
                 DisableMultiClickScan = false;
             }
-            catch (Exception exe)
+            catch (Exception)
             {
                 DisableMultiClickScan = false;
             }

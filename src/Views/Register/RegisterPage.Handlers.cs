@@ -284,36 +284,20 @@ namespace DranoLia.Views.Register
                                 {
                                     await PopupNavigation.Instance.PushAsync(new MessagePopup(registerViewModel.MSG, "Warning"));
                                 }
-                                await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
-                                if (registration.type == 0)
-                                {
-                                    loginViewModel.Email = registration.mail;
-                                    loginViewModel.EmailPassword = registration.password;
-                                }
-                                else
-                                {
-
-                                    loginViewModel.Phone_Number = registration.phone;
-                                    loginViewModel.Password = registration.password;
-                                }
-                                loginViewModel.LoginCommand.Execute(null);
+                            }
+                            await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
+                            if (registration.type == 0)
+                            {
+                                loginViewModel.Email = registration.mail;
+                                loginViewModel.EmailPassword = registration.password;
                             }
                             else
                             {
-                                await PopupNavigation.Instance.PushAsync(new MessagePopup("Successfully Registered!", "success"));
-                                if (registration.type == 0)
-                                {
-                                    loginViewModel.Email = registration.mail;
-                                    loginViewModel.EmailPassword = registration.password;
-                                }
-                                else
-                                {
 
-                                    loginViewModel.Phone_Number = registration.phone;
-                                    loginViewModel.Password = registration.password;
-                                }
-                                loginViewModel.LoginCommand.Execute(null);
+                                loginViewModel.Phone_Number = registration.phone;
+                                loginViewModel.Password = registration.password;
                             }
+                            loginViewModel.LoginCommand.Execute(null);
                         }
                         else
                         {
